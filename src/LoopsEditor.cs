@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members and no base class.
+/// </summary>
+public class LoopsEditor {
+}

@@ -1,0 +1,254 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Because of ExecuteInEditMode, Awake and OnGUI also run in the editor. In that case Awake also
+/// triggers the dummy authentication.
+/// </summary>
+[ExecuteInEditMode]
+public class NewLogin : MonoBehaviour
+{
+    public enum Page
+    {
+        NONE,
+        REGISTRATION,
+        LOGIN
+    }
+    
+    /// <summary>
+    /// Static, so its value carries over between scene loads. Once it is non-empty, pressing the
+    /// social login button does nothing.
+    /// </summary>
+    public static string loginID = string.Empty;
+    public static string failed = string.Empty;
+    public static string FbAppID = "YOUR_FACEBOOK_APP_ID";
+    private bool fbFlag;
+    private bool fbdataSet;
+    public Texture2D skipButton;
+    public Texture2D fbLoginButton;
+    public Texture2D pleaseWait;
+    public Texture2D mainBG;
+    public Texture2D popupBG;
+    private bool pleaseWaitBool;
+    private GUIStyle skipStyle;
+    private GUIStyle fbLoginStyle;
+    private GUIStyle popupStyle;
+    private string fName = string.Empty;
+    private string lName = string.Empty;
+    private string eMail = string.Empty;
+    private string phNumb = string.Empty;
+    private string fbID = string.Empty;
+    private string accessToken = string.Empty;
+    private string loginFeedback = "Enter Email ID";
+    private bool onRecievedData;
+    /// <summary>
+    /// Static page state, read every frame by Update. A LOGIN value starts authentication exactly
+    /// once and then falls back to NONE.
+    /// </summary>
+    public static NewLogin.Page currentPage;
+    private string teststring;
+    private bool showPopup;
+    private float popupTime;
+    public Font popupFont;
+	private string debugText = "No Change!";
+
+    private void Awake()
+    {
+        NewLogin.currentPage = NewLogin.Page.NONE;
+        this.skipStyle = new GUIStyle();
+        this.fbLoginStyle = new GUIStyle();
+        this.popupStyle = new GUIStyle();
+        this.skipStyle.normal.background = (Resources.Load("Login/Offline_off") as Texture2D);
+        this.skipStyle.active.background = (Resources.Load("Login/Offline_on") as Texture2D);
+        this.skipStyle.hover.background = (Resources.Load("Login/Offline_on") as Texture2D);
+        this.fbLoginStyle.normal.background = (Resources.Load("Login/fbk_login_off") as Texture2D);
+        this.fbLoginStyle.active.background = (Resources.Load("Login/fbk_login_on") as Texture2D);
+        this.fbLoginStyle.hover.background = (Resources.Load("Login/fbk_login_on") as Texture2D);
+        this.popupStyle.font = this.popupFont;
+        this.popupStyle.alignment = TextAnchor.MiddleLeft;
+        this.popupStyle.normal.textColor = Color.white;
+        // Subscribes to static events and never unsubscribes here. The events keep this instance's
+        // handlers after the object is destroyed.
+        FacebookManager.customRequestReceivedEvent += CustomRequestHandler;
+        FacebookManager.loginSucceededEvent += loginSuccess;
+        // A saved profile name puts the screen straight into the waiting state. That hides the
+        // social login button until LoginFailed clears the state.
+        if (PlayerPrefs.GetString("currentProfile") != string.Empty)
+        {
+            this.pleaseWaitBool = true;
+        }
+        if (Application.isEditor)
+        {
+            this.AuthenticateDummy();
+        }
+        if (PlayerProfile.playerProfile.isRegistered())
+        {
+        }
+    }
+
+    private void AuthenticateDummy()
+    {
+        PlayerProfile.playerProfile.AuthenticateThreadWFB("100000001", "100000001");
+    }
+
+    private void RegisterDummy()
+    {
+        PlayerProfile.playerProfile.player.fbID = "100000001";
+        PlayerProfile.playerProfile.player.authKey = "100000001";
+        PlayerProfile.playerProfile.RegisterThreadWFB();
+    }
+    
+    private void LoginFailed(string blah)
+    {
+        this.debugText = "Failed :(" + blah;
+        this.pleaseWaitBool = false;
+    }
+
+    public void iLogin()
+    {
+        this.debugText = "login success!";
+        Dictionary<string, string> dictionary = new Dictionary<string, string>();
+        FacebookAndroid.graphRequest("me", "GET", dictionary);
+        this.debugText = dictionary.ToString();
+    }
+
+    /// <summary>
+    /// Runs when the graph "me" request started by loginSuccess or iLogin completes. The result is
+    /// expected to be a Hashtable of profile fields.
+    /// </summary>
+    public void CustomRequestHandler(object result)
+    {
+        this.debugText = "login success Part2";
+        this.accessToken = FacebookAndroid.getAccessToken();
+        Hashtable text = (Hashtable)result;
+        seperateData(text);
+    }
+
+    public void loginSuccess()
+    {
+        this.debugText = "login success!";
+        Dictionary<string, string> dictionary = new Dictionary<string, string>();
+        FacebookAndroid.graphRequest("me", "GET", dictionary);
+    }
+
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+        // Authentication happens here, not in the event callback. seperateData only sets the page
+        // flag, and the next frame acts on it.
+        switch (currentPage)
+        {
+        case NewLogin.Page.NONE:
+            break;
+        case NewLogin.Page.LOGIN:
+            PlayerProfile.playerProfile.AuthenticateThreadWFB(this.fbID, this.accessToken);
+            currentPage = NewLogin.Page.NONE;
+            break;
+        case NewLogin.Page.REGISTRATION:            
+            break;
+        }
+    }
+
+    private void OnGUI()
+    {
+        // Copies the name and email once per instance, guarded by fbdataSet. The name needs at
+        // least two space-separated words, or array[1] throws.
+        if (GameManager.m_instance.isLoginFacebook && !this.fbdataSet)
+        {
+            string[] array = GameManager.m_instance.FBname.Split(new char[]
+			{
+				' '
+			}, StringSplitOptions.RemoveEmptyEntries);
+            string text = array[0];
+            string text2 = array[1];
+            Debug.Log(text + text2);
+            this.fName = text;
+            this.lName = text2;
+            this.eMail = GameManager.m_instance.FBEmailAddress;
+            this.fbdataSet = true;
+        }
+        // Rects are in a fixed 1024x768 layout. Scaling to the screen is left to GUIExt.
+        GUIExt.DrawTexture(new Rect(0f, 0f, 1024f, 768f), this.mainBG);
+        // The button is drawn only while not waiting. The popup check comes after the button call,
+        // so the button is still drawn while the popup shows.
+        if (!this.pleaseWaitBool && GUIExt.Button(new Rect(400f, 220f, 250f, 70f), string.Empty, this.fbLoginStyle) && !this.showPopup)
+        {
+            GameManager.m_SoundManager.PlaySFX();
+            if (PlayerProfile.playerProfile.IsNetAvailable())
+            {
+                if (NewLogin.loginID == string.Empty)
+                {
+                    FacebookAndroid.init(FbAppID);
+                    FacebookAndroid.loginWithRequestedPermissions(new string[]
+					{
+						"publish_stream",
+						"email"
+					});
+                    this.pleaseWaitBool = true;
+                    this.debugText = "login pressed";
+                }
+            }
+            else
+            {
+                this.showPopup = true;
+            }
+        }
+        // The offline choice is always available, even while waiting for login.
+        if (GUIExt.Button(new Rect(400f, 330f, 250f, 70f), string.Empty, this.skipStyle) && !this.showPopup)
+        {
+            GameManager.m_SoundManager.PlaySFX();
+            PlayerProfile.playerState = PlayerProfile.PlayerState.Offline;
+            Application.LoadLevel("MainMenu");
+        }
+        if (this.showPopup)
+        {
+            // The popup advances by frame time inside OnGUI. OnGUI can run several times per
+            // frame, so it may close sooner than 1.5 seconds.
+            this.popupTime += Time.deltaTime;
+            GUIExt.DrawTexture(new Rect(256f, 150f, 512f, 300f), this.popupBG);
+            GUIExt.Label(new Rect(356f, 192f, 400f, 100f), "No Internet Connecction", this.popupStyle);
+            if (this.popupTime > 1.5f)
+            {
+                this.showPopup = false;
+                this.popupTime = 0f;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Each of these keys must be present, or the indexer returns null and ToString throws.
+    /// </summary>
+    private void seperateData(Hashtable text)
+    {
+        this.debugText = "Data Assigned";
+        this.fName = text["first_name"].ToString();
+        this.lName = text["last_name"].ToString();
+        this.fbID = text["id"].ToString();
+        string text2 = text["name"].ToString();
+        NewLogin.loginID = text["email"].ToString();
+        // Turns the HTML-escaped at-sign in the returned email back into "@".
+        NewLogin.loginID = NewLogin.loginID.Replace("&#x0040;", "@");
+        // Falls back to splitting the full name when first_name is empty. This needs at least two
+        // words.
+        if (this.fName == string.Empty)
+        {
+            string[] array = text2.Split(new char[]
+			{
+				' '
+			}, StringSplitOptions.RemoveEmptyEntries);
+            string text3 = array[0];
+            string text4 = array[1];
+            Debug.Log(text3 + text4);
+            this.fName = text3;
+            this.lName = text4;
+        }
+        this.pleaseWaitBool = true;
+        this.onRecievedData = true;
+        NewLogin.currentPage = NewLogin.Page.LOGIN;
+    }
+}
