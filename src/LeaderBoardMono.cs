@@ -77,7 +77,7 @@ public class LeaderBoardMono : MonoBehaviour
 		
 		scrollview = Resources.Load("Leaderboard/scrolling_bg") as Texture;
 		PlayerProfile.playerProfile.CheckNet();
-		if((PlayerProfile.playerState == PlayerState.NET_AVILABLE))
+		if(!GameManager.m_instance.isOffline)
 		{
 			StartCoroutine(FetchLeaderBoard());
 			StartCoroutine(FetchWeeklyLeaderBoard());

@@ -3,6 +3,7 @@ using UnityEngine;
 public class Rush : PowerUp {
 	private PlayerMotor _player;
 	private int m_rush;
+	public Rush() { uses = 4; }
 	// Use this for initialization
 	
 	void Start(){

@@ -1,0 +1,11 @@
+public enum CAMState
+{
+	GAMESTART,
+	INGAME,
+	TURNING,
+	BUST,
+	COPBUST,
+	SLOWMOTION,
+	IDLE,
+	BTURN
+}

@@ -1,0 +1,5 @@
+public enum LookAtType
+{
+	ONCE,
+	ALWAYS
+}

@@ -1,0 +1,435 @@
+// Stand-in for the Unity engine (not Unity itself): Animation, AnimationState, AnimationClip, WrapMode; clips are timed, nothing moves.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum WrapMode
+	{
+		Once = 1,
+		Clamp = 1,
+		Loop = 2,
+		PingPong = 4,
+		Default = 0,
+		ClampForever = 8
+	}
+
+	public enum PlayMode
+	{
+		StopSameLayer = 0,
+		StopAll = 4
+	}
+
+	public enum AnimationBlendMode
+	{
+		Blend = 0,
+		Additive = 1
+	}
+
+	/// A named length of animation. The host gives clips their length (the engine would read it
+	/// from the asset).
+	public class AnimationClip : Object
+	{
+		public float length;
+		public float frameRate = 30f;
+		public WrapMode wrapMode;
+		public bool legacy = true;
+
+		public AnimationClip()
+		{
+		}
+
+		public AnimationClip(string name, float length)
+		{
+			this.name = name;
+			this.length = length;
+		}
+
+		/// Would pose the object as the clip has it at the time; nothing is posed here.
+		public void SampleAnimation(GameObject go, float time)
+		{
+		}
+	}
+
+	/// The play state of one clip on one Animation. Time runs from Play at speed; a state that
+	/// neither loops nor clamps forever stops once it has run its length.
+	public class AnimationState
+	{
+		internal Animation m_owner;
+		internal AnimationClip m_clip;
+		internal string m_name;
+		internal bool m_enabled;
+		internal float m_time;
+		internal double m_timeAt;
+		internal float m_speed = 1f;
+		internal WrapMode m_wrapMode;
+
+		public float weight;
+		public int layer;
+		public AnimationBlendMode blendMode;
+
+		internal AnimationState(Animation owner, AnimationClip clip, string name)
+		{
+			m_owner = owner;
+			m_clip = clip;
+			m_name = name;
+		}
+
+		internal AnimationState CopyFor(Animation owner)
+		{
+			AnimationState s = (AnimationState)MemberwiseClone();
+			s.m_owner = owner;
+			return s;
+		}
+
+		static double Now
+		{
+			get { return Time.time; }
+		}
+
+		public string name
+		{
+			get { return m_name; }
+			set { m_name = value; }
+		}
+
+		public AnimationClip clip
+		{
+			get { return m_clip; }
+		}
+
+		public float length
+		{
+			get { return m_clip == null ? 0f : m_clip.length; }
+		}
+
+		/// The wrap mode in force: its own, else the Animation's, else the clip's.
+		internal WrapMode Effective
+		{
+			get
+			{
+				if (m_wrapMode != WrapMode.Default) return m_wrapMode;
+				if (m_owner != null && m_owner.m_wrapMode != WrapMode.Default) return m_owner.m_wrapMode;
+				if (m_clip != null && m_clip.wrapMode != WrapMode.Default) return m_clip.wrapMode;
+				return WrapMode.Once;
+			}
+		}
+
+		public WrapMode wrapMode
+		{
+			get { return m_wrapMode; }
+			set { m_wrapMode = value; }
+		}
+
+		/// Seconds into the clip (beyond its length while clamped or looping past it).
+		public float time
+		{
+			get
+			{
+				Advance();
+				return m_time;
+			}
+			set
+			{
+				m_time = value;
+				m_timeAt = Now;
+			}
+		}
+
+		public float normalizedTime
+		{
+			get { return length > 0f ? time / length : 0f; }
+			set { time = value * length; }
+		}
+
+		public float speed
+		{
+			get { return m_speed; }
+			set
+			{
+				Advance();
+				m_speed = value;
+			}
+		}
+
+		public float normalizedSpeed
+		{
+			get { return length > 0f ? m_speed / length : 0f; }
+			set { speed = value * length; }
+		}
+
+		/// True while the state plays.
+		public bool enabled
+		{
+			get
+			{
+				Advance();
+				return m_enabled;
+			}
+			set
+			{
+				Advance();
+				m_enabled = value;
+				m_timeAt = Now;
+			}
+		}
+
+		internal void Start()
+		{
+			m_enabled = true;
+			m_time = m_speed < 0f ? length : 0f;
+			m_timeAt = Now;
+			weight = 1f;
+		}
+
+		internal void Halt()
+		{
+			Advance();
+			m_enabled = false;
+			m_time = 0f;
+			weight = 0f;
+		}
+
+		/// Brings time up to now and ends a finished Once/Clamp state.
+		internal void Advance()
+		{
+			double now = Now;
+			if (m_enabled)
+			{
+				m_time += (float)((now - m_timeAt) * m_speed);
+				WrapMode w = Effective;
+				if (w != WrapMode.Loop && w != WrapMode.PingPong && w != WrapMode.ClampForever)
+				{
+					if ((m_speed >= 0f && m_time >= length) || (m_speed < 0f && m_time <= 0f))
+					{
+						m_enabled = false;
+						m_time = 0f;
+						weight = 0f;
+					}
+				}
+			}
+			m_timeAt = now;
+		}
+	}
+
+	/// Plays clips by name. Enumerating it gives its states.
+	public class Animation : Behaviour, IEnumerable
+	{
+		internal AnimationClip m_clip;
+		internal WrapMode m_wrapMode;
+		internal List<AnimationState> m_states = new List<AnimationState>();
+
+		public bool playAutomatically = true;
+		public bool animatePhysics;
+
+		/// The default clip, played by Play().
+		public AnimationClip clip
+		{
+			get { return m_clip; }
+			set
+			{
+				m_clip = value;
+				if (value != null && Find(value.name) == null)
+					AddClip(value, value.name);
+			}
+		}
+
+		public WrapMode wrapMode
+		{
+			get { return m_wrapMode; }
+			set { m_wrapMode = value; }
+		}
+
+		/// The states; a copy made by Instantiate gets its own.
+		List<AnimationState> States
+		{
+			get
+			{
+				for (int i = 0; i < m_states.Count; i++)
+					if (!ReferenceEquals(m_states[i].m_owner, this))
+						m_states[i] = m_states[i].CopyFor(this);
+				return m_states;
+			}
+		}
+
+		AnimationState Find(string name)
+		{
+			foreach (AnimationState s in States)
+				if (s.m_name == name)
+					return s;
+			return null;
+		}
+
+		public AnimationState this[string name]
+		{
+			get { return Find(name); }
+		}
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			if (clip == null)
+				return;
+			List<AnimationState> states = States;
+			for (int i = 0; i < states.Count; i++)
+			{
+				if (states[i].m_name == newName)
+				{
+					states[i] = new AnimationState(this, clip, newName);
+					return;
+				}
+			}
+			states.Add(new AnimationState(this, clip, newName));
+			if (m_clip == null)
+				m_clip = clip;
+		}
+
+		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame)
+		{
+			AddClip(clip, newName);
+		}
+
+		public void RemoveClip(string clipName)
+		{
+			States.RemoveAll(s => s.m_name == clipName);
+		}
+
+		public void RemoveClip(AnimationClip clip)
+		{
+			States.RemoveAll(s => ReferenceEquals(s.m_clip, clip));
+		}
+
+		public int GetClipCount()
+		{
+			return States.Count;
+		}
+
+		public AnimationClip GetClip(string name)
+		{
+			AnimationState s = Find(name);
+			return s == null ? null : s.m_clip;
+		}
+
+		/// Plays the default clip; false when there is none.
+		public bool Play()
+		{
+			return m_clip != null && Play(m_clip.name);
+		}
+
+		public bool Play(PlayMode mode)
+		{
+			return Play();
+		}
+
+		/// Plays the named clip from its start and stops the others; false when it is unknown.
+		public bool Play(string animation)
+		{
+			if (!Alive(this) || !gameObject.activeInHierarchy)
+				return false;
+			AnimationState target = Find(animation);
+			if (target == null)
+			{
+				Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!\nPlease attach an animation clip with the name '" + animation + "' or call this function only for existing animations.");
+				return false;
+			}
+			foreach (AnimationState s in States)
+				if (!ReferenceEquals(s, target))
+					s.Halt();
+			target.Start();
+			return true;
+		}
+
+		public bool Play(string animation, PlayMode mode)
+		{
+			return Play(animation);
+		}
+
+		/// Fades are instant here: the named clip plays from its start (or goes on if it already plays).
+		public void CrossFade(string animation)
+		{
+			AnimationState target = Find(animation);
+			if (target != null && target.enabled)
+			{
+				foreach (AnimationState s in States)
+					if (!ReferenceEquals(s, target))
+						s.Halt();
+				return;
+			}
+			Play(animation);
+		}
+
+		public void CrossFade(string animation, float fadeLength)
+		{
+			CrossFade(animation);
+		}
+
+		public void CrossFade(string animation, float fadeLength, PlayMode mode)
+		{
+			CrossFade(animation);
+		}
+
+		public void Blend(string animation)
+		{
+			Blend(animation, 1f, 0.3f);
+		}
+
+		public void Blend(string animation, float targetWeight, float fadeLength)
+		{
+			AnimationState s = Find(animation);
+			if (s != null && !s.enabled)
+				s.Start();
+		}
+
+		public void Stop()
+		{
+			foreach (AnimationState s in States)
+				s.Halt();
+		}
+
+		public void Stop(string name)
+		{
+			AnimationState s = Find(name);
+			if (s != null)
+				s.Halt();
+		}
+
+		public void Rewind()
+		{
+			foreach (AnimationState s in States)
+				s.time = 0f;
+		}
+
+		public void Rewind(string name)
+		{
+			AnimationState s = Find(name);
+			if (s != null)
+				s.time = 0f;
+		}
+
+		public void Sample()
+		{
+		}
+
+		public bool IsPlaying(string name)
+		{
+			AnimationState s = Find(name);
+			return s != null && s.enabled;
+		}
+
+		public bool isPlaying
+		{
+			get
+			{
+				foreach (AnimationState s in States)
+					if (s.enabled)
+						return true;
+				return false;
+			}
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return new List<AnimationState>(States).GetEnumerator();
+		}
+	}
+}

@@ -1,0 +1,86 @@
+// Stand-in for the Unity engine (not Unity itself): Application (level loading, links, reachability, quitting).
+using System;
+
+namespace UnityEngine
+{
+	public static class Application
+	{
+		public static bool isEditor
+		{
+			get { return false; }
+		}
+
+		public static bool isPlaying
+		{
+			get { return true; }
+		}
+
+		public static RuntimePlatform platform
+		{
+			get { return RuntimePlatform.Android; }
+		}
+
+		public static NetworkReachability internetReachability
+		{
+			get
+			{
+				string v = UnityHost.Engine.Setting("Reachable");
+				if (string.Equals(v, "true", StringComparison.OrdinalIgnoreCase) || v == "1" || string.Equals(v, "wifi", StringComparison.OrdinalIgnoreCase))
+					return NetworkReachability.ReachableViaLocalAreaNetwork;
+				if (string.Equals(v, "carrier", StringComparison.OrdinalIgnoreCase))
+					return NetworkReachability.ReachableViaCarrierDataNetwork;
+				return NetworkReachability.NotReachable;
+			}
+		}
+
+		public static int loadedLevel
+		{
+			get { return Runtime.s_loadedLevel; }
+		}
+
+		public static string loadedLevelName
+		{
+			get { return Runtime.s_loadedLevelName; }
+		}
+
+		public static int levelCount
+		{
+			get { return Runtime.s_scenes.Count; }
+		}
+
+		public static bool isLoadingLevel
+		{
+			get { return Runtime.s_pendingLoad != null; }
+		}
+
+		public static void LoadLevel(string name)
+		{
+			Runtime.RequestLoad(name);
+		}
+
+		public static void LoadLevel(int index)
+		{
+			Runtime.RequestLoad(Runtime.SceneName(index));
+		}
+
+		public static AsyncOperation LoadLevelAsync(string name)
+		{
+			return Runtime.RequestLoad(name);
+		}
+
+		public static AsyncOperation LoadLevelAsync(int index)
+		{
+			return Runtime.RequestLoad(Runtime.SceneName(index));
+		}
+
+		public static void OpenURL(string url)
+		{
+			Console.WriteLine("OpenURL: " + url);
+		}
+
+		public static void Quit()
+		{
+			Runtime.Quit();
+		}
+	}
+}

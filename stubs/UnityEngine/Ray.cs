@@ -1,0 +1,52 @@
+// Stand-in for the Unity engine (not Unity itself): Ray and RaycastHit.
+namespace UnityEngine
+{
+	public struct Ray
+	{
+		Vector3 m_origin;
+		Vector3 m_direction;
+
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			m_origin = origin;
+			m_direction = direction.normalized;
+		}
+
+		public Vector3 origin
+		{
+			get { return m_origin; }
+			set { m_origin = value; }
+		}
+
+		public Vector3 direction
+		{
+			get { return m_direction; }
+			set { m_direction = value.normalized; }
+		}
+
+		public Vector3 GetPoint(float distance)
+		{
+			return m_origin + m_direction * distance;
+		}
+
+		public override string ToString()
+		{
+			return "Origin: " + m_origin + ", Dir: " + m_direction;
+		}
+	}
+
+	public struct RaycastHit
+	{
+		internal Vector3 m_point;
+		internal Vector3 m_normal;
+		internal float m_distance;
+		internal Collider m_collider;
+
+		public Vector3 point { get { return m_point; } set { m_point = value; } }
+		public Vector3 normal { get { return m_normal; } set { m_normal = value; } }
+		public float distance { get { return m_distance; } set { m_distance = value; } }
+		public Collider collider { get { return m_collider; } }
+		public Transform transform { get { return m_collider == null ? null : m_collider.transform; } }
+		public Rigidbody rigidbody { get { return m_collider == null ? null : m_collider.attachedRigidbody; } }
+	}
+}
