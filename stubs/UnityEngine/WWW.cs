@@ -26,6 +26,7 @@ namespace UnityEngine
 		string m_error;
 		Dictionary<string, string> m_headers = new Dictionary<string, string>();
 		Texture2D m_texture;
+		Task m_task;
 
 		public WWW(string url)
 		{
@@ -38,7 +39,7 @@ namespace UnityEngine
 				return;
 			}
 			CancellationToken token = m_cancel.Token;
-			Task.Run(() => Fetch(target, token));
+			m_task = Task.Run(() => Fetch(target, token));
 		}
 
 		/// The address a request for the URL is sent to, or null when there is no server.
@@ -101,9 +102,16 @@ namespace UnityEngine
 			get { return m_url; }
 		}
 
+		/// Frames run faster than real time: asking while the answer is on its way waits for it up
+		/// to one frame's real time, so a request takes real time as the frames go by.
 		public bool isDone
 		{
-			get { return m_done; }
+			get
+			{
+				if (!m_done && m_task != null)
+					m_task.Wait((int)(Runtime.s_frameTime * 1000f));
+				return m_done;
+			}
 		}
 
 		public float progress
