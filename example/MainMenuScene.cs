@@ -74,6 +74,7 @@ public static class MainMenuScene
 		Transform leaderBoard = Group("LeaderBoardObjects", "LeaderBoardGroup");
 		Buttons(leaderBoard, "LB_Back", -420, 320);
 		OnlineParts.AddLeaderBoard(leaderBoard);
+		OnlineParts.AddCrossPromotion();
 		
 		handler.creditsPrefab = Engine.Prefab("Credits");
 		using(Engine.PrefabScope())

@@ -121,6 +121,7 @@ public class LeaderBoardMono : MonoBehaviour
 				// loop to index by the same i.
 				LeaderBoardManager.GetInstance().Global.Names.Add(_node.Attributes.GetNamedItem("name").Value.ToString());
 				LeaderBoardManager.GetInstance().Global.Scores.Add(_node.Attributes.GetNamedItem("score").Value.ToString());
+				LeaderBoardManager.GetInstance().Global.StoreNumbers.Add(_node.Attributes.GetNamedItem("storenumber").Value.ToString());
 			}
 			// The rank text is normalised to "-" when the service returns "-1", empty or a single
 			// space.
