@@ -60,6 +60,7 @@ public static class MainMenuScene
 		Buttons(achievements, "AC_Back", -420, 320);
 		GameObject list = Scenes.Box("AchievementList", achievements, new Vector3(0, 0, Z), new Vector3(700, 500, 1), 24);
 		AchievementsScroll scroll = list.AddComponent<AchievementsScroll>();
+		list.SetActiveRecursively(false);
 		scroll.lockedMaterial = new Material("Locked");
 		scroll.unlockedMaterial = new Material("Unlocked");
 		scroll.achivementPref = Engine.Prefab("AchievementRow");
@@ -134,8 +135,8 @@ public static class MainMenuScene
 	
 	static void BuildUpgrades()
 	{
-		Transform group = Group("UpgradeObjects", "UpgradeGroup");
-		UpgradeHandler up = group.parent.gameObject.AddComponent<UpgradeHandler>();
+		Transform group = Group("UpgradeRoot", "UpgradeGroup");
+		UpgradeHandler up = Scenes.Obj("UpgradeObjects", group, typeof(UpgradeHandler)).GetComponent<UpgradeHandler>();
 		up.shieldValues = new int[] { 500, 1000, 2000, 4000, 8000 };
 		up.healthValues = new int[] { 500, 1000, 2000, 4000, 8000 };
 		up.nitroValues = new int[] { 500, 1000, 2000, 4000, 8000 };

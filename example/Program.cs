@@ -61,12 +61,13 @@ public static class Program
 			Press(words[1]);
 			break;
 		case "swipe":
-			float dx = words.Length > 1 && words[1] == "left" ? -150 : 150;
+			string way = words.Length > 1 ? words[1] : "right";
+			float dx = way == "left" ? -150 : way == "up" || way == "down" ? 0 : 150, dy = way == "up" ? 150 : way == "down" ? -150 : 0;
 			InputFeed.MouseDown(w / 2, h / 2);
 			Engine.Frame();
-			InputFeed.MouseMove(w / 2 + dx, h / 2);
+			InputFeed.MouseMove(w / 2 + dx, h / 2 + dy);
 			Engine.Frame();
-			InputFeed.MouseUp(w / 2 + dx, h / 2);
+			InputFeed.MouseUp(w / 2 + dx, h / 2 + dy);
 			Engine.Frame();
 			break;
 		case "key":

@@ -19,11 +19,12 @@ public class InputData : ScriptableObject
 	}
 	
 	/// <summary>
-	/// World-space move along axis from startPos to endPos, at world depth z.
+	/// World-space move along axis from endPos back to startPos, at world depth z: the scroll lists
+	/// ease by minus this, so their swing goes on the way the drag went.
 	/// </summary>
 	public float GetDistanceCoveredWorld(float z, int axis)
 	{
-		return (ToWorld(endPos, z) - ToWorld(startPos, z))[axis];
+		return (ToWorld(startPos, z) - ToWorld(endPos, z))[axis];
 	}
 	
 	Vector3 ToWorld(Vector3 screenPoint, float z)
