@@ -71,6 +71,7 @@ public class OnlineTests : IDisposable
 		Assert.Equal(server.Store.FindByFbId("100001").Uid, player.uid);
 		Assert.Equal("Ann Lee", player.name);
 		Assert.Equal(player.uid, PlayerPrefs.GetString("uid"));
+		Play.NoExceptions();
 	}
 	
 	[Fact]
@@ -101,7 +102,7 @@ public class OnlineTests : IDisposable
 		Assert.Equal("2", Text("LB_PlayerRank"));
 		Assert.True(Play.Shows("Label [277,258,768,32] Ann Lee"));
 		Assert.True(Play.Shows("TextArea [110,58,300,50] 2"));
-		Assert.DoesNotContain(Engine.Exceptions, e => e.StartsWith("ArgumentOutOfRange"));
+		Play.NoExceptions();
 	}
 	
 	[Fact]
@@ -122,7 +123,7 @@ public class OnlineTests : IDisposable
 		Play.Do("click 275 573", "wait 0.1");
 		Assert.True(Play.Shows("Label [277,216,768,32] Bob X"));
 		Assert.True(Play.Shows("Label [277,258,768,32] Cy X"));
-		Assert.DoesNotContain(Engine.Exceptions, e => e.StartsWith("ArgumentOutOfRange"));
+		Play.NoExceptions();
 	}
 	
 	[Fact]
@@ -185,5 +186,6 @@ public class OnlineTests : IDisposable
 		Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.movieapp", printed.ToString());
 		Play.Do("click 890 150");
 		Assert.False(Play.Shows("(Try_now)"));
+		Play.NoExceptions();
 	}
 }
