@@ -30,7 +30,7 @@ public static class LoginScene
 	{
 		GameObject gm = Scenes.Obj("GameManager", null, typeof(AudioSource), typeof(GameManager), typeof(SoundManager),
 			typeof(MissionManager), typeof(AchievementManager), typeof(PlayerProfile));
-		Scenes.Obj("ButtonSFX", gm.transform, typeof(AudioSource));
+		Scenes.Obj("ButtonSFX", gm.transform, typeof(AudioSource)).audio.clip = Resources.Load("sfx/Button_Click") as AudioClip;
 		MissionManager missions = gm.GetComponent<MissionManager>();
 		missions.mission = new Missions[MissionNames.Length];
 		for(int i = 0; i < MissionNames.Length; i++)
