@@ -62,7 +62,7 @@ public class AnimationComponent : MonoBehaviour
 		}
 		
 		if(!playAutomatically)
-			bPause = false;
+			bPause = true;
 		
 		InvokeRepeating("AnimationUpdate", animationDelay, animationDelay);
 	}
