@@ -144,7 +144,8 @@ namespace UnityEngine
 	/// Keeps its points, widths and colours.
 	public class LineRenderer : Renderer
 	{
-		internal List<Vector3> m_positions = new List<Vector3>();
+		// A new line has two points, as in the engine, so SetPosition(0/1) works without SetVertexCount.
+		internal List<Vector3> m_positions = new List<Vector3> { Vector3.zero, new Vector3(0f, 0f, 1f) };
 		public bool useWorldSpace = true;
 		internal float m_startWidth = 1f;
 		internal float m_endWidth = 1f;
