@@ -216,6 +216,16 @@ public class PanelHelperTests
 		Assert.True(panel != null && !reviveObj.activeSelf);
 		Assert.True(Engine.RunUntil(() => panel == null, 1f));
 		Assert.True(reviveObj.activeSelf);
+		// The fade draws over the screen until a second after the comic is done.
+		Texture2D black = new Texture2D(1, 1);
+		black.name = "Fader";
+		ComicPanelFade fade = Obj("Fade").AddComponent<ComicPanelFade>();
+		fade.fadeOutTexture = black;
+		Engine.Frame();
+		Assert.Contains(Engine.ScreenText(), l => l.Contains("Fader"));
+		fade.ComicDone();
+		Engine.Run(1.2f);
+		Assert.DoesNotContain(Engine.ScreenText(), l => l.Contains("Fader"));
 		Assert.Empty(Engine.Exceptions);
 	}
 }
