@@ -43,6 +43,7 @@ public static class GameScene
 		heli.transform.position = new Vector3(0, 20, 0);
 		GameObject laser = Scenes.Obj("Laser", heli.transform, typeof(Animation), typeof(LineRenderer));
 		Clips(laser.animation, "Sniper");
+		TrafficParts.Join(pm, laser);
 		Scenes.Obj("EvtManager", null, typeof(EvtManager));
 		SoundHandler sh = Scenes.Obj("SoundHandler", null, typeof(SoundHandler)).GetComponent<SoundHandler>();
 		sh.audio1 = Source("Sfx1", sh.transform);

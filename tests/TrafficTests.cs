@@ -1,0 +1,232 @@
+using System.Linq;
+using UnityEngine;
+using UnityHost;
+using Xunit;
+
+/// <summary>
+/// Traffic, coins, power-ups, crashes and the helicopter in the example's game scene, started from
+/// the login screen as a player starts it; a pickup or obstacle is placed ahead of the car.
+/// </summary>
+public class TrafficTests
+{
+	/// <summary>
+	/// Login, play offline, Play, the comic skipped by a touch, tutorials already seen; prefs as given.
+	/// </summary>
+	static PlayerMotor Run(params string[] prefs)
+	{
+		Play.ToMainMenu();
+		PlayerPrefs.SetInt("Tutorial_One", 1);
+		PlayerPrefs.SetInt("Tutorial_Two", 1);
+		for(int i = 0; i + 1 < prefs.Length; i += 2)
+			PlayerPrefs.SetInt(prefs[i], int.Parse(prefs[i + 1]));
+		Play.Do("press PlayGame", "wait 0.2", "touch", "wait 0.5");
+		PlayerMotor pm = GameController.m_playerRef;
+		Assert.Equal(GameState.PLAY, pm.gameSate);
+		return pm;
+	}
+	
+	/// <summary>
+	/// A scene copy of a prefab ahead of the player along its heading, right of it by right.
+	/// </summary>
+	static GameObject Ahead(GameObject prefab, float ahead, float right = 0)
+	{
+		Transform t = GameController.m_playerRef.transform;
+		return (GameObject)Object.Instantiate(prefab, t.position + t.forward * ahead + t.right * right, t.rotation);
+	}
+	
+	/// <summary>
+	/// Drives on for a while, swiping whenever the turn arrow shows.
+	/// </summary>
+	static void Drive(float seconds)
+	{
+		for(float t = 0; t < seconds; t += 0.25f)
+		{
+			if(GameController.m_playerRef.swipe_arrow.enabled)
+				Play.Do("swipe");
+			Engine.Run(0.25f);
+		}
+	}
+	
+	static bool Active(string prefab)
+	{
+		return Engine.Objects().Any(g => g.activeSelf && g.name == prefab + "(Clone)");
+	}
+	
+	static TrafficManager Traffic
+	{
+		get { return GameController.m_TrafficManager; }
+	}
+	
+	static void Bust(PlayerMotor pm)
+	{
+		Ahead(Traffic.m_PatternDifficultArray[0], 6, 3.5f).transform.Find("bustTrigger").position = pm.transform.position + pm.transform.forward * 6;
+		Assert.True(Engine.RunUntil(() => pm.gameSate == GameState.REVIVE, 1));
+	}
+	
+	[Fact]
+	public void TrafficSpawnsFromPoolsAndAKnockdownGoesSlowMotion()
+	{
+		PlayerMotor pm = Run("HealthUpgrade", "5");
+		Assert.True(Engine.RunUntil(() => Active("AICar_Easy") || Active("AICar_Van"), 12));
+		Assert.True(Active("Coins_Line") || Active("Coins_Wave"));
+		Assert.False(Traffic.noEasyCar || Traffic.noDollar);
+		Assert.True(Traffic.noTakeDown && Traffic.noPowerUp && Traffic.noPatternEasy);
+		Ahead(Traffic.m_takedownArray[0], 8);
+		Assert.True(Engine.RunUntil(() => Time.timeScale < 1, 1));
+		Assert.Equal(CAMState.SLOWMOTION, pm.cam_state);
+		Assert.Equal(1, pm.m_KnockDown);
+		Assert.Equal(1, AchievementSaveManager.GetSorryMyBad());
+		Assert.True(Engine.RunUntil(() => Time.timeScale == 1, 4));
+		Assert.Equal(CAMState.INGAME, pm.cam_state);
+		Assert.Equal(5, pm.m_HealthUpgrade);
+		Play.NoExceptions();
+	}
+	
+	[Fact]
+	public void CoinsAreCollectedAndCountedAndMagnetPullsThem()
+	{
+		PlayerMotor pm = Run();
+		pm.coins_collected = 48;
+		Ahead(Traffic.m_dollarPrefArray[0], 10);
+		Play.Do("wait 0.3");
+		Assert.True(pm.coins_collected >= 49);
+		Assert.True(Active("DollarHUD"));
+		Play.Do("wait 1");
+		Assert.Equal(54, pm.coins_collected);
+		Assert.True(Play.Shows("54"));
+		Assert.Equal(1, GameManager.m_missionManager.GetCollect50coins());
+		Assert.Equal(1, AchievementSaveManager.GetHoarder());
+		// A coin 10 units aside is out of reach, until a magnet pulls it in.
+		GameObject coin = Ahead(Traffic.m_dollarPrefArray[0], 30, 10);
+		Play.Do("wait 1.5");
+		Assert.Equal(54, pm.coins_collected);
+		Ahead(Traffic.m_powerupArray[1], 5);
+		Play.Do("wait 0.5");
+		Assert.True(pm.isMagnet);
+		coin.transform.position = pm.transform.position + pm.transform.forward * 15 + pm.transform.right * 10;
+		Play.Do("wait 1");
+		Assert.True(pm.coins_collected > 54);
+		Play.NoExceptions();
+	}
+	
+	[Fact]
+	public void AShieldLastsTenSecondsAndEndsInItsLastSecond()
+	{
+		PlayerMotor pm = Run("HealthUpgrade", "5");
+		Ahead(Traffic.m_powerupArray[0], 6);
+		Play.Do("wait 0.5");
+		Assert.NotNull(pm.GetComponent<Shield>());
+		Assert.Equal(LayerMask.NameToLayer("Shield"), pm.gameObject.layer);
+		Assert.True(pm.shieldObj.activeSelf);
+		Assert.Equal(10f, pm.GetComponent<Shield>().passiveLifetime);
+		Play.Do("wait 8");
+		Assert.True(pm.shieldObj.activeSelf);
+		Play.Do("wait 1");
+		Assert.False(pm.shieldObj.activeSelf);
+		Assert.Equal(10, pm.gameObject.layer);
+		Assert.NotNull(pm.GetComponent<Shield>());
+		Play.Do("wait 1");
+		Assert.Null(pm.GetComponent<Shield>());
+		Play.NoExceptions();
+	}
+	
+	[Fact]
+	public void PowerUpsLastTwoSecondsMorePerUpgradeAndASecondPickupRestarts()
+	{
+		PlayerMotor pm = Run("HealthUpgrade", "5", "NitroUpgrade", "2", "MagnetUpgrade", "3");
+		Ahead(Traffic.m_powerupArray[2], 6);
+		Play.Do("wait 0.5");
+		Assert.Equal(14f, pm.GetComponent<SpeedUp>().passiveLifetime);
+		Assert.Equal(60, pm.CARMAXSPED);
+		Ahead(Traffic.m_powerupArray[1], 6);
+		Play.Do("wait 0.5");
+		Assert.Equal(16f, pm.GetComponent<Magnet>().passiveLifetime);
+		Drive(10);
+		Ahead(Traffic.m_powerupArray[1], 6);
+		Drive(7);
+		Assert.Equal(GameState.PLAY, pm.gameSate);
+		Assert.True(pm.isMagnet);
+		Assert.Equal(40, pm.CARMAXSPED);
+		Play.NoExceptions();
+	}
+	
+	[Fact]
+	public void ASpikeSpendsALifeThenBustsAndGivingUpSavesTheRun()
+	{
+		PlayerMotor pm = Run("HealthUpgrade", "1", "overallCoins", "100");
+		Ahead(Traffic.m_PatternMediumArray[0], 6, 4.75f);
+		Play.Do("wait 0.5");
+		Assert.Equal(0, pm.m_HealthUpgrade);
+		Assert.Equal(GameState.PLAY, pm.gameSate);
+		pm.coins_collected = 20;
+		Ahead(Traffic.m_PatternMediumArray[0], 8, 4.75f);
+		Play.Do("wait 0.5");
+		Assert.Equal(GameState.REVIVE, pm.gameSate);
+		Assert.Equal(1, AchievementSaveManager.GetTrouble());
+		Assert.False(pm.RevivePrefab.activeInHierarchy);
+		Play.Do("wait 2");
+		Assert.True(pm.RevivePrefab.activeInHierarchy);
+		Play.Do("press GiveUp");
+		Assert.Equal(GameState.GAMEOVER, pm.gameSate);
+		Assert.Equal(120, PlayerPrefs.GetInt("overallCoins"));
+		Assert.Equal(20, PlayerPrefs.GetInt("coins"));
+		Assert.Equal(1, PlayerPrefs.GetInt("gameplayednumber"));
+		Assert.True(Engine.RunUntil(() => GameObject.Find("MainMenu") != null, 8));
+		Play.Do("press MainMenu", "wait 1");
+		Assert.Equal("MainMenu", Engine.LoadedScene);
+		Assert.True(GameManager.m_instance.isGameStarted);
+		Play.NoExceptions();
+	}
+	
+	[Fact]
+	public void ReviveTakesRunCoinsFirstThenTheTotalAndShieldsTheCar()
+	{
+		PlayerMotor pm = Run("overallCoins", "1000");
+		pm.coins_collected = 200;
+		Bust(pm);
+		Play.Do("wait 2.5", "press Revive", "wait 0.2");
+		Assert.Equal(GameState.PLAY, pm.gameSate);
+		Assert.Equal(0, pm.coins_collected);
+		Assert.Equal(700, pm.m_overallCoins);
+		Assert.Equal(700, PlayerPrefs.GetInt("overallCoins"));
+		Assert.NotNull(pm.GetComponent<Shield>());
+		pm.coins_collected = 600;
+		Bust(pm);
+		Play.Do("wait 2.5", "press Revive", "wait 0.2");
+		Assert.Equal(100, pm.coins_collected);
+		Assert.Equal(700, pm.m_overallCoins);
+		Play.NoExceptions();
+	}
+	
+	[Fact]
+	public void TheHelicopterSniperBustsAfterTwoSecondsInTheBeam()
+	{
+		PlayerMotor pm = Run();
+		GameController.m_instance.m_evtManager.StartEvent(Evt.HELICOPTER);
+		GameObject beam = Engine.FindAny("LaserTrigger");
+		Assert.True(beam.activeInHierarchy);
+		Assert.True(Engine.RunUntil(() => GameObject.Find("Sfx1").audio.isPlaying, 3));
+		Assert.Equal("SniperLockDown", GameObject.Find("Sfx1").audio.clip.name);
+		Assert.True(Engine.RunUntil(() => pm.gameSate == GameState.REVIVE, 3));
+		Assert.Equal(CAMState.BUST, pm.cam_state);
+		Play.NoExceptions();
+	}
+	
+	[Fact]
+	public void LeavingTheBeamResetsTheSniper()
+	{
+		PlayerMotor pm = Run();
+		EvtManager evt = GameController.m_instance.m_evtManager;
+		evt.StartEvent(Evt.HELICOPTER);
+		Assert.True(Engine.RunUntil(() => Engine.FindAny("Laser").animation.isPlaying, 3));
+		Play.Do("wait 1.5");
+		evt.StartEvent(Evt.NOEVENT);
+		Play.Do("wait 0.5");
+		Assert.False(Engine.FindAny("LaserTrigger").activeInHierarchy);
+		evt.StartEvent(Evt.HELICOPTER);
+		Play.Do("wait 1.5");
+		Assert.Equal(GameState.PLAY, pm.gameSate);
+		Assert.True(Engine.RunUntil(() => pm.gameSate == GameState.REVIVE, 2));
+		Play.NoExceptions();
+	}
+}
