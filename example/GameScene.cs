@@ -21,7 +21,7 @@ public static class GameScene
 	/// Road length from a corner to the next; the first road (and the one across the top, to close
 	/// the loop) is long enough for the intro comic and the first tutorial.
 	/// </summary>
-	public const float Step = 160, LongStep = 600;
+	public const float Step = 160, LongStep = 800;
 	/// <summary>
 	/// The turning trigger spans 60 to 20 units before the corner; the wall starts 12 beyond it.
 	/// </summary>

@@ -84,6 +84,9 @@ namespace UnityEngine
 					GUIText gt = c as GUIText;
 					if (gt != null && gt.enabled && !string.IsNullOrEmpty(gt.text))
 						lines.Add(gt.text);
+					GUITexture gx = c as GUITexture;
+					if (gx != null && gx.enabled && gx.texture != null)
+						lines.Add("[" + gx.texture.name + "]");
 				}
 			}
 			lines.AddRange(GUI.LastDrawn);
