@@ -257,7 +257,7 @@ public class MenuTests
 	{
 		Play.ToMainMenu();
 		Assert.Equal(1, AdMobAndroid.InterstitialRequestCount);
-		Play.Do("press PlayGame", "wait 0.1");
+		Play.Do("press PlayGame");
 		Assert.Equal(1, AdMobAndroid.BannerRequestCount);
 		Assert.Equal("Loading", Engine.LoadedScene);
 	}
