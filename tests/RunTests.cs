@@ -33,13 +33,13 @@ public class RunTests
 	/// <summary>
 	/// Drives on to the next turning trigger; swipes there when asked.
 	/// </summary>
-	static void ToTurn(bool swipe = true)
+	static void ToTurn(bool swipe = true, System.Action eachFrame = null)
 	{
-		Assert.True(Engine.RunUntil(() => Car.swipe_arrow.enabled, 20));
+		Assert.True(Engine.RunUntil(() => { eachFrame?.Invoke(); return Car.swipe_arrow.enabled; }, 20));
 		if(swipe)
 		{
 			Play.Do("swipe");
-			Assert.True(Engine.RunUntil(() => !Car.is_animation, 5));
+			Assert.True(Engine.RunUntil(() => { eachFrame?.Invoke(); return !Car.is_animation; }, 5));
 		}
 	}
 	
@@ -179,16 +179,17 @@ public class RunTests
 	{
 		ToRun();
 		GameController.m_TrafficManager.enabled = false;
+		bool tanShown = false;
 		for(int i = 0; i < 24; i++)
 		{
-			ToTurn();
+			ToTurn(true, () => tanShown |= Play.Shows(Achievement.DescriptionName[(int)AchievementName.Tan]));
 			if(Car.m_rightTurns == 3)
 				Assert.Equal(1, GameManager.m_missionManager.Get3rightTurns());
 			if(i == 10)
 			{
 				Assert.Equal(1, AchievementSaveManager.GetTan());
 				Assert.Equal(0, AchievementSaveManager.GetLover());
-				Assert.True(Play.Shows(Achievement.DescriptionName[(int)AchievementName.Tan].Replace("$", "\n")));
+				Assert.True(tanShown);
 			}
 		}
 		Assert.Equal(1, Car.m_currentindex);

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine (not Unity itself): where the frame loop meets input, GUI, cameras and renderers (internal).
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -78,7 +79,7 @@ namespace UnityEngine
 					if (tm != null)
 					{
 						Renderer r = go.GetComponent<Renderer>();
-						if ((r == null || r.enabled) && !string.IsNullOrEmpty(tm.text))
+						if ((r == null || (r.enabled && Array.Exists(Camera.allCameras, cam => cam.Sees(r.bounds)))) && !string.IsNullOrEmpty(tm.text))
 							lines.Add(tm.text);
 					}
 					GUIText gt = c as GUIText;
