@@ -34,7 +34,13 @@ public class PluginCallbacks : MonoBehaviour
 	/// <summary>Raises every queued event now, on the caller's thread (for tests that run no frames).</summary>
 	public static void RunPending()
 	{
-		while (true)
+		Raise(int.MaxValue);
+	}
+
+	/// <summary>Raises at most count queued events; a handler's exception is logged and the other events still go out, as a frame goes on.</summary>
+	static void Raise(int count)
+	{
+		for (int i = 0; i < count; i++)
 		{
 			Action next;
 			lock (sync)
@@ -49,7 +55,6 @@ public class PluginCallbacks : MonoBehaviour
 			}
 			catch (Exception e)
 			{
-				// A handler's exception is logged and the other events still go out, as a frame goes on.
 				Debug.LogError("[plugin stand-in] exception in an event handler: " + e);
 			}
 		}
@@ -78,24 +83,7 @@ public class PluginCallbacks : MonoBehaviour
 		int count;
 		lock (sync)
 			count = pending.Count;
-		for (int i = 0; i < count; i++)
-		{
-			Action next;
-			lock (sync)
-			{
-				if (pending.Count == 0)
-					return;
-				next = pending.Dequeue();
-			}
-			try
-			{
-				next();
-			}
-			catch (Exception e)
-			{
-				Debug.LogError("[plugin stand-in] exception in an event handler: " + e);
-			}
-		}
+		Raise(count);
 	}
 
 	void OnDestroy()
