@@ -21,18 +21,11 @@ namespace UnityEngine
 		StopAll = 4
 	}
 
-	public enum AnimationBlendMode
-	{
-		Blend = 0,
-		Additive = 1
-	}
-
 	/// A named length of animation. The host gives clips their length (the engine would read it
 	/// from the asset).
 	public class AnimationClip : Object
 	{
 		public float length;
-		public float frameRate = 30f;
 		public WrapMode wrapMode;
 		public bool legacy = true;
 
@@ -67,7 +60,6 @@ namespace UnityEngine
 
 		public float weight;
 		public int layer;
-		public AnimationBlendMode blendMode;
 
 		internal AnimationState(Animation owner, AnimationClip clip, string name)
 		{
@@ -137,12 +129,6 @@ namespace UnityEngine
 			}
 		}
 
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
-
 		public float speed
 		{
 			get { return m_speed; }
@@ -151,12 +137,6 @@ namespace UnityEngine
 				Advance();
 				m_speed = value;
 			}
-		}
-
-		public float normalizedSpeed
-		{
-			get { return length > 0f ? m_speed / length : 0f; }
-			set { speed = value * length; }
 		}
 
 		/// True while the state plays.
@@ -221,7 +201,6 @@ namespace UnityEngine
 		internal List<AnimationState> m_states = new List<AnimationState>();
 
 		public bool playAutomatically = true;
-		public bool animatePhysics;
 
 		/// The default clip, played by Play().
 		public AnimationClip clip
@@ -287,21 +266,6 @@ namespace UnityEngine
 		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame)
 		{
 			AddClip(clip, newName);
-		}
-
-		public void RemoveClip(string clipName)
-		{
-			States.RemoveAll(s => s.m_name == clipName);
-		}
-
-		public void RemoveClip(AnimationClip clip)
-		{
-			States.RemoveAll(s => ReferenceEquals(s.m_clip, clip));
-		}
-
-		public int GetClipCount()
-		{
-			return States.Count;
 		}
 
 		public AnimationClip GetClip(string name)
@@ -391,29 +355,6 @@ namespace UnityEngine
 			AnimationState s = Find(name);
 			if (s != null)
 				s.Halt();
-		}
-
-		public void Rewind()
-		{
-			foreach (AnimationState s in States)
-				s.time = 0f;
-		}
-
-		public void Rewind(string name)
-		{
-			AnimationState s = Find(name);
-			if (s != null)
-				s.time = 0f;
-		}
-
-		public void Sample()
-		{
-		}
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState s = Find(name);
-			return s != null && s.enabled;
 		}
 
 		public bool isPlaying

@@ -15,11 +15,6 @@ namespace UnityEngine
 			get { return true; }
 		}
 
-		public static RuntimePlatform platform
-		{
-			get { return RuntimePlatform.Android; }
-		}
-
 		public static NetworkReachability internetReachability
 		{
 			get
@@ -31,26 +26,6 @@ namespace UnityEngine
 					return NetworkReachability.ReachableViaCarrierDataNetwork;
 				return NetworkReachability.NotReachable;
 			}
-		}
-
-		public static int loadedLevel
-		{
-			get { return Runtime.s_loadedLevel; }
-		}
-
-		public static string loadedLevelName
-		{
-			get { return Runtime.s_loadedLevelName; }
-		}
-
-		public static int levelCount
-		{
-			get { return Runtime.s_scenes.Count; }
-		}
-
-		public static bool isLoadingLevel
-		{
-			get { return Runtime.s_pendingLoad != null; }
 		}
 
 		public static void LoadLevel(string name)

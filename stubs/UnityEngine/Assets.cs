@@ -15,28 +15,11 @@ namespace UnityEngine
 		RGB565 = 7
 	}
 
-	public enum TextureWrapMode
-	{
-		Repeat = 0,
-		Clamp = 1
-	}
-
-	public enum FilterMode
-	{
-		Point = 0,
-		Bilinear = 1,
-		Trilinear = 2
-	}
-
 	/// An image; only its size and settings are kept.
 	public class Texture : Object
 	{
 		internal int m_width;
 		internal int m_height;
-
-		public TextureWrapMode wrapMode;
-		public FilterMode filterMode = FilterMode.Bilinear;
-		public int anisoLevel = 1;
 
 		public virtual int width { get { return m_width; } set { m_width = value; } }
 		public virtual int height { get { return m_height; } set { m_height = value; } }
@@ -68,14 +51,6 @@ namespace UnityEngine
 			m_width = w;
 			m_height = h;
 			return true;
-		}
-
-		public void Apply()
-		{
-		}
-
-		public void Apply(bool updateMipmaps)
-		{
 		}
 
 		internal static bool PngSize(byte[] data, out int width, out int height)
@@ -119,21 +94,7 @@ namespace UnityEngine
 		internal int m_channels = 1;
 
 		public float length { get { return m_length; } }
-		public int samples { get { return m_samples; } }
-		public int frequency { get { return m_frequency; } }
 		public int channels { get { return m_channels; } }
-		public bool isReadyToPlay { get { return true; } }
-
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
-		{
-			AudioClip c = new AudioClip();
-			c.name = name;
-			c.m_samples = lengthSamples;
-			c.m_channels = Math.Max(1, channels);
-			c.m_frequency = Math.Max(1, frequency);
-			c.m_length = lengthSamples / (float)c.m_frequency;
-			return c;
-		}
 
 		/// A clip from WAV file data: length = data bytes / byte rate of its "fmt " chunk; null if not a WAV.
 		internal static AudioClip FromWav(string name, byte[] data)
@@ -211,19 +172,12 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		public int maximumLOD = 1000;
-
 		/// Every name is found (nothing is compiled here).
 		public static Shader Find(string name)
 		{
 			Shader s = new Shader();
 			s.name = name ?? "";
 			return s;
-		}
-
-		public bool isSupported
-		{
-			get { return true; }
 		}
 	}
 
@@ -331,12 +285,6 @@ namespace UnityEngine
 			float f;
 			return m_floats.TryGetValue(propertyName, out f) ? f : 0f;
 		}
-
-		public bool HasProperty(string propertyName)
-		{
-			return m_colors.ContainsKey(propertyName) || m_textures.ContainsKey(propertyName) || m_floats.ContainsKey(propertyName)
-				|| m_offsets.ContainsKey(propertyName) || m_scales.ContainsKey(propertyName) || propertyName == "_Color" || propertyName == "_MainTex";
-		}
 	}
 
 	/// Vertex data; arrays are handed out as copies, as the engine does.
@@ -384,10 +332,6 @@ namespace UnityEngine
 			for (int i = 1; i < m_vertices.Length; i++)
 				b.Encapsulate(m_vertices[i]);
 			bounds = b;
-		}
-
-		public void RecalculateNormals()
-		{
 		}
 
 		public void Clear()

@@ -25,15 +25,7 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
-		public bool ignoreListenerVolume;
-		public bool ignoreListenerPause;
-		public float minDistance = 1f;
 		public float maxDistance = 500f;
-		public float panLevel = 1f;
-		public float pan;
-		public float dopplerLevel = 1f;
 		public int priority = 128;
 		public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
 
@@ -80,13 +72,6 @@ namespace UnityEngine
 			Play();
 		}
 
-		public void PlayDelayed(float delay)
-		{
-			Play();
-			if (m_playing)
-				m_startedAt = Now + delay;
-		}
-
 		public void Stop()
 		{
 			m_playing = false;
@@ -100,23 +85,6 @@ namespace UnityEngine
 			m_pausedAt = time;
 			m_paused = true;
 			m_playing = false;
-		}
-
-		/// Plays nothing; the source's own state is not changed.
-		public void PlayOneShot(AudioClip clip)
-		{
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-		}
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-		{
-		}
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
-		{
 		}
 
 		public bool isPlaying

@@ -4,14 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
-	}
-
 	/// Views along its transform's forward (z), up its y; no scale. Viewport (0,0) is the bottom
 	/// left of its rect and (1,1) the top right; screen points are pixels from the bottom left;
 	/// z of a viewport or screen point is the distance in front of the camera along its forward.
@@ -23,9 +15,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		/// Normalized viewport rect on the screen.
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		float m_aspect = -1f;
@@ -104,11 +93,6 @@ namespace UnityEngine
 			set { m_aspect = value; }
 		}
 
-		public void ResetAspect()
-		{
-			m_aspect = -1f;
-		}
-
 		public Rect pixelRect
 		{
 			get
@@ -122,9 +106,6 @@ namespace UnityEngine
 				rect = new Rect(value.x / w, value.y / h, value.width / w, value.height / h);
 			}
 		}
-
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
 
 		Vector3 Position { get { return transform.position; } }
 		Quaternion Rotation { get { return transform.rotation; } }

@@ -71,10 +71,6 @@ namespace UnityEngine
 			return Physics.RaycastOne(this, ray.origin, ray.direction, distance, 0f, out hitInfo);
 		}
 
-		public Vector3 ClosestPointOnBounds(Vector3 position)
-		{
-			return bounds.ClosestPoint(position);
-		}
 	}
 
 	public class BoxCollider : Collider
@@ -98,8 +94,6 @@ namespace UnityEngine
 	// A mesh collider is taken as the unit box of its object (scaled by the transform).
 	public class MeshCollider : Collider
 	{
-		public bool convex;
-		public bool smoothSphereCollisions;
 	}
 
 	public class CapsuleCollider : Collider

@@ -10,7 +10,6 @@ namespace UnityEngine
 
 		public Vector3 point { get { return m_point; } }
 		public Vector3 normal { get { return m_normal; } }
-		public Collider thisCollider { get { return m_thisCollider; } }
 		public Collider otherCollider { get { return m_otherCollider; } }
 	}
 
@@ -24,7 +23,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_collider == null ? null : m_collider.gameObject; } }
 		public Transform transform { get { return m_collider == null ? null : m_collider.transform; } }
 		public Rigidbody rigidbody { get { return m_collider == null ? null : m_collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get { return m_relativeVelocity; } }
 		public ContactPoint[] contacts { get { return m_contacts; } }
 	}
 }

@@ -46,7 +46,6 @@ namespace UnityEngine
 		internal bool m_isDone;
 		internal float m_progress;
 
-		public bool allowSceneActivation = true;
 		public int priority;
 
 		public bool isDone

@@ -183,13 +183,6 @@ namespace UnityHost
 
 		// Building objects
 
-		/// Objects created inside this scope wait for Awake/OnEnable until it is disposed (scenes are built this way).
-		public static IDisposable BuildScope()
-		{
-			Runtime.BeginBuild();
-			return new Scope(Runtime.EndBuild);
-		}
-
 		/// Objects created inside this scope are prefabs: outside any scene, never updated, found only through references; Instantiate makes scene copies.
 		public static IDisposable PrefabScope()
 		{

@@ -61,11 +61,6 @@ namespace UnityEngine
 			set { s_current = value; }
 		}
 
-		public bool isMouse
-		{
-			get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseMove || type == EventType.MouseDrag; }
-		}
-
 		public bool isKey
 		{
 			get { return type == EventType.KeyDown || type == EventType.KeyUp; }
@@ -82,11 +77,6 @@ namespace UnityEngine
 			if (type == EventType.Repaint || type == EventType.Layout)
 				return;
 			type = EventType.Used;
-		}
-
-		public EventType GetTypeForControl(int controlID)
-		{
-			return type;
 		}
 
 		/// The input events fed since the last call, in order; the frame loop calls this once a

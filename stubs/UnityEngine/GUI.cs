@@ -73,8 +73,6 @@ namespace UnityEngine
 		}
 
 		public static Color color { get { Sync(); return s_color; } set { Sync(); s_color = value; } }
-		public static Color backgroundColor { get { Sync(); return s_backgroundColor; } set { Sync(); s_backgroundColor = value; } }
-		public static Color contentColor { get { Sync(); return s_contentColor; } set { Sync(); s_contentColor = value; } }
 		public static int depth { get { return s_depth; } set { s_depth = value; } }
 		public static bool enabled { get { Sync(); return s_enabled; } set { Sync(); s_enabled = value; } }
 		public static Matrix4x4 matrix { get { Sync(); return s_matrix; } set { Sync(); s_matrix = value; } }
@@ -210,14 +208,6 @@ namespace UnityEngine
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return DoButton(position, new GUIContent(image), style); }
 		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return DoButton(position, content, style); }
 
-		public static bool RepeatButton(Rect position, string text)
-		{
-			Sync();
-			DoLabel("Button", position, new GUIContent(text), null);
-			Event e = Event.s_current;
-			return e != null && s_enabled && Input.GetMouseButton(0) && e.type != EventType.Repaint && Hit(position);
-		}
-
 		public static void Label(Rect position, string text) { DoLabel("Label", position, new GUIContent(text), null); }
 		public static void Label(Rect position, Texture image) { DoLabel("Label", position, new GUIContent(image), null); }
 		public static void Label(Rect position, GUIContent content) { DoLabel("Label", position, content, null); }
@@ -336,9 +326,6 @@ namespace UnityEngine
 
 	public static class GUIUtility
 	{
-		public static int hotControl;
-		public static int keyboardControl;
-
 		/// Scales what follows around a point of the screen (changes GUI.matrix).
 		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint)
 		{
@@ -347,24 +334,5 @@ namespace UnityEngine
 				* Matrix4x4.TRS(-pivot, Quaternion.identity, Vector3.one) * GUI.matrix;
 		}
 
-		/// Rotates what follows by the angle (degrees, clockwise on screen) around a point (changes GUI.matrix).
-		public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
-		{
-			Vector3 pivot = new Vector3(pivotPoint.x, pivotPoint.y, 0f);
-			GUI.matrix = Matrix4x4.TRS(pivot, Quaternion.Euler(0f, 0f, angle), Vector3.one)
-				* Matrix4x4.TRS(-pivot, Quaternion.identity, Vector3.one) * GUI.matrix;
-		}
-
-		public static Vector2 GUIToScreenPoint(Vector2 guiPoint)
-		{
-			Vector3 p = GUI.matrix.MultiplyPoint3x4(new Vector3(guiPoint.x, guiPoint.y, 0f));
-			return new Vector2(p.x, p.y);
-		}
-
-		public static Vector2 ScreenToGUIPoint(Vector2 screenPoint)
-		{
-			Vector3 p = GUI.matrix.inverse.MultiplyPoint3x4(new Vector3(screenPoint.x, screenPoint.y, 0f));
-			return new Vector2(p.x, p.y);
-		}
 	}
 }

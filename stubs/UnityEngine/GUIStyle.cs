@@ -32,20 +32,6 @@ namespace UnityEngine
 		ScaleToFit = 2
 	}
 
-	public enum TextClipping
-	{
-		Overflow = 0,
-		Clip = 1
-	}
-
-	public enum ImagePosition
-	{
-		ImageLeft = 0,
-		ImageAbove = 1,
-		ImageOnly = 2,
-		TextOnly = 3
-	}
-
 	[Serializable]
 	public class RectOffset
 	{
@@ -118,8 +104,6 @@ namespace UnityEngine
 		public TextAnchor alignment;
 		public bool wordWrap;
 		public bool richText = true;
-		public TextClipping clipping;
-		public ImagePosition imagePosition;
 		public Vector2 contentOffset;
 		public float fixedWidth;
 		public float fixedHeight;
@@ -153,8 +137,6 @@ namespace UnityEngine
 			alignment = other.alignment;
 			wordWrap = other.wordWrap;
 			richText = other.richText;
-			clipping = other.clipping;
-			imagePosition = other.imagePosition;
 			contentOffset = other.contentOffset;
 			fixedWidth = other.fixedWidth;
 			fixedHeight = other.fixedHeight;
@@ -165,24 +147,6 @@ namespace UnityEngine
 		public static GUIStyle none
 		{
 			get { return new GUIStyle(); }
-		}
-
-		public float lineHeight
-		{
-			get { return fontSize > 0 ? fontSize * 1.2f : 16f; }
-		}
-
-		/// A rough size for the text (no font metrics here): half the font size per character.
-		public Vector2 CalcSize(GUIContent content)
-		{
-			string t = content == null ? "" : content.text ?? "";
-			float size = fontSize > 0 ? fontSize : 14f;
-			return new Vector2(t.Length * size * 0.5f + padding.horizontal, lineHeight + padding.vertical);
-		}
-
-		public float CalcHeight(GUIContent content, float width)
-		{
-			return CalcSize(content).y;
 		}
 
 		public override string ToString()

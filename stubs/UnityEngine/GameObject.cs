@@ -379,11 +379,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject go in Runtime.SceneObjects())
@@ -392,13 +387,5 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in Runtime.SceneObjects())
-				if (go.m_tag == tag && go.activeInHierarchy)
-					found.Add(go);
-			return found.ToArray();
-		}
 	}
 }

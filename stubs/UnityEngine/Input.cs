@@ -40,8 +40,6 @@ namespace UnityEngine
 		internal static readonly HashSet<string> s_buttonsDown = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 		internal static readonly HashSet<string> s_buttonsUp = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
-		public static bool multiTouchEnabled = true;
-
 		/// Pointer position in screen pixels, origin bottom-left. While OnGUI handles a queued mouse
 		/// event, it is that event's position, so a press, drag and release fed in one frame still
 		/// read as three places.
@@ -56,21 +54,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool GetMouseButton(int button)
-		{
-			return button >= 0 && button < 3 && s_mouseHeld[button];
-		}
-
-		public static bool GetMouseButtonDown(int button)
-		{
-			return button >= 0 && button < 3 && s_mouseDown[button];
-		}
-
-		public static bool GetMouseButtonUp(int button)
-		{
-			return button >= 0 && button < 3 && s_mouseUp[button];
-		}
-
 		public static int touchCount
 		{
 			get { return s_touches.Count; }
@@ -79,13 +62,6 @@ namespace UnityEngine
 		public static Touch[] touches
 		{
 			get { return s_touches.ToArray(); }
-		}
-
-		public static Touch GetTouch(int index)
-		{
-			if (index < 0 || index >= s_touches.Count)
-				throw new ArgumentException("Index out of bounds.");
-			return s_touches[index];
 		}
 
 		/// Device tilt in g; lying flat face up reads (0, 0, -1).
@@ -103,12 +79,6 @@ namespace UnityEngine
 			if (!KnownAxis(axisName))
 				throw new ArgumentException("Input Axis " + axisName + " is not setup.");
 			return 0f;
-		}
-
-		public static float GetAxisRaw(string axisName)
-		{
-			float v = GetAxis(axisName);
-			return v > 0f ? 1f : v < 0f ? -1f : 0f;
 		}
 
 		static bool KnownAxis(string name)
@@ -132,29 +102,11 @@ namespace UnityEngine
 			}
 		}
 
-		/// Virtual buttons: the host may press one by name; "Jump" is also the space key,
-		/// "Fire1" the left mouse button or left ctrl, "Cancel" escape, "Submit" return.
-		public static bool GetButton(string buttonName)
-		{
-			if (s_buttonsHeld.Contains(buttonName)) return true;
-			foreach (KeyCode k in KeysOfButton(buttonName))
-				if (s_keysHeld.Contains(k)) return true;
-			return false;
-		}
-
 		public static bool GetButtonDown(string buttonName)
 		{
 			if (s_buttonsDown.Contains(buttonName)) return true;
 			foreach (KeyCode k in KeysOfButton(buttonName))
 				if (s_keysDown.Contains(k)) return true;
-			return false;
-		}
-
-		public static bool GetButtonUp(string buttonName)
-		{
-			if (s_buttonsUp.Contains(buttonName)) return true;
-			foreach (KeyCode k in KeysOfButton(buttonName))
-				if (s_keysUp.Contains(k)) return true;
 			return false;
 		}
 
@@ -181,16 +133,6 @@ namespace UnityEngine
 		public static bool GetKey(string name) { return s_keysHeld.Contains(KeyCodeNames.Parse(name)); }
 		public static bool GetKeyDown(string name) { return s_keysDown.Contains(KeyCodeNames.Parse(name)); }
 		public static bool GetKeyUp(string name) { return s_keysUp.Contains(KeyCodeNames.Parse(name)); }
-
-		public static bool anyKey
-		{
-			get { return s_keysHeld.Count > 0 || s_mouseHeld[0] || s_mouseHeld[1] || s_mouseHeld[2]; }
-		}
-
-		public static bool anyKeyDown
-		{
-			get { return s_keysDown.Count > 0 || s_mouseDown[0] || s_mouseDown[1] || s_mouseDown[2]; }
-		}
 
 		internal static void Reset()
 		{

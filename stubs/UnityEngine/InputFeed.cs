@@ -177,11 +177,6 @@ namespace UnityHost
 			Input.s_acceleration = acceleration;
 		}
 
-		public static void SetAxis(string name, float value)
-		{
-			Input.s_axes[name] = value;
-		}
-
 		/// Ends the frame's one-frame input: Down/Up flags cleared, ended touches removed,
 		/// the rest become Stationary.
 		public static void EndFrame()

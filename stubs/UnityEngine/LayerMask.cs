@@ -36,25 +36,6 @@ namespace UnityEngine
 			return -1;
 		}
 
-		public static string LayerToName(int layer)
-		{
-			Load();
-			string name;
-			return s_layers.TryGetValue(layer, out name) ? name : "";
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames)
-			{
-				int l = NameToLayer(n);
-				if (l >= 0)
-					mask |= 1 << l;
-			}
-			return mask;
-		}
-
 		static Dictionary<int, string> s_layers;
 
 		internal static void Unload()

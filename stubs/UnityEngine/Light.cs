@@ -9,22 +9,10 @@ namespace UnityEngine
 		Area = 3
 	}
 
-	public enum LightShadows
-	{
-		None = 0,
-		Hard = 1,
-		Soft = 2
-	}
-
 	public class Light : Behaviour
 	{
 		public LightType type = LightType.Point;
 		public Color color = Color.white;
-		public float intensity = 1f;
 		public float range = 10f;
-		public float spotAngle = 30f;
-		public LightShadows shadows;
-		public float shadowStrength = 1f;
-		public int cullingMask = -1;
 	}
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
 		internal bool m_started;
 		internal bool m_enableSent;
 
-		public bool useGUILayout = true;
-
 		public static void print(object message)
 		{
 			Runtime.Log(message == null ? "Null" : message.ToString());
@@ -40,27 +38,6 @@ namespace UnityEngine
 			if (routine == null)
 				return null;
 			return Runtime.StartCoroutine(this, routine, methodName);
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			Runtime.StopCoroutines(this, methodName, null);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Runtime.StopCoroutines(this, null, routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-				routine.m_stopped = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			Runtime.StopCoroutines(this, null, null);
 		}
 
 		// Invoke

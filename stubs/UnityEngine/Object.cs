@@ -28,11 +28,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int GetInstanceID()
-		{
-			return m_id;
-		}
-
 		internal virtual bool IsDead
 		{
 			get { return m_destroyed; }
@@ -119,16 +114,6 @@ namespace UnityEngine
 		public static void DestroyObject(Object obj, float t)
 		{
 			Runtime.ScheduleDestroy(obj, t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			Runtime.DestroyNow(obj);
-		}
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			Runtime.DestroyNow(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

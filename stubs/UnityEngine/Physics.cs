@@ -6,11 +6,8 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
-
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		// Raycast
 
@@ -78,26 +75,6 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			return Cast(ray.origin, ray.direction, distance, 0f, layerMask, out hitInfo);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray)
-		{
-			return CastAll(ray.origin, ray.direction, float.PositiveInfinity, 0f, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray, float distance)
-		{
-			return CastAll(ray.origin, ray.direction, distance, 0f, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
-		{
-			return CastAll(ray.origin, ray.direction, distance, 0f, layerMask);
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask)
-		{
-			return CastAll(origin, direction, distance, 0f, layerMask);
 		}
 
 		// SphereCast
@@ -189,16 +166,6 @@ namespace UnityEngine
 				if ((layerMask & (1 << c.m_gameObject.layer)) != 0 && SphereOverlaps(c, position, radius))
 					found.Add(c);
 			return found.ToArray();
-		}
-
-		public static bool CheckSphere(Vector3 position, float radius)
-		{
-			return OverlapSphere(position, radius, DefaultRaycastLayers).Length > 0;
-		}
-
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask)
-		{
-			return OverlapSphere(position, radius, layerMask).Length > 0;
 		}
 
 		public static void IgnoreCollision(Collider collider1, Collider collider2)

@@ -166,19 +166,6 @@ namespace UnityEngine
 			return TryGet(key, 's', out v) ? v : defaultValue;
 		}
 
-		public static bool HasKey(string key)
-		{
-			EnsureLoaded();
-			return key != null && s_values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			EnsureLoaded();
-			if (key != null && s_values.Remove(key))
-				Write();
-		}
-
 		public static void DeleteAll()
 		{
 			EnsureLoaded();

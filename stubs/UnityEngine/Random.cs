@@ -19,8 +19,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void InitState(int newSeed) { seed = newSeed; }
-
 		/// A whole number from min (included) to max (excluded); min when max <= min.
 		public static int Range(int min, int max)
 		{
@@ -38,42 +36,6 @@ namespace UnityEngine
 		public static float value
 		{
 			get { return (float)(s_random.Next(0, 0x1000001) / (double)0x1000000); }
-		}
-
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f) return v;
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f) return v;
-				}
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = insideUnitSphere;
-					if (v.sqrMagnitude > 1E-06f) return v.normalized;
-				}
-			}
 		}
 	}
 }

@@ -10,11 +10,6 @@ namespace UnityEngine
 		internal bool m_enabled = true;
 		internal Material[] m_sharedMaterials = new Material[0];
 
-		public bool castShadows = true;
-		public bool receiveShadows = true;
-		public int lightmapIndex = -1;
-		public int sortingOrder;
-
 		public bool enabled
 		{
 			get { return m_enabled; }
@@ -137,8 +132,6 @@ namespace UnityEngine
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh;
-		public Transform[] bones = new Transform[0];
-		public bool updateWhenOffscreen;
 	}
 
 	/// Keeps its points, widths and colours.
@@ -146,7 +139,6 @@ namespace UnityEngine
 	{
 		// A new line has two points, as in the engine, so SetPosition(0/1) works without SetVertexCount.
 		internal List<Vector3> m_positions = new List<Vector3> { Vector3.zero, new Vector3(0f, 0f, 1f) };
-		public bool useWorldSpace = true;
 		internal float m_startWidth = 1f;
 		internal float m_endWidth = 1f;
 		internal Color m_startColor = Color.white;
@@ -176,27 +168,13 @@ namespace UnityEngine
 			return index >= 0 && index < m_positions.Count ? m_positions[index] : Vector3.zero;
 		}
 
-		public int positionCount
-		{
-			get { return m_positions.Count; }
-		}
-
 		public void SetWidth(float start, float end)
 		{
 			m_startWidth = start;
 			m_endWidth = end;
 		}
 
-		public void SetColors(Color start, Color end)
-		{
-			m_startColor = start;
-			m_endColor = end;
-		}
-
 		public float startWidth { get { return m_startWidth; } }
-		public float endWidth { get { return m_endWidth; } }
-		public Color startColor { get { return m_startColor; } }
-		public Color endColor { get { return m_endColor; } }
 	}
 
 	public class MeshFilter : Component

@@ -44,10 +44,6 @@ namespace UnityEngine
 			return Load(path, typeof(T)) as T;
 		}
 
-		public static void UnloadUnusedAssets()
-		{
-		}
-
 		internal static void ClearCache()
 		{
 			s_cache.Clear();

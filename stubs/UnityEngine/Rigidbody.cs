@@ -1,39 +1,18 @@
 // Stand-in for the Unity engine (not Unity itself): Rigidbody, which keeps its settings (no dynamics are simulated).
 namespace UnityEngine
 {
-	public enum RigidbodyInterpolation
-	{
-		None = 0,
-		Interpolate = 1,
-		Extrapolate = 2
-	}
-
-	public enum CollisionDetectionMode
-	{
-		Discrete = 0,
-		Continuous = 1,
-		ContinuousDynamic = 2
-	}
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public bool isKinematic;
-		public bool useGravity = true;
 		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public RigidbodyConstraints constraints;
 		public bool useConeFriction;
 		public int solverIterationCount = 6;
 		public float maxAngularVelocity = 7f;
 		public bool detectCollisions = true;
-		public bool freezeRotation;
-		public RigidbodyInterpolation interpolation;
-		public CollisionDetectionMode collisionDetectionMode;
-		public float sleepVelocity = 0.14f;
-		public Vector3 centerOfMass;
 
 		internal bool m_sleeping;
 
@@ -90,47 +69,11 @@ namespace UnityEngine
 			AddForce(transform.TransformDirection(force), mode);
 		}
 
-		public void AddTorque(Vector3 torque)
-		{
-		}
-
-		public void AddTorque(Vector3 torque, ForceMode mode)
-		{
-		}
-
-		public void AddRelativeTorque(Vector3 torque)
-		{
-		}
-
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
-		{
-		}
-
-		public void MovePosition(Vector3 position)
-		{
-			transform.position = position;
-		}
-
-		public void MoveRotation(Quaternion rot)
-		{
-			transform.rotation = rot;
-		}
-
 		public void Sleep()
 		{
 			m_sleeping = true;
 			velocity = new Vector3(0f, 0f, 0f);
 			angularVelocity = new Vector3(0f, 0f, 0f);
-		}
-
-		public void WakeUp()
-		{
-			m_sleeping = false;
-		}
-
-		public bool IsSleeping()
-		{
-			return m_sleeping;
 		}
 	}
 }

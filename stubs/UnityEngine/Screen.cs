@@ -17,11 +17,6 @@ namespace UnityEngine
 			get { return Read("ScreenHeight", 768); }
 		}
 
-		public static float dpi
-		{
-			get { return 160f; }
-		}
-
 		static int Read(string key, int fallback)
 		{
 			string v = UnityHost.Engine.Setting(key);

@@ -16,10 +16,6 @@ namespace UnityEngine
 		public Font font;
 		public int fontSize;
 		public FontStyle fontStyle;
-		public float characterSize = 1f;
-		public float lineSpacing = 1f;
-		public float offsetZ;
-		public float tabSize = 4f;
 		public TextAnchor anchor;
 		public TextAlignment alignment;
 		public bool richText = true;
@@ -60,8 +56,6 @@ namespace UnityEngine
 		public Vector2 pixelOffset;
 		public TextAnchor anchor;
 		public TextAlignment alignment;
-		public float lineSpacing = 1f;
-		public float tabSize = 4f;
 		public bool richText = true;
 		public Color color = Color.white;
 

@@ -25,16 +25,6 @@ namespace UnityEngine
 			get { return s_inFixed ? s_fixedDeltaTime : s_deltaTime; }
 		}
 
-		public static float unscaledDeltaTime
-		{
-			get { return s_unscaledDeltaTime; }
-		}
-
-		public static float fixedTime
-		{
-			get { return (float)s_fixedTimeD; }
-		}
-
 		public static float fixedDeltaTime
 		{
 			get { return s_fixedDeltaTime; }
@@ -47,24 +37,9 @@ namespace UnityEngine
 			set { s_timeScale = value < 0f ? 0f : value; }
 		}
 
-		public static float realtimeSinceStartup
-		{
-			get { return (float)s_realtime; }
-		}
-
 		public static float timeSinceLevelLoad
 		{
 			get { return (float)((s_inFixed ? s_fixedTimeD : s_timeD) - s_levelLoadTime); }
-		}
-
-		public static float smoothDeltaTime
-		{
-			get { return s_smoothDeltaTime; }
-		}
-
-		public static int frameCount
-		{
-			get { return s_frameCount; }
 		}
 
 		internal static void Reset()

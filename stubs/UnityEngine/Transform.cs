@@ -114,20 +114,6 @@ namespace UnityEngine
 			return Find(name);
 		}
 
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_parent)
-				if (ReferenceEquals(t, parent))
-					return true;
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in m_children.ToArray())
-				child.SetParent(null, true);
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return m_children.ToArray().GetEnumerator();
@@ -250,11 +236,6 @@ namespace UnityEngine
 			return InverseTransformDirection(TMath.V(x, y, z));
 		}
 
-		public Vector3 TransformVector(Vector3 v)
-		{
-			return TMath.Sub(TransformPoint(v), TransformPoint(TMath.V(0f, 0f, 0f)));
-		}
-
 		public Matrix4x4 localToWorldMatrix
 		{
 			get
@@ -263,18 +244,6 @@ namespace UnityEngine
 				Vector3 ax = TMath.Sub(TransformPoint(TMath.V(1f, 0f, 0f)), o);
 				Vector3 ay = TMath.Sub(TransformPoint(TMath.V(0f, 1f, 0f)), o);
 				Vector3 az = TMath.Sub(TransformPoint(TMath.V(0f, 0f, 1f)), o);
-				return MakeMatrix(ax, ay, az, o);
-			}
-		}
-
-		public Matrix4x4 worldToLocalMatrix
-		{
-			get
-			{
-				Vector3 o = InverseTransformPoint(TMath.V(0f, 0f, 0f));
-				Vector3 ax = TMath.Sub(InverseTransformPoint(TMath.V(1f, 0f, 0f)), o);
-				Vector3 ay = TMath.Sub(InverseTransformPoint(TMath.V(0f, 1f, 0f)), o);
-				Vector3 az = TMath.Sub(InverseTransformPoint(TMath.V(0f, 0f, 1f)), o);
 				return MakeMatrix(ax, ay, az, o);
 			}
 		}
@@ -357,13 +326,6 @@ namespace UnityEngine
 				localRotation = TMath.Mul(m_localRotation, TMath.AngleAxis(angle, axis));
 			else
 				rotation = TMath.Mul(TMath.AngleAxis(angle, axis), rotation);
-		}
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = TMath.AngleAxis(angle, axis);
-			position = TMath.Add(point, TMath.Rotate(q, TMath.Sub(position, point)));
-			rotation = TMath.Mul(q, rotation);
 		}
 
 		public void LookAt(Transform target)

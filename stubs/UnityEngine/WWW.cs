@@ -119,11 +119,6 @@ namespace UnityEngine
 			get { return m_done ? 1f : 0f; }
 		}
 
-		public float uploadProgress
-		{
-			get { return m_done ? 1f : 0f; }
-		}
-
 		/// Null unless the request failed (no server: "offline"; HTTP failure: "404 Not Found"...).
 		public string error
 		{
@@ -154,15 +149,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Dictionary<string, string> responseHeaders
-		{
-			get
-			{
-				lock (m_lock)
-					return new Dictionary<string, string>(m_headers);
-			}
-		}
-
 		/// The body as an image: its size from the PNG header; an 8x8 stand-in when it is not a PNG.
 		public Texture2D texture
 		{
@@ -183,22 +169,6 @@ namespace UnityEngine
 				}
 				return m_texture;
 			}
-		}
-
-		public Texture2D textureNonReadable
-		{
-			get { return texture; }
-		}
-
-		public AudioClip audioClip
-		{
-			get { return AudioClip.FromWav(Path.GetFileNameWithoutExtension(m_url), bytes); }
-		}
-
-		public void LoadImageIntoTexture(Texture2D tex)
-		{
-			if (tex != null)
-				tex.LoadImage(bytes);
 		}
 
 		public void Dispose()
