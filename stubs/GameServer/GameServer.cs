@@ -412,13 +412,6 @@ namespace GameServerStandIn
 			return account[0] == string.Empty ? null : account;
 		}
 
-		/// <summary>Makes a token the way the sign-in stand-in does (for tests).</summary>
-		public static string MakeStandInToken(string id, string first, string last, string email)
-		{
-			string text = id + ";" + first + ";" + last + ";" + email;
-			return StandInTokenPrefix + Convert.ToBase64String(Encoding.UTF8.GetBytes(text)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
-		}
-
 		// ---- scores ----------------------------------------------------------------------------
 
 		/// <summary>

@@ -62,12 +62,6 @@ namespace GameServerStandIn
 			get { lock (sync) return users.ToList(); }
 		}
 
-		/// <summary>The stat payloads received on the game-stat update paths, in arrival order.</summary>
-		public IReadOnlyList<string> GameStats
-		{
-			get { lock (sync) return gameStats.ToList(); }
-		}
-
 		public ServerUser FindByUid(string uid)
 		{
 			lock (sync) return users.FirstOrDefault(u => u.Uid == uid);

@@ -30,7 +30,6 @@ public static class FacebookAndroid
 	}
 
 	static readonly object sync = new object();
-	static readonly List<string> graphRequests = new List<string>();
 	static string appId;
 	static Account session;
 	static int loginRequests;
@@ -88,8 +87,6 @@ public static class FacebookAndroid
 	/// </summary>
 	public static void graphRequest(string graphPath, string httpMethod, Dictionary<string, string> parameters)
 	{
-		lock (sync)
-			graphRequests.Add(graphPath);
 		Debug.Log("[Facebook stand-in] graph request " + httpMethod + " " + graphPath);
 		Account account = session;
 		string path = (graphPath ?? string.Empty).Trim('/');
@@ -122,17 +119,6 @@ public static class FacebookAndroid
 		return TokenPrefix + Convert.ToBase64String(Encoding.UTF8.GetBytes(text)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
 	}
 
-	public static bool isSessionValid()
-	{
-		return session != null;
-	}
-
-	public static void logout()
-	{
-		session = null;
-		Debug.Log("[Facebook stand-in] logged out");
-	}
-
 	/// <summary>Reads "id;first;last;email"; null when the text is empty or has no id.</summary>
 	public static Account ParseAccount(string text)
 	{
@@ -147,21 +133,9 @@ public static class FacebookAndroid
 		return account.id == string.Empty ? null : account;
 	}
 
-	/// <summary>The signed-in account, or null.</summary>
-	public static Account CurrentAccount
-	{
-		get { return session; }
-	}
-
 	public static int LoginRequestCount
 	{
 		get { lock (sync) return loginRequests; }
-	}
-
-	/// <summary>The graph paths asked for so far, in order.</summary>
-	public static IList<string> GraphRequests
-	{
-		get { lock (sync) return graphRequests.ToArray(); }
 	}
 
 	/// <summary>Signs out, forgets init and the notes (for tests).</summary>
@@ -169,7 +143,6 @@ public static class FacebookAndroid
 	{
 		lock (sync)
 		{
-			graphRequests.Clear();
 			loginRequests = 0;
 		}
 		appId = null;

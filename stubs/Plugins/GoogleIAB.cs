@@ -12,7 +12,6 @@ public static class GoogleIAB
 	static readonly Dictionary<string, int> paid = new Dictionary<string, int>();
 	static readonly List<GooglePurchase> owned = new List<GooglePurchase>();
 	static readonly List<string> purchaseRequests = new List<string>();
-	static readonly List<string> consumeRequests = new List<string>();
 	static bool initialised;
 	static int nextOrder = 1;
 
@@ -115,7 +114,6 @@ public static class GoogleIAB
 		GooglePurchase purchase;
 		lock (sync)
 		{
-			consumeRequests.Add(sku);
 			purchase = owned.Find(p => p.productId == sku);
 			if (purchase != null)
 				owned.Remove(purchase);
@@ -140,27 +138,10 @@ public static class GoogleIAB
 		}
 	}
 
-	/// <summary>The purchases owned and not consumed.</summary>
-	public static IList<GooglePurchase> OwnedPurchases
-	{
-		get { lock (sync) return owned.ToArray(); }
-	}
-
 	/// <summary>The product ids purchaseProduct was called with, in order.</summary>
 	public static IList<string> PurchaseRequests
 	{
 		get { lock (sync) return purchaseRequests.ToArray(); }
-	}
-
-	/// <summary>The product ids consumeProduct was called with, in order.</summary>
-	public static IList<string> ConsumeRequests
-	{
-		get { lock (sync) return consumeRequests.ToArray(); }
-	}
-
-	public static bool IsInitialised
-	{
-		get { return initialised; }
 	}
 
 	/// <summary>Forgets init, payments, purchases and notes (for tests).</summary>
@@ -171,7 +152,6 @@ public static class GoogleIAB
 			paid.Clear();
 			owned.Clear();
 			purchaseRequests.Clear();
-			consumeRequests.Clear();
 			nextOrder = 1;
 		}
 		initialised = false;

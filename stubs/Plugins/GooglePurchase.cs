@@ -6,7 +6,6 @@ public class GooglePurchase
 	public string productId = string.Empty;
 	public string orderId = string.Empty;
 	public string purchaseToken = string.Empty;
-	public string developerPayload = string.Empty;
 	/// <summary>Milliseconds since 1970-01-01 UTC.</summary>
 	public long purchaseTime;
 

@@ -17,24 +17,12 @@ public class PluginCallbacks : MonoBehaviour
 	static readonly Queue<Action> pending = new Queue<Action>();
 	static PluginCallbacks instance;
 
-	/// <summary>Events queued and not raised yet.</summary>
-	public static int PendingCount
-	{
-		get { lock (sync) return pending.Count; }
-	}
-
 	/// <summary>Queues an event to be raised on a following frame.</summary>
 	public static void Post(Action callback)
 	{
 		lock (sync)
 			pending.Enqueue(callback);
 		EnsureRunner();
-	}
-
-	/// <summary>Raises every queued event now, on the caller's thread (for tests that run no frames).</summary>
-	public static void RunPending()
-	{
-		Raise(int.MaxValue);
 	}
 
 	/// <summary>Raises at most count queued events; a handler's exception is logged and the other events still go out, as a frame goes on.</summary>

@@ -6,7 +6,6 @@ public static class PluginStandIns
 	{
 		PluginCallbacks.Clear();
 		AdMobAndroid.TestReset();
-		EtceteraAndroid.TestReset();
 		FacebookAndroid.TestReset();
 		FacebookManager.TestClearSubscribers();
 		GoogleIAB.TestReset();
