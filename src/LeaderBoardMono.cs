@@ -117,8 +117,8 @@ public class LeaderBoardMono : MonoBehaviour
 			XmlNodeList _list = _doc.SelectNodes("leaderboard/position");
 			foreach(XmlNode _node in _list)
 			{
-				// Names and Scores are appended in pairs, so their counts stay equal for the draw
-				// loop to index by the same i.
+				// Names, Scores and StoreNumbers are appended together, so their counts stay equal for
+				// the draw loop to index by the same i.
 				LeaderBoardManager.GetInstance().Global.Names.Add(_node.Attributes.GetNamedItem("name").Value.ToString());
 				LeaderBoardManager.GetInstance().Global.Scores.Add(_node.Attributes.GetNamedItem("score").Value.ToString());
 				LeaderBoardManager.GetInstance().Global.StoreNumbers.Add(_node.Attributes.GetNamedItem("storenumber").Value.ToString());
