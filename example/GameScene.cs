@@ -171,8 +171,8 @@ public static class GameScene
 		Transform holder = Scenes.Obj("ReviveHolder", hud).transform;
 		GameObject revive = Scenes.Obj("RevivePanel", holder);
 		Text("ReviveText", revive.transform, new Vector3(0, 1, 0), "Busted! Revive for 500 coins?");
-		Button("Revive", revive.transform, new Vector3(-1, 0, 0), "Revive");
-		Button("GiveUp", revive.transform, new Vector3(1, 0, 0), "Give up");
+		Button("Revive", revive.transform, new Vector3(-1.8f, 0, 0), "Revive");
+		Button("GiveUp", revive.transform, new Vector3(1.8f, 0, 0), "Give up");
 		pm.RevivePrefab = revive;
 		return pm;
 	}
@@ -257,9 +257,9 @@ public static class GameScene
 		missions.missionComplete = Scenes.Texture("MissionDone");
 		Button("ResumeButton", menu.transform, new Vector3(0, -1.6f, 0), "Resume", "ResumeButton");
 		GameObject wayOut = Scenes.Obj("GameOverMenu", hud);
-		Button("MainMenu", wayOut.transform, new Vector3(-1.5f, -1, 0), "Main menu");
+		Button("MainMenu", wayOut.transform, new Vector3(-2.8f, -1, 0), "Main menu");
 		Button("Restart", wayOut.transform, new Vector3(0, -1, 0), "Restart");
-		Button("Store", wayOut.transform, new Vector3(1.5f, -1, 0), "Store");
+		Button("Store", wayOut.transform, new Vector3(2.8f, -1, 0), "Store");
 		GameObject input = Scenes.Obj("InputHandler", null, typeof(InGameInputHandler), typeof(FrameworkUtilitiesManager));
 		input.tag = "InputHandler";
 		InGameInputHandler handler = input.GetComponent<InGameInputHandler>();

@@ -179,6 +179,28 @@ public class TrafficTests
 	}
 	
 	[Fact]
+	public void AfterGameOverRestartReloadsTheLevelAndStoreOpensTheMenuStore()
+	{
+		PlayerMotor pm = Run();
+		Bust(pm);
+		Play.Do("wait 2", "press GiveUp");
+		Assert.True(Engine.RunUntil(() => GameObject.Find("Restart") != null, 8));
+		Play.Do("press Restart", "wait 0.2");
+		Assert.Equal("Occlution_test v4", Engine.LoadedScene);
+		Assert.True(GameManager.m_instance.isRestarted);
+		pm = GameController.m_playerRef;
+		Play.Do("touch", "wait 0.5");
+		Bust(pm);
+		Play.Do("wait 2", "press GiveUp");
+		Assert.True(Engine.RunUntil(() => GameObject.Find("Store") != null, 8));
+		Play.Do("press Store", "wait 0.5");
+		Assert.Equal("MainMenu", Engine.LoadedScene);
+		Assert.True(GameObject.Find("StoreGroup").activeInHierarchy);
+		Assert.Equal(0, PlayerPrefs.GetInt("TakeToStore"));
+		Play.NoExceptions();
+	}
+	
+	[Fact]
 	public void ReviveTakesRunCoinsFirstThenTheTotalAndShieldsTheCar()
 	{
 		PlayerMotor pm = Run("overallCoins", "1000");
