@@ -15,19 +15,12 @@ namespace UnityEngine
 		ClampForever = 8
 	}
 
-	public enum PlayMode
-	{
-		StopSameLayer = 0,
-		StopAll = 4
-	}
-
 	/// A named length of animation. The host gives clips their length (the engine would read it
 	/// from the asset).
 	public class AnimationClip : Object
 	{
 		public float length;
 		public WrapMode wrapMode;
-		public bool legacy = true;
 
 		public AnimationClip()
 		{
@@ -37,11 +30,6 @@ namespace UnityEngine
 		{
 			this.name = name;
 			this.length = length;
-		}
-
-		/// Would pose the object as the clip has it at the time; nothing is posed here.
-		public void SampleAnimation(GameObject go, float time)
-		{
 		}
 	}
 
@@ -59,7 +47,6 @@ namespace UnityEngine
 		internal WrapMode m_wrapMode;
 
 		public float weight;
-		public int layer;
 
 		internal AnimationState(Animation owner, AnimationClip clip, string name)
 		{
@@ -80,29 +67,17 @@ namespace UnityEngine
 			get { return Time.time; }
 		}
 
-		public string name
-		{
-			get { return m_name; }
-			set { m_name = value; }
-		}
-
-		public AnimationClip clip
-		{
-			get { return m_clip; }
-		}
-
 		public float length
 		{
 			get { return m_clip == null ? 0f : m_clip.length; }
 		}
 
-		/// The wrap mode in force: its own, else the Animation's, else the clip's.
+		/// The wrap mode in force: its own, else the clip's.
 		internal WrapMode Effective
 		{
 			get
 			{
 				if (m_wrapMode != WrapMode.Default) return m_wrapMode;
-				if (m_owner != null && m_owner.m_wrapMode != WrapMode.Default) return m_owner.m_wrapMode;
 				if (m_clip != null && m_clip.wrapMode != WrapMode.Default) return m_clip.wrapMode;
 				return WrapMode.Once;
 			}
@@ -112,21 +87,6 @@ namespace UnityEngine
 		{
 			get { return m_wrapMode; }
 			set { m_wrapMode = value; }
-		}
-
-		/// Seconds into the clip (beyond its length while clamped or looping past it).
-		public float time
-		{
-			get
-			{
-				Advance();
-				return m_time;
-			}
-			set
-			{
-				m_time = value;
-				m_timeAt = Now;
-			}
 		}
 
 		public float speed
@@ -193,14 +153,11 @@ namespace UnityEngine
 		}
 	}
 
-	/// Plays clips by name. Enumerating it gives its states.
-	public class Animation : Behaviour, IEnumerable
+	/// Plays clips by name.
+	public class Animation : Behaviour
 	{
 		internal AnimationClip m_clip;
-		internal WrapMode m_wrapMode;
 		internal List<AnimationState> m_states = new List<AnimationState>();
-
-		public bool playAutomatically = true;
 
 		/// The default clip, played by Play().
 		public AnimationClip clip
@@ -212,12 +169,6 @@ namespace UnityEngine
 				if (value != null && Find(value.name) == null)
 					AddClip(value, value.name);
 			}
-		}
-
-		public WrapMode wrapMode
-		{
-			get { return m_wrapMode; }
-			set { m_wrapMode = value; }
 		}
 
 		/// The states; a copy made by Instantiate gets its own.
@@ -263,11 +214,6 @@ namespace UnityEngine
 				m_clip = clip;
 		}
 
-		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame)
-		{
-			AddClip(clip, newName);
-		}
-
 		public AnimationClip GetClip(string name)
 		{
 			AnimationState s = Find(name);
@@ -278,11 +224,6 @@ namespace UnityEngine
 		public bool Play()
 		{
 			return m_clip != null && Play(m_clip.name);
-		}
-
-		public bool Play(PlayMode mode)
-		{
-			return Play();
 		}
 
 		/// Plays the named clip from its start and stops the others; false when it is unknown.
@@ -303,11 +244,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool Play(string animation, PlayMode mode)
-		{
-			return Play(animation);
-		}
-
 		/// Fades are instant here: the named clip plays from its start (or goes on if it already plays).
 		public void CrossFade(string animation)
 		{
@@ -322,38 +258,9 @@ namespace UnityEngine
 			Play(animation);
 		}
 
-		public void CrossFade(string animation, float fadeLength)
-		{
-			CrossFade(animation);
-		}
-
-		public void CrossFade(string animation, float fadeLength, PlayMode mode)
-		{
-			CrossFade(animation);
-		}
-
-		public void Blend(string animation)
-		{
-			Blend(animation, 1f, 0.3f);
-		}
-
-		public void Blend(string animation, float targetWeight, float fadeLength)
-		{
-			AnimationState s = Find(animation);
-			if (s != null && !s.enabled)
-				s.Start();
-		}
-
 		public void Stop()
 		{
 			foreach (AnimationState s in States)
-				s.Halt();
-		}
-
-		public void Stop(string name)
-		{
-			AnimationState s = Find(name);
-			if (s != null)
 				s.Halt();
 		}
 
@@ -366,11 +273,6 @@ namespace UnityEngine
 						return true;
 				return false;
 			}
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return new List<AnimationState>(States).GetEnumerator();
 		}
 	}
 }

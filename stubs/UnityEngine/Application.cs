@@ -10,11 +10,6 @@ namespace UnityEngine
 			get { return false; }
 		}
 
-		public static bool isPlaying
-		{
-			get { return true; }
-		}
-
 		public static NetworkReachability internetReachability
 		{
 			get
@@ -33,29 +28,14 @@ namespace UnityEngine
 			Runtime.RequestLoad(name);
 		}
 
-		public static void LoadLevel(int index)
-		{
-			Runtime.RequestLoad(Runtime.SceneName(index));
-		}
-
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			return Runtime.RequestLoad(name);
 		}
 
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			return Runtime.RequestLoad(Runtime.SceneName(index));
-		}
-
 		public static void OpenURL(string url)
 		{
 			Console.WriteLine("OpenURL: " + url);
-		}
-
-		public static void Quit()
-		{
-			Runtime.Quit();
 		}
 	}
 }

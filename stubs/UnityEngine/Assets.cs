@@ -5,16 +5,6 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum TextureFormat
-	{
-		Alpha8 = 1,
-		ARGB4444 = 2,
-		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5,
-		RGB565 = 7
-	}
-
 	/// An image; only its size and settings are kept.
 	public class Texture : Object
 	{
@@ -27,19 +17,10 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public TextureFormat format = TextureFormat.ARGB32;
-
 		public Texture2D(int width, int height)
 		{
 			m_width = width;
 			m_height = height;
-		}
-
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
-		{
-			m_width = width;
-			m_height = height;
-			this.format = format;
 		}
 
 		/// Takes the size from PNG data (the IHDR header); false when it is not a PNG.
@@ -73,28 +54,14 @@ namespace UnityEngine
 
 	public class Font : Object
 	{
-		public Material material;
-
-		public Font()
-		{
-		}
-
-		public Font(string name)
-		{
-			this.name = name;
-		}
 	}
 
 	/// Sound data; nothing is decoded, only its length is known.
 	public class AudioClip : Object
 	{
 		internal float m_length;
-		internal int m_samples;
-		internal int m_frequency = 44100;
-		internal int m_channels = 1;
 
 		public float length { get { return m_length; } }
-		public int channels { get { return m_channels; } }
 
 		/// A clip from WAV file data: length = data bytes / byte rate of its "fmt " chunk; null if not a WAV.
 		internal static AudioClip FromWav(string name, byte[] data)
@@ -127,9 +94,6 @@ namespace UnityEngine
 				dataSize = 0;
 			AudioClip c = new AudioClip();
 			c.name = name;
-			c.m_channels = Math.Max(1, channels);
-			c.m_frequency = Math.Max(1, rate);
-			c.m_samples = blockAlign > 0 ? (int)(dataSize / blockAlign) : 0;
 			c.m_length = byteRate > 0 ? dataSize / (float)byteRate : 0f;
 			return c;
 		}
@@ -138,10 +102,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		internal byte[] m_bytes = new byte[0];
-
-		public TextAsset()
-		{
-		}
 
 		internal TextAsset(string name, byte[] bytes)
 		{
@@ -157,11 +117,6 @@ namespace UnityEngine
 				int skip = m_bytes.Length >= 3 && m_bytes[0] == 0xEF && m_bytes[1] == 0xBB && m_bytes[2] == 0xBF ? 3 : 0;
 				return Encoding.UTF8.GetString(m_bytes, skip, m_bytes.Length - skip);
 			}
-		}
-
-		public byte[] bytes
-		{
-			get { return (byte[])m_bytes.Clone(); }
 		}
 
 		public override string ToString()
@@ -277,14 +232,6 @@ namespace UnityEngine
 			Vector2 v;
 			return m_scales.TryGetValue(propertyName, out v) ? v : Vector2.one;
 		}
-
-		public void SetFloat(string propertyName, float value) { m_floats[propertyName] = value; }
-
-		public float GetFloat(string propertyName)
-		{
-			float f;
-			return m_floats.TryGetValue(propertyName, out f) ? f : 0f;
-		}
 	}
 
 	/// Vertex data; arrays are handed out as copies, as the engine does.
@@ -332,17 +279,6 @@ namespace UnityEngine
 			for (int i = 1; i < m_vertices.Length; i++)
 				b.Encapsulate(m_vertices[i]);
 			bounds = b;
-		}
-
-		public void Clear()
-		{
-			m_vertices = new Vector3[0];
-			m_normals = new Vector3[0];
-			m_uv = new Vector2[0];
-			m_uv2 = new Vector2[0];
-			m_colors = new Color[0];
-			m_triangles = new int[0];
-			bounds = new Bounds();
 		}
 	}
 }

@@ -12,8 +12,6 @@ namespace UnityEngine
 
 	public class AudioListener : Behaviour
 	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	/// Playing lasts from Play() for the clip's length (in game time, divided by pitch) unless
@@ -25,8 +23,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public float maxDistance = 500f;
-		public int priority = 128;
 		public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
 
 		internal bool m_playing;
@@ -65,11 +61,6 @@ namespace UnityEngine
 			m_playingClip = clip;
 			m_paused = false;
 			m_playing = true;
-		}
-
-		public void Play(ulong delay)
-		{
-			Play();
 		}
 
 		public void Stop()

@@ -30,11 +30,6 @@ namespace UnityEngine
 			get { return FindMain(); }
 		}
 
-		public static Camera current
-		{
-			get { return null; }
-		}
-
 		public static Camera[] allCameras
 		{
 			get
@@ -73,11 +68,6 @@ namespace UnityEngine
 				}
 			}
 			return s_cachedMain;
-		}
-
-		internal static void ResetCache()
-		{
-			s_cachedMain = null;
 		}
 
 		/// Width over height of its pixel rect unless set.

@@ -65,12 +65,6 @@ namespace UnityEngine
 			center = new Vector3(0f, 0f, 0f);
 			size = new Vector3(1f, 1f, 1f);
 		}
-
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			return Physics.RaycastOne(this, ray.origin, ray.direction, distance, 0f, out hitInfo);
-		}
-
 	}
 
 	public class BoxCollider : Collider

@@ -4,25 +4,20 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		internal Vector3 m_point;
-		internal Vector3 m_normal;
-		internal Collider m_thisCollider;
 		internal Collider m_otherCollider;
 
 		public Vector3 point { get { return m_point; } }
-		public Vector3 normal { get { return m_normal; } }
 		public Collider otherCollider { get { return m_otherCollider; } }
 	}
 
 	public class Collision
 	{
 		internal Collider m_collider;
-		internal Vector3 m_relativeVelocity;
 		internal ContactPoint[] m_contacts;
 
 		public Collider collider { get { return m_collider; } }
 		public GameObject gameObject { get { return m_collider == null ? null : m_collider.gameObject; } }
 		public Transform transform { get { return m_collider == null ? null : m_collider.transform; } }
-		public Rigidbody rigidbody { get { return m_collider == null ? null : m_collider.attachedRigidbody; } }
 		public ContactPoint[] contacts { get { return m_contacts; } }
 	}
 }

@@ -44,18 +44,5 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_isDone;
-		internal float m_progress;
-
-		public int priority;
-
-		public bool isDone
-		{
-			get { return m_isDone; }
-		}
-
-		public float progress
-		{
-			get { return m_progress; }
-		}
 	}
 }

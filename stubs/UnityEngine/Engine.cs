@@ -197,12 +197,6 @@ namespace UnityHost
 				return new GameObject(name);
 		}
 
-		/// Takes a scene object (and its children) out of the scene, making it a prefab.
-		public static void MakePrefab(GameObject go)
-		{
-			Runtime.MakePrefab(go);
-		}
-
 		/// Scene objects in creation order (inactive ones too).
 		public static List<GameObject> Objects()
 		{
@@ -219,11 +213,6 @@ namespace UnityHost
 		}
 
 		// Output
-
-		public static void Log(string message)
-		{
-			Console.WriteLine(message);
-		}
 
 		/// What is on the screen: texts of active TextMesh and GUIText objects, then the GUI drawn in the last Repaint pass.
 		public static List<string> ScreenText()

@@ -40,20 +40,6 @@ namespace UnityEngine
 		{
 		}
 
-		public Event(Event other)
-		{
-			type = other.type;
-			mousePosition = other.mousePosition;
-			delta = other.delta;
-			button = other.button;
-			keyCode = other.keyCode;
-			character = other.character;
-			clickCount = other.clickCount;
-			m_screenPosition = other.m_screenPosition;
-			m_fromQueue = other.m_fromQueue;
-			m_mouse = other.m_mouse;
-		}
-
 		/// The event OnGUI is handling now; set by the frame loop.
 		public static Event current
 		{

@@ -10,8 +10,6 @@ namespace UnityEngine
 		static GUISkin s_defaultSkin;
 		static GUISkin s_skin;
 		static Color s_color = Color.white;
-		static Color s_backgroundColor = Color.white;
-		static Color s_contentColor = Color.white;
 		static int s_depth;
 		static bool s_enabled = true;
 		static Matrix4x4 s_matrix = Matrix4x4.identity;
@@ -37,8 +35,6 @@ namespace UnityEngine
 		{
 			s_skin = null;
 			s_color = Color.white;
-			s_backgroundColor = Color.white;
-			s_contentColor = Color.white;
 			s_enabled = true;
 			s_matrix = Matrix4x4.identity;
 			s_containers.Clear();
@@ -74,10 +70,8 @@ namespace UnityEngine
 
 		public static Color color { get { Sync(); return s_color; } set { Sync(); s_color = value; } }
 		public static int depth { get { return s_depth; } set { s_depth = value; } }
-		public static bool enabled { get { Sync(); return s_enabled; } set { Sync(); s_enabled = value; } }
 		public static Matrix4x4 matrix { get { Sync(); return s_matrix; } set { Sync(); s_matrix = value; } }
 		public static bool changed;
-		public static string tooltip = "";
 
 		// Groups and scroll views: each shifts the origin of the rects inside it and clips them.
 
@@ -202,40 +196,16 @@ namespace UnityEngine
 		// Button: true when a mouse-up lands inside it.
 
 		public static bool Button(Rect position, string text) { return DoButton(position, new GUIContent(text), null); }
-		public static bool Button(Rect position, Texture image) { return DoButton(position, new GUIContent(image), null); }
-		public static bool Button(Rect position, GUIContent content) { return DoButton(position, content, null); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return DoButton(position, new GUIContent(text), style); }
-		public static bool Button(Rect position, Texture image, GUIStyle style) { return DoButton(position, new GUIContent(image), style); }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return DoButton(position, content, style); }
 
-		public static void Label(Rect position, string text) { DoLabel("Label", position, new GUIContent(text), null); }
-		public static void Label(Rect position, Texture image) { DoLabel("Label", position, new GUIContent(image), null); }
-		public static void Label(Rect position, GUIContent content) { DoLabel("Label", position, content, null); }
 		public static void Label(Rect position, string text, GUIStyle style) { DoLabel("Label", position, new GUIContent(text), style); }
-		public static void Label(Rect position, Texture image, GUIStyle style) { DoLabel("Label", position, new GUIContent(image), style); }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { DoLabel("Label", position, content, style); }
-
-		public static void Box(Rect position, string text) { DoLabel("Box", position, new GUIContent(text), skin.box); }
-		public static void Box(Rect position, Texture image) { DoLabel("Box", position, new GUIContent(image), skin.box); }
-		public static void Box(Rect position, GUIContent content) { DoLabel("Box", position, content, skin.box); }
-		public static void Box(Rect position, string text, GUIStyle style) { DoLabel("Box", position, new GUIContent(text), style); }
-		public static void Box(Rect position, Texture image, GUIStyle style) { DoLabel("Box", position, new GUIContent(image), style); }
-		public static void Box(Rect position, GUIContent content, GUIStyle style) { DoLabel("Box", position, content, style); }
 
 		// Text fields show their text; typing into them is not fed, so they return it unchanged.
 
-		public static string TextArea(Rect position, string text) { DoLabel("TextArea", position, new GUIContent(text), skin.textArea); return text; }
-		public static string TextArea(Rect position, string text, int maxLength) { return TextArea(position, text); }
 		public static string TextArea(Rect position, string text, GUIStyle style) { DoLabel("TextArea", position, new GUIContent(text), style); return text; }
-		public static string TextArea(Rect position, string text, int maxLength, GUIStyle style) { return TextArea(position, text, style); }
-		public static string TextField(Rect position, string text) { DoLabel("TextField", position, new GUIContent(text), skin.textField); return text; }
-		public static string TextField(Rect position, string text, int maxLength) { return TextField(position, text); }
-		public static string TextField(Rect position, string text, GUIStyle style) { DoLabel("TextField", position, new GUIContent(text), style); return text; }
-		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return TextField(position, text, style); }
 
 		public static void DrawTexture(Rect position, Texture image) { DrawTexture(position, image, ScaleMode.StretchToFill, true, 0f); }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image, scaleMode, true, 0f); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { DrawTexture(position, image, scaleMode, alphaBlend, 0f); }
 
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
 		{
@@ -253,20 +223,6 @@ namespace UnityEngine
 
 		// Groups and scroll views.
 
-		public static void BeginGroup(Rect position)
-		{
-			Sync();
-			Rect a = Absolute(position);
-			Container c = new Container();
-			c.origin = new Vector2(a.x, a.y);
-			c.clip = Intersect(Clip, a);
-			s_containers.Add(c);
-		}
-
-		public static void BeginGroup(Rect position, string text) { BeginGroup(position); }
-		public static void BeginGroup(Rect position, GUIStyle style) { BeginGroup(position); }
-		public static void BeginGroup(Rect position, string text, GUIStyle style) { BeginGroup(position); }
-
 		public static void EndGroup()
 		{
 			Sync();
@@ -279,16 +235,6 @@ namespace UnityEngine
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
 			return BeginScrollView(position, scrollPosition, viewRect, false, false);
-		}
-
-		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar)
-		{
-			return BeginScrollView(position, scrollPosition, viewRect, false, false);
-		}
-
-		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar)
-		{
-			return BeginScrollView(position, scrollPosition, viewRect, alwaysShowHorizontal, alwaysShowVertical);
 		}
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
@@ -317,11 +263,6 @@ namespace UnityEngine
 		{
 			EndGroup();
 		}
-
-		public static void EndScrollView(bool handleScrollWheel)
-		{
-			EndGroup();
-		}
 	}
 
 	public static class GUIUtility
@@ -333,6 +274,5 @@ namespace UnityEngine
 			GUI.matrix = Matrix4x4.TRS(pivot, Quaternion.identity, new Vector3(scale.x, scale.y, 1f))
 				* Matrix4x4.TRS(-pivot, Quaternion.identity, Vector3.one) * GUI.matrix;
 		}
-
 	}
 }

@@ -30,12 +30,6 @@ namespace UnityEngine
 			Runtime.RegisterGameObject(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
-
 		// Created by Instantiate: no registration until the copy is complete.
 		internal GameObject(string name, bool isPrefab, bool register)
 		{
@@ -130,17 +124,6 @@ namespace UnityEngine
 			return Runtime.AddComponent(this, componentType);
 		}
 
-		public Component AddComponent(string className)
-		{
-			Type t = Runtime.FindType(className);
-			if (t == null)
-			{
-				Runtime.LogError("AddComponent: no component type named " + className);
-				return null;
-			}
-			return AddComponent(t);
-		}
-
 		public T GetComponent<T>() where T : class
 		{
 			foreach (Component c in m_components)
@@ -157,29 +140,12 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (!c.m_destroyed && c.GetType().Name == type)
-					return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>() where T : class
 		{
 			List<T> found = new List<T>();
 			foreach (Component c in m_components)
 				if (!c.m_destroyed && c is T t)
 					found.Add(t);
-			return found.ToArray();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> found = new List<Component>();
-			foreach (Component c in m_components)
-				if (!c.m_destroyed && type.IsInstanceOfType(c))
-					found.Add(c);
 			return found.ToArray();
 		}
 
@@ -208,11 +174,6 @@ namespace UnityEngine
 			return result;
 		}
 
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> found = new List<Component>();
@@ -232,22 +193,6 @@ namespace UnityEngine
 				CollectInChildren(child, type, includeInactive, found);
 		}
 
-		public T GetComponentInParent<T>() where T : class
-		{
-			Transform t = m_transform;
-			while (t != null)
-			{
-				if (t.m_gameObject.activeInHierarchy)
-				{
-					T c = t.m_gameObject.GetComponent<T>();
-					if (c != null)
-						return c;
-				}
-				t = t.m_parent;
-			}
-			return null;
-		}
-
 		// The old shortcuts
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -256,7 +201,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 
@@ -289,16 +233,6 @@ namespace UnityEngine
 				Runtime.LogError("SendMessage " + methodName + " has no receiver! (" + m_name + ")");
 		}
 
-		public void SendMessageUpwards(string methodName)
-		{
-			SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, object value)
-		{
-			SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
 		public void SendMessageUpwards(string methodName, SendMessageOptions options)
 		{
 			SendMessageUpwards(methodName, null, options);
@@ -315,32 +249,6 @@ namespace UnityEngine
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Runtime.LogError("SendMessage " + methodName + " has no receiver! (" + m_name + ")");
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object value)
-		{
-			BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			List<GameObject> all = new List<GameObject>();
-			CollectObjects(m_transform, all);
-			bool received = false;
-			foreach (GameObject go in all)
-				received |= Runtime.SendToObject(go, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Runtime.LogError("BroadcastMessage " + methodName + " has no receiver! (" + m_name + ")");
 		}
 
 		internal static void CollectObjects(Transform t, List<GameObject> into)
@@ -386,6 +294,5 @@ namespace UnityEngine
 					return go;
 			return null;
 		}
-
 	}
 }

@@ -59,11 +59,6 @@ namespace UnityEngine
 			get { return s_touches.Count; }
 		}
 
-		public static Touch[] touches
-		{
-			get { return s_touches.ToArray(); }
-		}
-
 		/// Device tilt in g; lying flat face up reads (0, 0, -1).
 		public static Vector3 acceleration
 		{
@@ -127,11 +122,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool GetKey(KeyCode key) { return s_keysHeld.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return s_keysUp.Contains(key); }
-		public static bool GetKey(string name) { return s_keysHeld.Contains(KeyCodeNames.Parse(name)); }
-		public static bool GetKeyDown(string name) { return s_keysDown.Contains(KeyCodeNames.Parse(name)); }
 		public static bool GetKeyUp(string name) { return s_keysUp.Contains(KeyCodeNames.Parse(name)); }
 
 		internal static void Reset()

@@ -74,11 +74,6 @@ namespace UnityHost
 		// Fingers. Finger 0 also acts as the mouse, as on the phone: Began presses, Moved drags,
 		// Ended/Canceled releases.
 
-		public static void Touch(float x, float y, TouchPhase phase)
-		{
-			Touch(0, x, y, phase);
-		}
-
 		public static void Touch(int fingerId, float x, float y, TouchPhase phase)
 		{
 			Vector2 p = new Vector2(x, y);
@@ -150,25 +145,6 @@ namespace UnityHost
 			QueueKey(EventType.KeyUp, key);
 		}
 
-		/// A virtual button ("Jump"...) pressed and released in this frame.
-		public static void Button(string name)
-		{
-			ButtonDown(name);
-			ButtonUp(name);
-		}
-
-		public static void ButtonDown(string name)
-		{
-			Input.s_buttonsHeld.Add(name);
-			Input.s_buttonsDown.Add(name);
-		}
-
-		public static void ButtonUp(string name)
-		{
-			Input.s_buttonsHeld.Remove(name);
-			Input.s_buttonsUp.Add(name);
-		}
-
 		// Device and axes; these stay until changed.
 
 		/// Accelerometer reading in g (flat, face up: 0, 0, -1; tilting right makes x positive).
@@ -202,14 +178,6 @@ namespace UnityHost
 				t.deltaPosition = Vector2.zero;
 				Input.s_touches[i] = t;
 			}
-		}
-
-		/// Forgets all input and queued events (between tests).
-		public static void Reset()
-		{
-			Input.Reset();
-			Event.s_queue.Clear();
-			Event.s_current = null;
 		}
 
 		static void QueueMouse(EventType type, Vector3 screen, Vector3 delta, int button)

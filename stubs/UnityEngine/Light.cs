@@ -12,7 +12,5 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public LightType type = LightType.Point;
-		public Color color = Color.white;
-		public float range = 10f;
 	}
 }

@@ -61,15 +61,5 @@ namespace UnityEngine
 		{
 			Runtime.CancelInvoke(this, methodName);
 		}
-
-		public bool IsInvoking()
-		{
-			return Runtime.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Runtime.IsInvoking(this, methodName);
-		}
 	}
 }

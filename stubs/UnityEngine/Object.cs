@@ -74,16 +74,6 @@ namespace UnityEngine
 
 		// Instantiate
 
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Clone(original, null, null);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Clone(original, position, rotation);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Cloner.Clone(original, null, null);
@@ -111,11 +101,6 @@ namespace UnityEngine
 			Runtime.ScheduleDestroy(obj, 0f);
 		}
 
-		public static void DestroyObject(Object obj, float t)
-		{
-			Runtime.ScheduleDestroy(obj, t);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
@@ -127,17 +112,6 @@ namespace UnityEngine
 		}
 
 		// Find
-
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -153,15 +127,6 @@ namespace UnityEngine
 						found.Add(c);
 			}
 			return found.ToArray();
-		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			Object[] all = FindObjectsOfType(typeof(T));
-			T[] result = new T[all.Length];
-			for (int i = 0; i < all.Length; i++)
-				result[i] = (T)all[i];
-			return result;
 		}
 	}
 }

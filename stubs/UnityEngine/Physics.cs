@@ -6,71 +6,7 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-
 		// Raycast
-
-		public static bool Raycast(Vector3 origin, Vector3 direction)
-		{
-			RaycastHit hit;
-			return Cast(origin, direction, float.PositiveInfinity, 0f, DefaultRaycastLayers, out hit);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
-		{
-			RaycastHit hit;
-			return Cast(origin, direction, distance, 0f, DefaultRaycastLayers, out hit);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
-		{
-			RaycastHit hit;
-			return Cast(origin, direction, distance, 0f, layerMask, out hit);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Cast(origin, direction, float.PositiveInfinity, 0f, DefaultRaycastLayers, out hitInfo);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return Cast(origin, direction, distance, 0f, DefaultRaycastLayers, out hitInfo);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
-		{
-			return Cast(origin, direction, distance, 0f, layerMask, out hitInfo);
-		}
-
-		public static bool Raycast(Ray ray)
-		{
-			RaycastHit hit;
-			return Cast(ray.origin, ray.direction, float.PositiveInfinity, 0f, DefaultRaycastLayers, out hit);
-		}
-
-		public static bool Raycast(Ray ray, float distance)
-		{
-			RaycastHit hit;
-			return Cast(ray.origin, ray.direction, distance, 0f, DefaultRaycastLayers, out hit);
-		}
-
-		public static bool Raycast(Ray ray, float distance, int layerMask)
-		{
-			RaycastHit hit;
-			return Cast(ray.origin, ray.direction, distance, 0f, layerMask, out hit);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-		{
-			return Cast(ray.origin, ray.direction, float.PositiveInfinity, 0f, DefaultRaycastLayers, out hitInfo);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			return Cast(ray.origin, ray.direction, distance, 0f, DefaultRaycastLayers, out hitInfo);
-		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
@@ -79,49 +15,6 @@ namespace UnityEngine
 
 		// SphereCast
 
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Cast(origin, direction, float.PositiveInfinity, radius, DefaultRaycastLayers, out hitInfo);
-		}
-
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return Cast(origin, direction, distance, radius, DefaultRaycastLayers, out hitInfo);
-		}
-
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
-		{
-			return Cast(origin, direction, distance, radius, layerMask, out hitInfo);
-		}
-
-		public static bool SphereCast(Ray ray, float radius)
-		{
-			RaycastHit hit;
-			return Cast(ray.origin, ray.direction, float.PositiveInfinity, radius, DefaultRaycastLayers, out hit);
-		}
-
-		public static bool SphereCast(Ray ray, float radius, float distance)
-		{
-			RaycastHit hit;
-			return Cast(ray.origin, ray.direction, distance, radius, DefaultRaycastLayers, out hit);
-		}
-
-		public static bool SphereCast(Ray ray, float radius, float distance, int layerMask)
-		{
-			RaycastHit hit;
-			return Cast(ray.origin, ray.direction, distance, radius, layerMask, out hit);
-		}
-
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo)
-		{
-			return Cast(ray.origin, ray.direction, float.PositiveInfinity, radius, DefaultRaycastLayers, out hitInfo);
-		}
-
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float distance)
-		{
-			return Cast(ray.origin, ray.direction, distance, radius, DefaultRaycastLayers, out hitInfo);
-		}
-
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			return Cast(ray.origin, ray.direction, distance, radius, layerMask, out hitInfo);
@@ -129,21 +22,10 @@ namespace UnityEngine
 
 		// Linecast
 
-		public static bool Linecast(Vector3 start, Vector3 end)
-		{
-			RaycastHit hit;
-			return Linecast(start, end, out hit, DefaultRaycastLayers);
-		}
-
 		public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
 		{
 			RaycastHit hit;
 			return Linecast(start, end, out hit, layerMask);
-		}
-
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
-		{
-			return Linecast(start, end, out hitInfo, DefaultRaycastLayers);
 		}
 
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
@@ -154,11 +36,6 @@ namespace UnityEngine
 
 		// Overlaps
 
-		public static Collider[] OverlapSphere(Vector3 position, float radius)
-		{
-			return OverlapSphere(position, radius, AllLayers);
-		}
-
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{
 			List<Collider> found = new List<Collider>();
@@ -166,22 +43,6 @@ namespace UnityEngine
 				if ((layerMask & (1 << c.m_gameObject.layer)) != 0 && SphereOverlaps(c, position, radius))
 					found.Add(c);
 			return found.ToArray();
-		}
-
-		public static void IgnoreCollision(Collider collider1, Collider collider2)
-		{
-			IgnoreCollision(collider1, collider2, true);
-		}
-
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
-		{
-			if (collider1 == null || collider2 == null)
-				return;
-			long key = PairKey(collider1, collider2);
-			if (ignore)
-				s_ignored.Add(key);
-			else
-				s_ignored.Remove(key);
 		}
 
 		// Shapes
@@ -221,24 +82,6 @@ namespace UnityEngine
 				}
 			}
 			return found;
-		}
-
-		static RaycastHit[] CastAll(Vector3 origin, Vector3 direction, float distance, float radius, int layerMask)
-		{
-			List<RaycastHit> hits = new List<RaycastHit>();
-			Vector3 dir = direction.normalized;
-			if (dir.sqrMagnitude < 0.5f)
-				return hits.ToArray();
-			foreach (Collider c in ActiveColliders())
-			{
-				if ((layerMask & (1 << c.m_gameObject.layer)) == 0)
-					continue;
-				RaycastHit h;
-				if (RaycastOne(c, origin, dir, distance, radius, out h))
-					hits.Add(h);
-			}
-			hits.Sort((a, b) => a.m_distance.CompareTo(b.m_distance));
-			return hits.ToArray();
 		}
 
 		// A ray (unit direction), or a sphere of the given radius swept along it, against one collider. Shapes the ray starts inside are not hit.
@@ -533,8 +376,7 @@ namespace UnityEngine
 			Vector3 vo = ro != null ? ro.velocity : Vector3.zero;
 			Collision c = new Collision();
 			c.m_collider = other;
-			c.m_relativeVelocity = vo - vs;
-			c.m_contacts = new ContactPoint[] { new ContactPoint { m_point = point, m_normal = normal, m_thisCollider = self, m_otherCollider = other } };
+			c.m_contacts = new ContactPoint[] { new ContactPoint { m_point = point, m_otherCollider = other } };
 			return c;
 		}
 	}

@@ -178,12 +178,5 @@ namespace UnityEngine
 			EnsureLoaded();
 			Write();
 		}
-
-		/// Host hook: forget what was read, so the next use reads the file again.
-		public static void Reload()
-		{
-			s_values.Clear();
-			s_loadedFrom = null;
-		}
 	}
 }

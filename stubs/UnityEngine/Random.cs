@@ -8,17 +8,6 @@ namespace UnityEngine
 		static int s_seed = Environment.TickCount;
 		static System.Random s_random = new System.Random(s_seed);
 
-		/// Setting the seed restarts the sequence (the host sets it for repeatable runs).
-		public static int seed
-		{
-			get { return s_seed; }
-			set
-			{
-				s_seed = value;
-				s_random = new System.Random(value);
-			}
-		}
-
 		/// A whole number from min (included) to max (excluded); min when max <= min.
 		public static int Range(int min, int max)
 		{

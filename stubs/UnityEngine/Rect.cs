@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public struct Rect : IEquatable<Rect>
+	public struct Rect
 	{
 		float m_x;
 		float m_y;
@@ -19,14 +19,6 @@ namespace UnityEngine
 			m_height = height;
 		}
 
-		public Rect(Rect source)
-		{
-			m_x = source.m_x;
-			m_y = source.m_y;
-			m_width = source.m_width;
-			m_height = source.m_height;
-		}
-
 		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
 		{
 			return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
@@ -36,24 +28,6 @@ namespace UnityEngine
 		public float y { get { return m_y; } set { m_y = value; } }
 		public float width { get { return m_width; } set { m_width = value; } }
 		public float height { get { return m_height; } set { m_height = value; } }
-
-		public Vector2 position
-		{
-			get { return new Vector2(m_x, m_y); }
-			set { m_x = value.x; m_y = value.y; }
-		}
-
-		public Vector2 size
-		{
-			get { return new Vector2(m_width, m_height); }
-			set { m_width = value.x; m_height = value.y; }
-		}
-
-		public Vector2 center
-		{
-			get { return new Vector2(m_x + m_width / 2f, m_y + m_height / 2f); }
-			set { m_x = value.x - m_width / 2f; m_y = value.y - m_height / 2f; }
-		}
 
 		public float xMin
 		{
@@ -101,8 +75,6 @@ namespace UnityEngine
 		}
 
 		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
-
-		public bool Equals(Rect other) { return this == other; }
 		public override bool Equals(object other) { return other is Rect && this == (Rect)other; }
 		public override int GetHashCode() { return m_x.GetHashCode() ^ (m_width.GetHashCode() << 2) ^ (m_y.GetHashCode() >> 2) ^ (m_height.GetHashCode() >> 1); }
 		public override string ToString()

@@ -131,7 +131,6 @@ namespace UnityEngine
 
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh;
 	}
 
 	/// Keeps its points, widths and colours.
@@ -140,18 +139,6 @@ namespace UnityEngine
 		// A new line has two points, as in the engine, so SetPosition(0/1) works without SetVertexCount.
 		internal List<Vector3> m_positions = new List<Vector3> { Vector3.zero, new Vector3(0f, 0f, 1f) };
 		internal float m_startWidth = 1f;
-		internal float m_endWidth = 1f;
-		internal Color m_startColor = Color.white;
-		internal Color m_endColor = Color.white;
-
-		public void SetVertexCount(int count)
-		{
-			count = Math.Max(0, count);
-			while (m_positions.Count < count)
-				m_positions.Add(Vector3.zero);
-			if (m_positions.Count > count)
-				m_positions.RemoveRange(count, m_positions.Count - count);
-		}
 
 		public void SetPosition(int index, Vector3 position)
 		{
@@ -171,7 +158,6 @@ namespace UnityEngine
 		public void SetWidth(float start, float end)
 		{
 			m_startWidth = start;
-			m_endWidth = end;
 		}
 
 		public float startWidth { get { return m_startWidth; } }

@@ -39,16 +39,6 @@ namespace UnityEngine
 			return asset;
 		}
 
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
-		}
-
-		internal static void ClearCache()
-		{
-			s_cache.Clear();
-		}
-
 		static readonly string[] s_textExtensions = { ".xml", ".txt", ".bytes", ".json", ".csv", ".html", ".htm", ".yaml" };
 
 		static Object LoadFile(string fullWithoutExtension)

@@ -7,37 +7,16 @@ namespace UnityEngine
 		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public float mass = 1f;
-		public float drag;
 		public RigidbodyConstraints constraints;
 		public bool useConeFriction;
 		public int solverIterationCount = 6;
 		public float maxAngularVelocity = 7f;
 		public bool detectCollisions = true;
 
-		internal bool m_sleeping;
-
-		public Vector3 position
-		{
-			get { return transform.position; }
-			set { transform.position = value; }
-		}
-
-		public Quaternion rotation
-		{
-			get { return transform.rotation; }
-			set { transform.rotation = value; }
-		}
-
-		public void AddForce(Vector3 force)
-		{
-			AddForce(force, ForceMode.Force);
-		}
-
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (isKinematic)
 				return;
-			m_sleeping = false;
 			float m = mass > 0f ? mass : 1f;
 			float dt = Time.fixedDeltaTime;
 			switch (mode)
@@ -54,16 +33,6 @@ namespace UnityEngine
 			AddForce(new Vector3(x, y, z), ForceMode.Force);
 		}
 
-		public void AddForce(float x, float y, float z, ForceMode mode)
-		{
-			AddForce(new Vector3(x, y, z), mode);
-		}
-
-		public void AddRelativeForce(Vector3 force)
-		{
-			AddForce(transform.TransformDirection(force), ForceMode.Force);
-		}
-
 		public void AddRelativeForce(Vector3 force, ForceMode mode)
 		{
 			AddForce(transform.TransformDirection(force), mode);
@@ -71,7 +40,6 @@ namespace UnityEngine
 
 		public void Sleep()
 		{
-			m_sleeping = true;
 			velocity = new Vector3(0f, 0f, 0f);
 			angularVelocity = new Vector3(0f, 0f, 0f);
 		}

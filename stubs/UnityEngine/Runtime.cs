@@ -247,27 +247,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void MakePrefab(GameObject go)
-		{
-			List<GameObject> subtree = new List<GameObject>();
-			GameObject.CollectObjects(go.transform, subtree);
-			foreach (GameObject g in subtree)
-			{
-				g.m_isPrefab = true;
-				g.m_inScene = false;
-				s_objects.Remove(g);
-				foreach (Component c in g.m_components)
-				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb == null)
-						continue;
-					s_behaviours.Remove(mb);
-					StopCoroutines(mb, null, null);
-					CancelInvoke(mb, null);
-				}
-			}
-		}
-
 		// Registers a copy made by Instantiate and wakes it.
 		internal static void AddClone(GameObject root)
 		{
@@ -714,14 +693,6 @@ namespace UnityEngine
 			foreach (InvokeEntry e in s_invokes)
 				if (ReferenceEquals(e.owner, owner) && (method == null || e.method == method))
 					e.cancelled = true;
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			foreach (InvokeEntry e in s_invokes)
-				if (!e.cancelled && ReferenceEquals(e.owner, owner) && (method == null || e.method == method))
-					return true;
-			return false;
 		}
 
 		internal static void RunInvokes()

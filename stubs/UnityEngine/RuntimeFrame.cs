@@ -7,7 +7,6 @@ namespace UnityEngine
 	internal static partial class Runtime
 	{
 		internal static readonly List<KeyValuePair<string, Action>> s_scenes = new List<KeyValuePair<string, Action>>();
-		internal static int s_loadedLevel = -1;
 		internal static string s_loadedLevelName = "";
 		internal static string s_pendingLoad;
 		internal static AsyncOperation s_pendingOp;
@@ -16,13 +15,6 @@ namespace UnityEngine
 		static bool s_inFrame;
 
 		// Level loading
-
-		internal static string SceneName(int index)
-		{
-			if (index < 0 || index >= s_scenes.Count)
-				return "#" + index;
-			return s_scenes[index].Key;
-		}
 
 		internal static int SceneIndex(string name)
 		{
@@ -69,7 +61,6 @@ namespace UnityEngine
 			s_pendingDestroys.RemoveAll(p => !Object.Alive(p.target));
 			s_needsCompact = true;
 			Compact();
-			s_loadedLevel = index;
 			s_loadedLevelName = name;
 			Time.s_levelLoadTime = Time.s_timeD;
 			BeginBuild();
@@ -96,7 +87,6 @@ namespace UnityEngine
 			}
 			if (op != null)
 			{
-				op.m_progress = 1f;
 				op.m_isDone = true;
 			}
 		}
@@ -149,8 +139,6 @@ namespace UnityEngine
 			try
 			{
 				float dt = s_frameTime;
-				Time.s_unscaledDeltaTime = dt;
-				Time.s_realtime += dt;
 				Time.s_deltaTime = dt * Time.s_timeScale;
 				Time.s_timeD += Time.s_deltaTime;
 				Time.s_smoothDeltaTime = Time.s_frameCount == 0 ? Time.s_deltaTime : Time.s_smoothDeltaTime * 0.8f + Time.s_deltaTime * 0.2f;
@@ -241,7 +229,6 @@ namespace UnityEngine
 			s_pendingDestroys.Clear();
 			s_pendingLoad = null;
 			s_pendingOp = null;
-			s_loadedLevel = -1;
 			s_loadedLevelName = "";
 			s_fixedAccumulator = 0;
 			s_buildDepth = 0;

@@ -18,10 +18,5 @@ namespace UnityEngine
 			Type t = Runtime.FindType(className);
 			return t == null ? null : CreateInstance(t);
 		}
-
-		public static T CreateInstance<T>() where T : ScriptableObject
-		{
-			return (T)CreateInstance(typeof(T));
-		}
 	}
 }

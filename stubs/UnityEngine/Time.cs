@@ -1,13 +1,11 @@
-// Stand-in for the Unity engine (not Unity itself): Time, the clock of the frame loop (scaled and real).
+// Stand-in for the Unity engine (not Unity itself): Time, the clock of the frame loop.
 namespace UnityEngine
 {
 	public static class Time
 	{
 		internal static double s_timeD;
 		internal static float s_deltaTime;
-		internal static float s_unscaledDeltaTime;
 		internal static double s_fixedTimeD;
-		internal static double s_realtime;
 		internal static double s_levelLoadTime;
 		internal static float s_smoothDeltaTime;
 		internal static int s_frameCount;
@@ -46,9 +44,7 @@ namespace UnityEngine
 		{
 			s_timeD = 0;
 			s_deltaTime = 0f;
-			s_unscaledDeltaTime = 0f;
 			s_fixedTimeD = 0;
-			s_realtime = 0;
 			s_levelLoadTime = 0;
 			s_smoothDeltaTime = 0f;
 			s_frameCount = 0;

@@ -24,11 +24,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform newParent)
-		{
-			SetParent(newParent, true);
-		}
-
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			if (ReferenceEquals(newParent, m_parent))
@@ -163,12 +158,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return TMath.ToEuler(rotation); }
-			set { rotation = TMath.Euler(value); }
-		}
-
 		public Vector3 lossyScale
 		{
 			get { return m_parent == null ? m_localScale : TMath.Scale(m_parent.lossyScale, m_localScale); }
@@ -200,40 +189,15 @@ namespace UnityEngine
 			return m_parent == null ? local : m_parent.TransformPoint(local);
 		}
 
-		public Vector3 TransformPoint(float x, float y, float z)
-		{
-			return TransformPoint(TMath.V(x, y, z));
-		}
-
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 local = m_parent == null ? p : m_parent.InverseTransformPoint(p);
 			return TMath.InvScale(TMath.Rotate(TMath.Inverse(m_localRotation), TMath.Sub(local, m_localPosition)), m_localScale);
 		}
 
-		public Vector3 InverseTransformPoint(float x, float y, float z)
-		{
-			return InverseTransformPoint(TMath.V(x, y, z));
-		}
-
 		public Vector3 TransformDirection(Vector3 d)
 		{
 			return TMath.Rotate(rotation, d);
-		}
-
-		public Vector3 TransformDirection(float x, float y, float z)
-		{
-			return TransformDirection(TMath.V(x, y, z));
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return TMath.Rotate(TMath.Inverse(rotation), d);
-		}
-
-		public Vector3 InverseTransformDirection(float x, float y, float z)
-		{
-			return InverseTransformDirection(TMath.V(x, y, z));
 		}
 
 		public Matrix4x4 localToWorldMatrix
@@ -260,11 +224,6 @@ namespace UnityEngine
 
 		// Moving
 
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
 			if (relativeTo == Space.World)
@@ -281,14 +240,6 @@ namespace UnityEngine
 		public void Translate(float x, float y, float z, Space relativeTo)
 		{
 			Translate(TMath.V(x, y, z), relativeTo);
-		}
-
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			if (relativeTo == null)
-				Translate(translation, Space.World);
-			else
-				position = TMath.Add(position, relativeTo.TransformDirection(translation));
 		}
 
 		public void Rotate(Vector3 eulerAngles)
@@ -310,11 +261,6 @@ namespace UnityEngine
 			Rotate(TMath.V(xAngle, yAngle, zAngle), Space.Self);
 		}
 
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-		{
-			Rotate(TMath.V(xAngle, yAngle, zAngle), relativeTo);
-		}
-
 		public void Rotate(Vector3 axis, float angle)
 		{
 			Rotate(axis, angle, Space.Self);
@@ -332,12 +278,6 @@ namespace UnityEngine
 		{
 			if (target != null)
 				LookAt(target.position, TMath.V(0f, 1f, 0f));
-		}
-
-		public void LookAt(Transform target, Vector3 worldUp)
-		{
-			if (target != null)
-				LookAt(target.position, worldUp);
 		}
 
 		public void LookAt(Vector3 worldPosition)

@@ -14,7 +14,7 @@ namespace UnityEngine
 	/// and port written in the URL are replaced by it, the path and query are kept. With no
 	/// setting the request fails at once (isDone, error "offline"); nothing is ever sent to the
 	/// address written in the URL. A coroutine that yields it resumes once isDone.
-	public sealed class WWW : YieldInstruction, IDisposable
+	public sealed class WWW : YieldInstruction
 	{
 		static readonly HttpClient s_client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
@@ -97,11 +97,6 @@ namespace UnityEngine
 			m_done = true;
 		}
 
-		public string url
-		{
-			get { return m_url; }
-		}
-
 		/// Frames run faster than real time: asking while the answer is on its way waits for it up
 		/// to one frame's real time, so a request takes real time as the frames go by.
 		public bool isDone
@@ -171,30 +166,9 @@ namespace UnityEngine
 			}
 		}
 
-		public void Dispose()
-		{
-			if (!m_done)
-				m_cancel.Cancel();
-		}
-
 		public static string EscapeURL(string s)
 		{
 			return s == null ? null : WebUtility.UrlEncode(s);
-		}
-
-		public static string EscapeURL(string s, Encoding e)
-		{
-			return EscapeURL(s);
-		}
-
-		public static string UnEscapeURL(string s)
-		{
-			return s == null ? null : WebUtility.UrlDecode(s);
-		}
-
-		public static string UnEscapeURL(string s, Encoding e)
-		{
-			return UnEscapeURL(s);
 		}
 	}
 }
