@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not Unity itself): Application (level loading, links, reachability, quitting).
+// Stand-in for the Unity engine (not Unity itself): Application (level loading, links, reachability).
 using System;
 
 namespace UnityEngine

@@ -89,19 +89,4 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 	}
-
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center = new Vector3(0f, 0f, 0f);
-		public float radius = 0.5f;
-		public float height = 2f;
-		public int direction = 1;
-
-		internal override void LocalBox(out Vector3 c, out Vector3 s)
-		{
-			c = center;
-			float d = radius * 2f;
-			s = new Vector3(direction == 0 ? height : d, direction == 1 ? height : d, direction == 2 ? height : d);
-		}
-	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (not Unity itself): Debug, logging to standard output (lines and breaks do nothing).
+// Stand-in for the Unity engine (not Unity itself): Debug, logging to standard output (drawn lines do nothing).
 using System;
 
 namespace UnityEngine

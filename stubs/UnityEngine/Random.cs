@@ -1,12 +1,11 @@
-// Stand-in for the Unity engine (not Unity itself): Random, the engine's seedable random numbers.
+// Stand-in for the Unity engine (not Unity itself): Random, the engine's random numbers.
 using System;
 
 namespace UnityEngine
 {
 	public static class Random
 	{
-		static int s_seed = Environment.TickCount;
-		static System.Random s_random = new System.Random(s_seed);
+		static System.Random s_random = new System.Random();
 
 		/// A whole number from min (included) to max (excluded); min when max <= min.
 		public static int Range(int min, int max)
