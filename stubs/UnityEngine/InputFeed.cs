@@ -17,9 +17,8 @@ namespace UnityHost
 
 		public static void MouseDown(float x, float y, int button)
 		{
-			Vector3 p = new Vector3(x, y, 0f);
-			Vector3 delta = p - Input.s_mousePosition;
-			Input.s_mousePosition = p;
+			Vector3 p, delta;
+			MovePointer(x, y, out p, out delta);
 			if (button >= 0 && button < 3)
 			{
 				Input.s_mouseHeld[button] = true;
@@ -31,9 +30,8 @@ namespace UnityHost
 		/// Moves the pointer: a MouseDrag event while a button is held, else MouseMove.
 		public static void MouseMove(float x, float y)
 		{
-			Vector3 p = new Vector3(x, y, 0f);
-			Vector3 delta = p - Input.s_mousePosition;
-			Input.s_mousePosition = p;
+			Vector3 p, delta;
+			MovePointer(x, y, out p, out delta);
 			int held = -1;
 			for (int i = 0; i < 3; i++)
 			{
@@ -53,15 +51,22 @@ namespace UnityHost
 
 		public static void MouseUp(float x, float y, int button)
 		{
-			Vector3 p = new Vector3(x, y, 0f);
-			Vector3 delta = p - Input.s_mousePosition;
-			Input.s_mousePosition = p;
+			Vector3 p, delta;
+			MovePointer(x, y, out p, out delta);
 			if (button >= 0 && button < 3)
 			{
 				Input.s_mouseHeld[button] = false;
 				Input.s_mouseUp[button] = true;
 			}
 			QueueMouse(EventType.MouseUp, p, delta, button);
+		}
+
+		/// Puts the pointer at x, y; delta is how far it moved.
+		static void MovePointer(float x, float y, out Vector3 p, out Vector3 delta)
+		{
+			p = new Vector3(x, y, 0f);
+			delta = p - Input.s_mousePosition;
+			Input.s_mousePosition = p;
 		}
 
 		/// A click: press and release at one place (both events in this frame).

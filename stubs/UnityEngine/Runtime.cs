@@ -123,11 +123,8 @@ namespace UnityEngine
 			if (type == typeof(Transform))
 				return go.transform;
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type needed in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (needed != null && go.GetComponent(needed) == null)
-						AddComponent(go, needed);
-			}
+				if (go.GetComponent(req.m_Type0) == null)
+					AddComponent(go, req.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = go;
 			go.m_components.Add(c);
