@@ -18,10 +18,12 @@ public static class GameScene
 	public static readonly int[] Sides = { 2, 0, 2, 0, 2, 0, 3, 0, 3, 0, 3, 0, 3, 1, 3, 1, 3, 1, 2, 1, 2, 1, 2, 1 };
 	public static readonly Vector3[] Dirs = { Vector3.left, Vector3.right, Vector3.forward, Vector3.back };
 	/// <summary>
-	/// Road length from a corner to the next; the first road (and the one across the top, to close
-	/// the loop) is long enough for the intro comic and the first tutorial.
+	/// Road length from a corner to the next: long enough for a stretch where TrafficManager places
+	/// cars (150 units ahead of the player, and not while that point is in the next corner's 50-unit
+	/// sphere). The first road (and the one across the top, to close the loop) is longer still, for
+	/// the intro comic and the first tutorial.
 	/// </summary>
-	public const float Step = 160, LongStep = 800;
+	public const float Step = 640, LongStep = 800;
 	/// <summary>
 	/// The turning trigger spans 60 to 20 units before the corner; the wall starts 12 beyond it.
 	/// </summary>

@@ -73,6 +73,7 @@ public class NewLogin : MonoBehaviour
         // handlers after the object is destroyed.
         FacebookManager.customRequestReceivedEvent += CustomRequestHandler;
         FacebookManager.loginSucceededEvent += loginSuccess;
+        FacebookManager.loginFailedEvent += LoginFailed;
         // A saved profile name puts the screen straight into the waiting state. That hides the
         // social login button until LoginFailed clears the state.
         if (PlayerPrefs.GetString("currentProfile") != string.Empty)

@@ -75,7 +75,7 @@ public class OnlineTests : IDisposable
 	}
 	
 	[Fact]
-	public void FacebookButtonWithoutNetworkShowsThePopupForOneAndAHalfSeconds()
+	public void FacebookButtonWithoutNetworkShowsThePopupAndARefusedSignInShowsItAgain()
 	{
 		Start(false);
 		Play.Do("click 525 255", "wait 0.5");
@@ -83,8 +83,15 @@ public class OnlineTests : IDisposable
 		Assert.Equal(0, FacebookAndroid.LoginRequestCount);
 		Play.Do("wait 1.1");
 		Assert.False(Play.Shows("No Internet Connecction"));
+		Engine.Settings["Reachable"] = "true";
+		Engine.Settings["FacebookAccount"] = string.Empty;
+		Play.Do("click 525 255", "wait 1");
+		Assert.Equal(1, FacebookAndroid.LoginRequestCount);
+		Assert.True(Play.Shows("Button [400,220,250,70]"));
 		Assert.Equal("Login", Engine.LoadedScene);
 		Assert.False(PlayerProfile.playerProfile.isRegistered());
+		Play.Do("click 525 365", "wait 1");
+		Assert.Equal("MainMenu", Engine.LoadedScene);
 		Play.NoExceptions();
 	}
 	

@@ -211,7 +211,7 @@ public class RunTests
 		Car.HitCount();
 		Assert.Equal(0, Car.m_HealthUpgrade);
 		Assert.Equal(0, Car.dialogHandler.transform.localPosition.y);
-		Assert.Equal("Watch the\nhelicopter!", Car.dialogHandler.dialogText.text);
+		Assert.Equal("Ouch! Keep it\non the road!", Car.dialogHandler.dialogText.text);
 		Play.Do("wait 2", "key Escape", "wait 2", "key Escape");
 		Assert.Equal(0, Car.dialogHandler.transform.localPosition.y);
 		Play.Do("wait 1.1");

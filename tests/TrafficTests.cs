@@ -79,6 +79,11 @@ public class TrafficTests
 		Assert.True(Engine.RunUntil(() => Time.timeScale == 1, 4));
 		Assert.Equal(CAMState.INGAME, pm.cam_state);
 		Assert.Equal(5, pm.m_HealthUpgrade);
+		// The next road gets traffic of its own: a car placed along it comes near the player.
+		Assert.True(Engine.RunUntil(() => pm.swipe_arrow.enabled, 20));
+		Play.Do("swipe");
+		Assert.True(Engine.RunUntil(() => pm.m_currentindex == 2 && Object.FindObjectsOfType(typeof(AICar)).Cast<AICar>().Any(c => c.gameObject.activeSelf
+			&& Vector3.Dot(c.transform.forward, Vector3.left) > 0.9f && Vector3.Distance(c.transform.position, pm.transform.position) < 250), 16));
 		Play.NoExceptions();
 	}
 	

@@ -6,6 +6,7 @@ public static class PluginStandIns
 	{
 		PluginCallbacks.Clear();
 		AdMobAndroid.TestReset();
+		EtceteraAndroid.TestReset();
 		FacebookAndroid.TestReset();
 		FacebookManager.TestClearSubscribers();
 		GoogleIAB.TestReset();
