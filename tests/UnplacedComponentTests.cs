@@ -11,11 +11,9 @@ public class UnplacedComponentTests
 {
 	static GameObject Box(string name, float x, float z, float size, string tag, bool trigger)
 	{
-		GameObject go = Obj(name, x, 0, z);
+		GameObject go = Scenes.Box(name, null, new Vector3(x, 0, z), Vector3.one * size, 0);
 		go.tag = tag;
-		BoxCollider box = go.AddComponent<BoxCollider>();
-		box.size = Vector3.one * size;
-		box.isTrigger = trigger;
+		go.collider.isTrigger = trigger;
 		return go;
 	}
 	
