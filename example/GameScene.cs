@@ -33,6 +33,9 @@ public static class GameScene
 	public static void Build()
 	{
 		Scenes.Obj("GameController", null, typeof(GameController));
+		// Its Start (which finds the helicopter) comes before the car's, whose start in a zone past
+		// 15 starts an event.
+		Scenes.Obj("EvtManager", null, typeof(EvtManager));
 		Camera cam = Scenes.MainCamera("Main Camera", new Vector3(0, 3, -20));
 		cam.gameObject.AddComponent<ButtonRayCast>();
 		Transform hud = Scenes.Obj("HUD", cam.transform).transform;
@@ -46,7 +49,6 @@ public static class GameScene
 		GameObject laser = Scenes.Obj("Laser", heli.transform, typeof(Animation), typeof(LineRenderer));
 		Clips(laser.animation, "Sniper");
 		TrafficParts.Join(pm, laser);
-		Scenes.Obj("EvtManager", null, typeof(EvtManager));
 		SoundHandler sh = Scenes.Obj("SoundHandler", null, typeof(SoundHandler)).GetComponent<SoundHandler>();
 		sh.audio1 = Source("Sfx1", sh.transform);
 		sh.audio2 = Source("Sfx2", sh.transform);

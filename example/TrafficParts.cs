@@ -10,9 +10,8 @@ using UnityHost;
 public static class TrafficParts
 {
 	/// <summary>
-	/// The coin triggers' layer, the built-in "Ignore Raycast": off the Default layer, which the
-	/// player's CollisionEffectController skips as its m_layer (0), and off the layers that mark a lane
-	/// as taken.
+	/// The coin triggers' layer, the built-in "Ignore Raycast": off the layers that mark a lane as
+	/// taken.
 	/// </summary>
 	public const int CoinLayer = 2;
 	

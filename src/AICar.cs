@@ -418,7 +418,7 @@ public class AICar : MonoBehaviour
 				}
 				else if(_player.m_KnockDown == 250){
 					if(AchievementSaveManager.GetSpar()==0){
-						GameManager.m_achievementManager.PostAchievement(AchievementName.SorryImBad);
+						GameManager.m_achievementManager.PostAchievement(AchievementName.Spar);
 						AchievementSaveManager.SetSpar(1);
 					}
 				}

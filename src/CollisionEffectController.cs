@@ -54,7 +54,7 @@ public class CollisionEffectController : MonoBehaviour {
             return;
         }
 
-        if(collision.collider.gameObject.layer == m_layer){
+        if(((1 << collision.collider.gameObject.layer) & m_layer) != 0){
             return;
         }
 
@@ -91,7 +91,7 @@ public class CollisionEffectController : MonoBehaviour {
             
         }
 		
-		if(collision.collider.gameObject.layer == m_layer){
+		if(((1 << collision.collider.gameObject.layer) & m_layer) != 0){
 			return;
 		}
         
@@ -134,7 +134,7 @@ public class CollisionEffectController : MonoBehaviour {
         GameObject col = collision.collider.gameObject;
         Vector3 effectPoint = collision.contacts[0].point;
 		
-		if(col.layer == m_layer){
+		if(((1 << col.layer) & m_layer) != 0){
 			return;
 		}
 
@@ -238,7 +238,7 @@ public class CollisionEffectController : MonoBehaviour {
     {
 
 		GameObject col = a_collider.gameObject;
-		if(col.layer == m_layer){
+		if(((1 << col.layer) & m_layer) != 0){
 			return;
 		}
 		
@@ -404,7 +404,7 @@ public class CollisionEffectController : MonoBehaviour {
     {
 		GameObject col = a_collider.gameObject;
 		
-		if(col.layer == m_layer){
+		if(((1 << col.layer) & m_layer) != 0){
 			return;
 		}
 		

@@ -106,7 +106,7 @@ public class EvtManager : MonoBehaviour {
 		heli.transform.position = m_heliPos;
 		
 		Quaternion rotp = Quaternion.LookRotation(_player.transform.position-heli.transform.position, laser.transform.up);
-		laser.transform.localRotation = Quaternion.Slerp(laser.transform.rotation, rotp, Time.deltaTime*1.5f);
+		laser.transform.rotation = Quaternion.Slerp(laser.transform.rotation, rotp, Time.deltaTime*1.5f);
 	}
 	
 	

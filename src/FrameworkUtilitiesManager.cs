@@ -24,7 +24,7 @@ public class FrameworkUtilitiesManager : MonoBehaviour {
 	
 	void Update()
 	{
-		if(Input.GetKeyDown(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape) && _buttonCtrl != null)
 		{
 			if(isPaused)
 				_buttonCtrl.ButtonClicked(GameObject.FindGameObjectWithTag("ResumeButton"),string.Empty);

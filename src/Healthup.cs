@@ -17,8 +17,8 @@ public class Healthup : PowerUp
 		{
 			// Get a reference to the SphereCollider
 			SphereCollider sphereCollider = GetComponent<SphereCollider> ();
-			// if the there is no collider on this gameobject
-			if( !(bool)collider )
+			// if the there is no SphereCollider on this gameobject
+			if( !(bool)sphereCollider )
 			{
 				// add a new SphereCollider
 				sphereCollider = gameObject.AddComponent<SphereCollider> ();

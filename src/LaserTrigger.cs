@@ -19,7 +19,7 @@ public class LaserTrigger : MonoBehaviour
 	void Start () 
 	{
 		m_layer = LayerMask.NameToLayer("Player");
-		m_layer = ~ m_layer;
+		m_layer = ~(1 << m_layer);
 		m_Laser = transform.parent.gameObject;
 		m_evtManager = GameController.m_instance.m_evtManager;
         triggerTime = 0;
@@ -39,8 +39,9 @@ public class LaserTrigger : MonoBehaviour
 	void OnTriggerEnter (Collider a_collider) 
 	{
 		GameObject col = a_collider.gameObject;
-        // Entries made while the player is animating are ignored and do not start the timer.
-        if (col.layer == m_layer || GameController.m_playerRef.is_animation)
+        // Entries made while the player is animating are ignored and do not start the timer; the
+        // first stay then starts it.
+        if (((1 << col.layer) & m_layer) != 0 || GameController.m_playerRef.is_animation)
         {
             return;
 		}
@@ -65,7 +66,7 @@ public class LaserTrigger : MonoBehaviour
 	{
 		GameObject col = a_collider.gameObject;
         
-        if (col.layer == m_layer)
+        if (((1 << col.layer) & m_layer) != 0)
         {
             return;
         }
@@ -85,16 +86,19 @@ public class LaserTrigger : MonoBehaviour
         }
 
         GameObject col = a_collider.gameObject;
-        if (col.layer == m_layer )
+        if (((1 << col.layer) & m_layer) != 0)
         {
             return;
         }
+        if (triggerTime == 0)
+            triggerTime = Time.time;
 
-        // The lock-on warning starts after 1 second inside. The flag set by WaitforSound stops it
-        // until the collider exits.
+        // The lock-on warning starts after 1 second inside. The flag stops it until the collider
+        // exits.
         if (Time.time - triggerTime > 1 && !isLaserSounddone)
         {
             GameController.m_soundHandler.Play("sfx/SniperLockDown");
+            isLaserSounddone = true;
 
             StartCoroutine(WaitforSound());
         }

@@ -9,8 +9,9 @@ public class PickupTrigger : MonoBehaviour {
     {
         if (a_collider.gameObject.tag == "boost")
         {
-            // Each boost starts its own coroutine, so overlapping boosts reset speed to 40 when
-            // the first ends.
+            // A new boost replaces the running one, so speed returns to 40 five seconds after
+            // the last boost.
+            StopAllCoroutines();
             StartCoroutine(SpeedIncrease());
         }
         else if (a_collider.gameObject.tag == "health")

@@ -256,10 +256,6 @@ public class PlayerMotor : MonoBehaviour
 	{
         GameManager.m_SoundManager.PlayBG("Bg/don_intro_audio",false);
 	
-
-        // Start always passes the default value 1 here; the saved restart value is read afterwards
-        // and does not reach m_currentindex in this method.
-        m_currentindex = hackindex;
 		
 		shieldColorStart = (Vector4)shieldObj.renderer.material.GetColor("_Color");
   
@@ -302,6 +298,7 @@ public class PlayerMotor : MonoBehaviour
         {
             hackindex = 1;
         }
+        m_currentindex = hackindex;
 	
 		// Lower solver iterations and capped angular velocity keep physics light; the car's path
 		// comes from Translate, not forces.
@@ -347,13 +344,13 @@ public class PlayerMotor : MonoBehaviour
          TurningTrigger tempTrigger;
 
         // check_acceleration is still true when the bust came after the turn prompt showed, so the
-        // car is placed at the upcoming zone; otherwise at the 1-based current zone, shifted to
-        // 0-based.
+        // car is placed at the upcoming zone (1-based m_nextindex, which wraps to 1 after the last);
+        // otherwise at the 1-based current zone. Both are shifted to 0-based.
         if (check_acceleration)
         {
-            tempTrigger = m_triggers[m_currentindex].GetComponentInChildren<TurningTrigger>();
-            startZone = world_triggers.GetChild(m_currentindex);
-            endZone = world_triggers.GetChild(m_nextindex);
+            tempTrigger = m_triggers[m_nextindex - 1].GetComponentInChildren<TurningTrigger>();
+            startZone = world_triggers.GetChild(m_nextindex - 1);
+            endZone = world_triggers.GetChild(m_nextindex % m_Triggercount);
         }
         else
         {
@@ -402,6 +399,7 @@ public class PlayerMotor : MonoBehaviour
         cam_state = CAMState.INGAME;
         lockSwipe = false;
         startTime = 1;
+        gameOverTime = 0;
         ShowLife();
         gameSate = GameState.PLAY;
         StartBGMusic();
@@ -1802,9 +1800,11 @@ public class PlayerMotor : MonoBehaviour
 
   void OnApplicationQuit()
   {
-      
-      // Saves on quit as SaveStats does; a run that already ended and saved would be added again
-      // here.
+      // Saves on quit as SaveStats does, unless the run already ended and SaveStats ran.
+      if (gameSate == GameState.GAMEOVER)
+      {
+          return;
+      }
       m_overallTurns += m_turns;
       m_overallCoins += coins_collected;
       m_overallmiles += miles_travelled;

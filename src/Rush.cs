@@ -2,7 +2,8 @@ using UnityEngine;
 
 public class Rush : PowerUp {
 	private PlayerMotor _player;
-	private int m_rush;
+	// Counts rush pickups across the fresh Rush each pickup adds.
+	private static int m_rush;
 	public Rush() { uses = 4; }
 	// Use this for initialization
 	
@@ -55,10 +56,10 @@ public class Rush : PowerUp {
 		}
 	}
 	/// <summary>
-	/// OnGUI can run several times per frame, and each call spends one use.
+	/// OnGUI runs once per GUI event; only the repaint, once a frame, spends a use.
 	/// </summary>
 	void OnGUI () {
-		if(isPassive){
+		if(isPassive && Event.current.type == EventType.Repaint){
 			DoPowerUp();
 		}
 	}

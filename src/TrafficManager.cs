@@ -382,10 +382,20 @@ public class TrafficManager : MonoBehaviour {
 		
 		position=FindMiddlePoint();
 		
+		if(position==Vector3.zero){
+		
+			return;
+		}
+		
 		if(tempSpawnObj.activeSelf==false)
 		{
 			obj.transform.position=position;
 			obj.transform.rotation = spawnTriggerObj.transform.rotation;
+		}
+		else{
+			
+			obj.transform.position=position;
+			obj.transform.rotation = tempSpawnObj.transform.rotation;
 		}
 		obj.SetActiveRecursively(true);
 	}

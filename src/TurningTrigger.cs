@@ -148,7 +148,7 @@ public class TurningTrigger : MonoBehaviour
 	{
 		
 		GameObject collided_obj = other.gameObject;
-		if(collided_obj.layer == (int)m_layerMask)
+		if(((1 << collided_obj.layer) & m_layerMask) != 0)
 			return;
 		
 		if(collided_obj.layer == 10 || other.gameObject.layer == LayerMask.NameToLayer("Shield"))

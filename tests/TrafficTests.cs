@@ -57,6 +57,14 @@ public class TrafficTests
 		get { return GameController.m_TrafficManager; }
 	}
 	
+	/// <summary>
+	/// How many sfx channels play the sniper's lock-on warning.
+	/// </summary>
+	static int Warnings()
+	{
+		return Enumerable.Range(1, 4).Select(i => GameObject.Find("Sfx" + i).audio).Count(a => a.isPlaying && a.clip.name == "SniperLockDown");
+	}
+	
 	static void Bust(PlayerMotor pm)
 	{
 		Ahead(Traffic.m_PatternDifficultArray[0], 6, 3.5f).transform.Find("bustTrigger").position = pm.transform.position + pm.transform.forward * 6;
@@ -79,6 +87,12 @@ public class TrafficTests
 		Assert.True(Engine.RunUntil(() => Time.timeScale == 1, 4));
 		Assert.Equal(CAMState.INGAME, pm.cam_state);
 		Assert.Equal(5, pm.m_HealthUpgrade);
+		// The 250th knockdown posts its own achievement.
+		pm.m_KnockDown = 249;
+		Ahead(Traffic.m_takedownArray[0], 8);
+		Assert.True(Engine.RunUntil(() => pm.m_KnockDown == 250, 1));
+		Assert.True(GameManager.m_achievementManager.achievements.First(a => a.m_Name == AchievementName.Spar).m_locked);
+		Assert.True(Engine.RunUntil(() => Time.timeScale == 1, 4));
 		// The next road gets traffic of its own: a car placed along it comes near the player.
 		Assert.True(Engine.RunUntil(() => pm.swipe_arrow.enabled, 20));
 		Play.Do("swipe");
@@ -156,9 +170,67 @@ public class TrafficTests
 	}
 	
 	[Fact]
+	public void RushSpendsAUseAFrameAndCountsEveryPickupAndHealthupTakesAnyCollider()
+	{
+		PlayerMotor pm = Run("HealthUpgrade", "5");
+		MissionManager missions = GameManager.m_missionManager;
+		missions.currentMissionList.Clear();
+		missions.currentMissionStackNumber = 8;
+		missions.AddCurrentMissionList();
+		Ahead(Traffic.m_powerupArray[3], 6);
+		Assert.True(Engine.RunUntil(() => pm.GetComponent<Rush>() != null, 1));
+		Rush rush = pm.GetComponent<Rush>();
+		int uses = rush.uses;
+		// A tap adds two GUI events to the frame; only its repaint spends a use.
+		Play.Do("touch");
+		Assert.Equal(uses - 1, rush.uses);
+		for(int rushes = 1; rushes < 10; rushes++)
+		{
+			Ahead(Traffic.m_powerupArray[3], 0);
+			Assert.True(Engine.RunUntil(() => pm.m_overallRush > rushes, 1));
+		}
+		Assert.Equal(1, missions.GetRush10Times());
+		// A health pickup that came with a box collider gets its trigger sphere all the same.
+		GameObject health = new GameObject("HealthBox");
+		health.AddComponent<BoxCollider>().isTrigger = true;
+		health.AddComponent<Healthup>();
+		health.transform.position = pm.transform.position + Vector3.up;
+		Play.Do("wait 0.5");
+		Assert.True(health == null);
+		Play.NoExceptions();
+	}
+	
+	[Fact]
+	public void CoinsComeOnlyOnAFreeSpawnCentreAndAtTheTurnSpawn()
+	{
+		PlayerMotor pm = Run("HealthUpgrade", "5");
+		Traffic.DOLLAR_SPAWNTIME = 0.2f;
+		GameObject block = Scenes.Box("Block", Traffic.spawnTriggerObj.transform, Vector3.zero, Vector3.one, LayerMask.NameToLayer("collision"));
+		block.collider.isTrigger = true;
+		Play.Do("wait 1");
+		Assert.DoesNotContain(Engine.Objects(), g => g.activeSelf && g.name.StartsWith("Coins_") && g.transform.position == Vector3.zero);
+		Object.Destroy(block);
+		// At the turn the coins come at the turn's spawn point, not where the pool left them.
+		Assert.True(Engine.RunUntil(() => pm.swipe_arrow.enabled, 20));
+		foreach(GameObject coins in Engine.Objects().Where(g => !g.activeSelf && g.name.StartsWith("Coins_")))
+			coins.transform.position = new Vector3(0, -1000, 0);
+		Play.Do("wait 0.5");
+		Assert.DoesNotContain(Engine.Objects(), g => g.activeSelf && g.name.StartsWith("Coins_") && g.transform.position.y < -900);
+		Assert.Contains(Engine.Objects(), g => g.activeSelf && g.name.StartsWith("Coins_") && g.transform.position == Traffic.tempSpawnObj.transform.position);
+		Play.NoExceptions();
+	}
+	
+	[Fact]
 	public void ASpikeSpendsALifeThenBustsAndGivingUpSavesTheRun()
 	{
 		PlayerMotor pm = Run("HealthUpgrade", "1", "overallCoins", "100");
+		// A spike on the layers the car ignores does nothing.
+		CollisionEffectController effects = pm.GetComponent<CollisionEffectController>();
+		effects.m_layer = 1 << LayerMask.NameToLayer("collision");
+		Ahead(Traffic.m_PatternMediumArray[0], 6, 4.75f);
+		Play.Do("wait 0.5");
+		Assert.Equal(1, pm.m_HealthUpgrade);
+		effects.m_layer = 0;
 		Ahead(Traffic.m_PatternMediumArray[0], 6, 4.75f);
 		Play.Do("wait 0.5");
 		Assert.Equal(0, pm.m_HealthUpgrade);
@@ -190,11 +262,21 @@ public class TrafficTests
 		Bust(pm);
 		Play.Do("wait 2", "press GiveUp");
 		Assert.True(Engine.RunUntil(() => GameObject.Find("Restart") != null, 8));
+		PlayerPrefs.SetInt("hackindex", 23);
+		PlayerPrefs.SetInt("HealthUpgrade", 5);
 		Play.Do("press Restart", "wait 0.2");
 		Assert.Equal("Occlution_test v4", Engine.LoadedScene);
 		Assert.True(GameManager.m_instance.isRestarted);
 		pm = GameController.m_playerRef;
+		Assert.Equal(23, pm.m_currentindex);
 		Play.Do("touch", "wait 0.5");
+		// Busted with the turn into the last zone pending: the revive starts on its road, to zone 1.
+		Assert.True(Engine.RunUntil(() => pm.swipe_arrow.enabled, 25));
+		Bust(pm);
+		Play.Do("wait 2.5", "press Revive", "wait 0.2");
+		Assert.Equal(GameState.PLAY, pm.gameSate);
+		Transform zones = GameObject.FindGameObjectWithTag("WorldTrigger").transform;
+		Assert.True(Traffic.start_zone == zones.GetChild(23) && Traffic.end_zone == zones.GetChild(0));
 		Bust(pm);
 		Play.Do("wait 2", "press GiveUp");
 		Assert.True(Engine.RunUntil(() => GameObject.Find("Store") != null, 8));
@@ -222,6 +304,12 @@ public class TrafficTests
 		Play.Do("wait 2.5", "press Revive", "wait 0.2");
 		Assert.Equal(100, pm.coins_collected);
 		Assert.Equal(700, pm.m_overallCoins);
+		// Quitting after game over adds nothing to the totals saved at game over.
+		Bust(pm);
+		Play.Do("wait 2.5", "press GiveUp");
+		Assert.Equal(800, PlayerPrefs.GetInt("overallCoins"));
+		Engine.Quit();
+		Assert.Equal(800, PlayerPrefs.GetInt("overallCoins"));
 		Play.NoExceptions();
 	}
 	
@@ -229,11 +317,17 @@ public class TrafficTests
 	public void TheHelicopterSniperBustsAfterTwoSecondsInTheBeam()
 	{
 		PlayerMotor pm = Run();
+		// A helicopter turned across the road still aims its laser at the car.
+		GameObject.Find("Helicopter").transform.rotation = Quaternion.Euler(0, 90, 0);
 		GameController.m_instance.m_evtManager.StartEvent(Evt.HELICOPTER);
 		GameObject beam = Engine.FindAny("LaserTrigger");
 		Assert.True(beam.activeInHierarchy);
 		Assert.True(Engine.RunUntil(() => GameObject.Find("Sfx1").audio.isPlaying, 3));
 		Assert.Equal("SniperLockDown", GameObject.Find("Sfx1").audio.clip.name);
+		Transform laser = beam.transform.parent;
+		Assert.True(Vector3.Dot(laser.forward, (pm.transform.position - laser.position).normalized) > 0.95f);
+		// The warning sounds once, not again on every physics step.
+		Assert.False(Engine.RunUntil(() => Warnings() > 1, 0.5f));
 		Assert.True(Engine.RunUntil(() => pm.gameSate == GameState.REVIVE, 3));
 		Assert.Equal(CAMState.BUST, pm.cam_state);
 		Play.NoExceptions();
@@ -254,6 +348,31 @@ public class TrafficTests
 		Play.Do("wait 1.5");
 		Assert.Equal(GameState.PLAY, pm.gameSate);
 		Assert.True(Engine.RunUntil(() => pm.gameSate == GameState.REVIVE, 2));
+		Play.NoExceptions();
+	}
+	
+	[Fact]
+	public void TheSniperSparesAShieldAndTimesACarThatCameInTurning()
+	{
+		PlayerMotor pm = Run("HealthUpgrade", "5");
+		EvtManager evt = GameController.m_instance.m_evtManager;
+		Ahead(Traffic.m_powerupArray[0], 6);
+		Play.Do("wait 0.5");
+		Assert.Equal(LayerMask.NameToLayer("Shield"), pm.gameObject.layer);
+		evt.StartEvent(Evt.HELICOPTER);
+		Play.Do("wait 4");
+		Assert.Equal(GameState.PLAY, pm.gameSate);
+		Assert.True(Engine.RunUntil(() => pm.gameObject.layer == 10, 8));
+		evt.StartEvent(Evt.NOEVENT);
+		// Entered during a turn: the warning and the bust still wait their one and two seconds.
+		pm.is_animation = true;
+		evt.StartEvent(Evt.HELICOPTER);
+		Play.Do("wait 0.5");
+		pm.is_animation = false;
+		Play.Do("wait 0.3");
+		Assert.Equal(0, Warnings());
+		Assert.Equal(GameState.PLAY, pm.gameSate);
+		Assert.True(Engine.RunUntil(() => pm.gameSate == GameState.REVIVE, 3));
 		Play.NoExceptions();
 	}
 }

@@ -21,6 +21,11 @@ namespace UnityEngine
 			return Runtime.StartCoroutine(this, routine, null);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Runtime.StopCoroutines(this, null, null);
+		}
+
 		public Coroutine StartCoroutine(string methodName)
 		{
 			return StartCoroutine(methodName, null);
