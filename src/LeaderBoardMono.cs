@@ -107,9 +107,9 @@ public class LeaderBoardMono : MonoBehaviour
 		string path = PHPpath +"/"+PHPLeaderBoard + "?weeklyScore=" + WWW.EscapeURL(string.Empty+scoreType)+"&uid="+WWW.EscapeURL(uidText);
 		WWW www = new WWW(path);
 		yield return www;
-		// The service answers with the literal text "none" when there is no data; anything else is
-		// parsed as XML and a parse failure throws out of the coroutine.
-		if(www.text!="none")
+		// A failed request is skipped, as is the literal text "none" the service answers when there
+		// is no data; any other reply is parsed as XML and a parse failure throws out of the coroutine.
+		if(www.error == null && www.text!="none")
 		{
 			XmlDocument _doc = new XmlDocument();
 			print(www.text);
@@ -148,7 +148,7 @@ public class LeaderBoardMono : MonoBehaviour
 		WWW www = new WWW(path);
 		yield return www;
 		
-		if(www.text!="none")
+		if(www.error == null && www.text!="none")
 		{
 			XmlDocument _doc = new XmlDocument();
 			print(www.text);

@@ -27,6 +27,7 @@ public class LeaderBoardScroll : MonoBehaviour
 	// Use this for initialization
 	void Start () {
 
+		myTransform = transform;
 		// Headings stay hidden until Initialize has built and placed the rows.
 		lbHeadings_Pref.SetActiveRecursively(false);
 		// Initialize runs 1.5 s after Start; the enabled check inside skips it if the component
@@ -38,6 +39,13 @@ public class LeaderBoardScroll : MonoBehaviour
 	{
 		lbHeadings_Pref.SetActiveRecursively(false);
 	}
+	
+	void OnEnable()
+	{
+		// Once Initialize has built the rows, enabling again shows the headings OnDisable hid.
+		if(lb_List.Count > 0)
+			lbHeadings_Pref.SetActiveRecursively(true);
+	}
 
 	void Initialize() 
 	{
@@ -45,7 +53,6 @@ public class LeaderBoardScroll : MonoBehaviour
 		if(!enabled)
 			return;
 
-		myTransform = transform;
 		childCount=20;
 		Vector3 prefPos = Vector3.zero;
 		GameObject go = null;
@@ -70,8 +77,8 @@ public class LeaderBoardScroll : MonoBehaviour
 		
 		Vector3 worldPos = Camera.mainCamera.ScreenToWorldPoint(new Vector3(0,0,-myTransform.position.z));
 		offsetY = worldPos.y;
-		// From here on only the first 19 rows are updated, hidden and counted in the scroll bound.
-		childCount = 19;
+		// From here on all the rows are updated, hidden and counted in the scroll bound.
+		childCount = lb_List.Count;
 		lbHeadings_Pref.SetActiveRecursively(true);
 		for(int i=0; i<childCount; i++)
 		{
@@ -116,7 +123,7 @@ public class LeaderBoardScroll : MonoBehaviour
 		yield return www;
 		string text = www.text;
 
-		if(text!="none")
+		if(www.error == null && text!="none")
 		{
 			XmlDocument _doc = new XmlDocument();
 			print("LB Data "+text);
@@ -153,6 +160,9 @@ public class LeaderBoardScroll : MonoBehaviour
 		print("FetchPlayerRank   "+path);
 		WWW www = new WWW(path);
 		yield return www;
+		// A failed request leaves the player fields as they were.
+		if(www.error != null)
+			yield break;
 
 		string text = www.text;
 		

@@ -101,7 +101,8 @@ public class OnlineTests : IDisposable
 		Seed("Bob", 1500);
 		LogIn();
 		server.Store.PostScore(Table, PlayerProfile.playerProfile.player.uid, 700);
-		Play.Do("press LeaderBoard", "wait 2.5");
+		Play.Do("press LeaderBoard", "swipe up", "wait 2.5");
+		Assert.False(Engine.FindAny("LB_Scroll").transform.GetChild(19).GetChild(0).renderer.enabled);
 		Assert.Equal("1", Text("LB_Rank"));
 		Assert.Equal("Bob", Text("LB_Name"));
 		Assert.Equal("1500", Text("LB_Score"));
