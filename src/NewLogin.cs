@@ -157,8 +157,8 @@ public class NewLogin : MonoBehaviour
 
     private void OnGUI()
     {
-        // Copies the name and email once per instance, guarded by fbdataSet. The name needs at
-        // least two space-separated words, or array[1] throws.
+        // Copies the name and email once per instance, guarded by fbdataSet. A one-word name
+        // leaves the last name empty.
         if (GameManager.m_instance.isLoginFacebook && !this.fbdataSet)
         {
             string[] array = GameManager.m_instance.FBname.Split(new char[]
@@ -166,7 +166,7 @@ public class NewLogin : MonoBehaviour
 				' '
 			}, StringSplitOptions.RemoveEmptyEntries);
             string text = array[0];
-            string text2 = array[1];
+            string text2 = array.Length > 1 ? array[1] : string.Empty;
             Debug.Log(text + text2);
             this.fName = text;
             this.lName = text2;
@@ -222,7 +222,8 @@ public class NewLogin : MonoBehaviour
     }
 
     /// <summary>
-    /// Each of these keys must be present, or the indexer returns null and ToString throws.
+    /// Each of these keys but email must be present, or the indexer returns null and ToString
+    /// throws. Email is missing when the user declines it or the account has none.
     /// </summary>
     private void seperateData(Hashtable text)
     {
@@ -231,11 +232,11 @@ public class NewLogin : MonoBehaviour
         this.lName = text["last_name"].ToString();
         this.fbID = text["id"].ToString();
         string text2 = text["name"].ToString();
-        NewLogin.loginID = text["email"].ToString();
+        NewLogin.loginID = Convert.ToString(text["email"]);
         // Turns the HTML-escaped at-sign in the returned email back into "@".
         NewLogin.loginID = NewLogin.loginID.Replace("&#x0040;", "@");
-        // Falls back to splitting the full name when first_name is empty. This needs at least two
-        // words.
+        // Falls back to splitting the full name when first_name is empty. A one-word name leaves
+        // the last name empty.
         if (this.fName == string.Empty)
         {
             string[] array = text2.Split(new char[]
@@ -243,7 +244,7 @@ public class NewLogin : MonoBehaviour
 				' '
 			}, StringSplitOptions.RemoveEmptyEntries);
             string text3 = array[0];
-            string text4 = array[1];
+            string text4 = array.Length > 1 ? array[1] : string.Empty;
             Debug.Log(text3 + text4);
             this.fName = text3;
             this.lName = text4;

@@ -173,7 +173,7 @@ public class PlayerProfile : MonoBehaviour {
 			print(www.text);
 			_doc.LoadXml ("<data>" + www.text + "</data>");
 			XmlNode _ele = _doc.SelectSingleNode ("data/rankData");
-			if (_ele.Attributes.GetNamedItem ("STATUS").Value == "SUCCESS") {
+			if (_ele != null && _ele.Attributes.GetNamedItem ("STATUS").Value == "SUCCESS") {
 				player.bestScore = float.Parse( _ele.Attributes.GetNamedItem ("SCORE").Value);
 				PlayerPrefs.SetFloat("YourRecord",player.bestScore) ;
 			}
@@ -249,7 +249,7 @@ public class PlayerProfile : MonoBehaviour {
 
 	private IEnumerator AuthenticateWFB(string email){
 		CheckNet();
-		string post_url = PHPpath + PHPAuthenticate + "?action=authenticate&email=" + email + "&pass=&format=1";
+		string post_url = PHPpath + PHPAuthenticate + "?action=authenticate&email=" + WWW.EscapeURL (email) + "&pass=&format=1";
 		print(post_url);
 		WWW hs_post = new WWW (post_url);
 		yield return hs_post;
@@ -348,7 +348,7 @@ public class PlayerProfile : MonoBehaviour {
 		XmlDocument _doc = new XmlDocument();
 		_doc.LoadXml("<data>" + www.text + "</data>");
 		XmlNode _ele = _doc.SelectSingleNode ("data/user");
-		if (_ele.Attributes.GetNamedItem ("registrationStatus").Value == "success" || (_ele.Attributes.GetNamedItem ("registrationStatus").Value == "failed" && _ele.Attributes.GetNamedItem ("message").Value == "emailAlreadyRegistered")) {
+		if (_ele != null && (_ele.Attributes.GetNamedItem ("registrationStatus").Value == "success" || (_ele.Attributes.GetNamedItem ("registrationStatus").Value == "failed" && _ele.Attributes.GetNamedItem ("message").Value == "emailAlreadyRegistered"))) {
 			player.uid = _ele.Attributes.GetNamedItem ("uid").Value;
 			playerState = PlayerState.LoggedIn;
 		} else {

@@ -63,7 +63,9 @@ public class OnlineTests : IDisposable
 	[Fact]
 	public void FacebookLoginAuthenticatesWithTheServerAndOpensTheMainMenu()
 	{
-		LogIn();
+		Start();
+		Engine.Settings["FacebookAccount"] = "100001;Ann;Lee;";
+		Play.Do("click 525 255", "wait 2");
 		Assert.Equal("MainMenu", Engine.LoadedScene);
 		Player player = PlayerProfile.playerProfile.player;
 		Assert.True(PlayerProfile.playerProfile.isRegistered());

@@ -82,8 +82,8 @@ public static class FacebookAndroid
 
 	/// <summary>
 	/// Asks the graph for a path. "me" answers customRequestReceivedEvent with a Hashtable of id,
-	/// first_name, last_name, name and email on a later frame; any other path, or no session,
-	/// answers customRequestFailedEvent.
+	/// first_name, last_name, name and email (no email key for an account without one) on a later
+	/// frame; any other path, or no session, answers customRequestFailedEvent.
 	/// </summary>
 	public static void graphRequest(string graphPath, string httpMethod, Dictionary<string, string> parameters)
 	{
@@ -105,7 +105,8 @@ public static class FacebookAndroid
 		me["first_name"] = account.firstName;
 		me["last_name"] = account.lastName;
 		me["name"] = account.name;
-		me["email"] = account.email;
+		if (account.email != string.Empty)
+			me["email"] = account.email;
 		PluginCallbacks.Post(() => FacebookManager.RaiseCustomRequestReceived(me));
 	}
 
