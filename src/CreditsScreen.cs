@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 using UnityEngine;
@@ -102,8 +103,8 @@ public class CreditsScreen : MonoBehaviour {
 				}
 								
 				newButton.guiText.material.color = Color.yellow;
-				float x = float.Parse(node.GetAttribute("posX"));
-				float y = float.Parse(node.GetAttribute("posY"));
+				float x = float.Parse(node.GetAttribute("posX"), CultureInfo.InvariantCulture);
+				float y = float.Parse(node.GetAttribute("posY"), CultureInfo.InvariantCulture);
 				newButton.transform.localPosition = new Vector3(x,y,0.0f);
 				newButton.text = name;
 				
@@ -127,8 +128,8 @@ public class CreditsScreen : MonoBehaviour {
 				}
 		
 				
-				float x = float.Parse(node.GetAttribute("posX"));
-				float y = float.Parse(node.GetAttribute("posY"));
+				float x = float.Parse(node.GetAttribute("posX"), CultureInfo.InvariantCulture);
+				float y = float.Parse(node.GetAttribute("posY"), CultureInfo.InvariantCulture);
 				newButton.transform.localPosition = new Vector3(x,y,0.0f);
 				newButton.guiText.material.color = Color.white;
 				newButton.text = name;				

@@ -81,9 +81,9 @@ public class MissionManager : MonoBehaviour
             this.currentMissionList[j] = null;
         }
         this.currentMissionList.Clear();
-        // The increment is saved at once, so the unlock survives a restart. After the final set,
-        // the next load indexes past the end of the mission array.
-        this.currentMissionStackNumber++;
+        // The increment is saved at once, so the unlock survives a restart. The final set stays
+        // current once it is done.
+        this.currentMissionStackNumber = Math.Min(this.currentMissionStackNumber + 1, this.mission.Length / 3 - 1);
         PlayerPrefs.SetInt("MissionStackNumber", this.currentMissionStackNumber);
         // The list is refilled in place. Callers looping over currentMissionList at this moment
         // see the new set's entries at the same indices.

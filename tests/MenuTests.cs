@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityHost;
@@ -196,6 +197,15 @@ public class MenuTests
 		Play.Do("press Missions", "wait 1.6");
 		Assert.True(Play.Shows("Takedown1Car") && Play.Shows("Bump10cars") && Play.Shows("2powerups"));
 		Assert.False(Play.Shows("Play5Games"));
+		PlayerPrefs.SetInt("MissionStackNumber", 9);
+		Restart();
+		GameManager.m_missionManager.SetCollect1000CoinsOverall(1);
+		GameManager.m_missionManager.SetSurviveFor6Minutes(1);
+		GameManager.m_missionManager.SetTakedown20cars(1);
+		Assert.Equal(9, PlayerPrefs.GetInt("MissionStackNumber"));
+		Restart();
+		Play.Do("press Missions", "wait 1.6");
+		Assert.True(Play.Shows("Takedown20cars"));
 	}
 	
 	[Fact]
@@ -222,7 +232,16 @@ public class MenuTests
 	public void CreditsRiseAndBackClosesThem()
 	{
 		Play.ToMainMenu();
-		Play.Do("press Credits", "wait 1");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Play.Do("press Credits", "wait 1");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 		Assert.False(Play.Shows("Game Design"));
 		Play.Do("wait 3");
 		Assert.True(Play.Shows("Game Design") && !Play.Shows("The design team"));
