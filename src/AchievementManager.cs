@@ -26,6 +26,7 @@ public class AchievementManager : MonoBehaviour
 	String achievement_name = String.Empty;
 	String achievement_name2 = String.Empty;
 	String achievement_name3 = String.Empty;
+	String achievement_names = String.Empty;
 
 	void Start()
 	{
@@ -84,7 +85,7 @@ public class AchievementManager : MonoBehaviour
 			postedonFB = true;
 
 			// Each description goes into the first empty of three name slots; the filled slots are
-			// then joined with ", " into achievement_name.
+			// then joined with ", " into achievement_names.
 			if(achievement_name == String.Empty)
 			{
 				achievement_name = a.m_description;
@@ -101,15 +102,15 @@ public class AchievementManager : MonoBehaviour
 
 			if(achievement_name != String.Empty && achievement_name2 != String.Empty && achievement_name3 != String.Empty)
 			{
-				achievement_name = achievement_name + ", " + achievement_name2 + ", " + achievement_name3;
+				achievement_names = achievement_name + ", " + achievement_name2 + ", " + achievement_name3;
 			}
 			else if(achievement_name != String.Empty && achievement_name2 != String.Empty)
 			{
-				achievement_name = achievement_name + ", " + achievement_name2;
+				achievement_names = achievement_name + ", " + achievement_name2;
 			}
 			else if(achievement_name != String.Empty)
 			{
-				achievement_name = achievement_name;
+				achievement_names = achievement_name;
 			}
 				
 		}

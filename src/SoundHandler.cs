@@ -128,17 +128,18 @@ public class SoundHandler : MonoBehaviour
 		}
 		if (audio4.isPlaying)
 		{
-			audio4.Stop();
+			audio4.Pause();
 		}
 		if (m_voiceOver.isPlaying)
 		{
-			m_voiceOver.Stop();
+			m_voiceOver.Pause();
 		}
 	}
 
 	public void SetSFXVolume(float Volume)
 	{
 		audioVolume = Volume;
+		PlayerPrefs.SetFloat("SFXVolume", Volume);
 	}
 
 	public float GetSFXVolume()
