@@ -21,7 +21,7 @@ public class AddForceAndDestroy : MonoBehaviour {
 		{
 			item.gameObject.AddComponent<Rigidbody>();
 			item.gameObject.AddComponent<BoxCollider>();
-			rigidbody.AddRelativeForce(transform.up * 50, ForceMode.Force );
+			item.rigidbody.AddRelativeForce(transform.up * 50, ForceMode.Force );
 		}
 	}
 

@@ -57,6 +57,7 @@ public class AnimationComponent : MonoBehaviour
 		{
 			minFrame = animations[0]._startFrame;
 			maxFrame = animations[0]._endFrame;
+			frameNumber = minFrame;
 			
 			currentAnimName = animations[0]._name;
 		}
@@ -93,6 +94,7 @@ public class AnimationComponent : MonoBehaviour
 		
 		minFrame = animations[index]._startFrame;
 		maxFrame = animations[index]._endFrame;
+		frameNumber = minFrame;
 		
 		currentAnimName = animations[index]._name;
 		
@@ -109,6 +111,7 @@ public class AnimationComponent : MonoBehaviour
 			{
 				minFrame = animations[i]._startFrame;
 				maxFrame = animations[i]._endFrame;
+				frameNumber = minFrame;
 				
 				currentAnimName = animations[i]._name;
 		
@@ -131,6 +134,7 @@ public class AnimationComponent : MonoBehaviour
 		
 		minFrame = animations[index]._startFrame;
 		maxFrame = animations[index]._endFrame;	
+		frameNumber = minFrame;
 		
 		currentAnimName = animations[index]._name;
 		

@@ -38,8 +38,7 @@ public class ButtonComponent : MonoBehaviour {
 		_textureComponent = GetComponent<TextureComponent>();
 		_textureComponent.Init(); // read in the file
 		
-		Vector3 startingPoint = Camera.mainCamera.WorldToViewportPoint(myTransform.position);
-		_boundingBox = new Rect(startingPoint.x, startingPoint.y, _width, _height);
+		Resized();
 		print("_boundingBox     " + _boundingBox);
 		print("_boundingBox     " + myTransform.position);
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 public class ButtonPause : MonoBehaviour {
 
     Texture normalTex;
-    Texture highlightedTex;
+    public Texture highlightedTex;
 	void Start () {
         normalTex = renderer.material.mainTexture;
 	}

@@ -40,10 +40,9 @@ public class Numbers : MonoBehaviour {
 		if(!isEnabled)
 			return;
 		
-		// Splits number into digits and consumes it, so number ends as the ones digit; set it
-		// again before each frame it should change.
+		// Splits a copy of number into digits, so number keeps its value.
 		int val = Mathf.FloorToInt(number/100f);
-		number -= val*100;
+		int rest = number - val*100;
 		
 		if(val==0)
 		{
@@ -57,8 +56,8 @@ public class Numbers : MonoBehaviour {
 		
 		
 		
-		int val2 = Mathf.FloorToInt(number/10f);
-		number -= val2*10;
+		int val2 = Mathf.FloorToInt(rest/10f);
+		rest -= val2*10;
 		
 		// A zero tens digit is still drawn when there is a hundreds digit, e.g. 105 shows "1",
 		// "0", "5".
@@ -78,7 +77,7 @@ public class Numbers : MonoBehaviour {
 			tens.material = numberMaterials[val2];
 		}
 		
-		int val3 = number;
+		int val3 = rest;
 		ones.enabled = true;
 		// Values of 1000 or more would index past ten digit materials in the hundreds slot.
 		ones.material = numberMaterials[val3];

@@ -207,10 +207,10 @@ public class Sprite : ScriptableObject
 			
 		if(_sprite_data._playtype == Sprite.playType.FRAME)
 		{
-			// Integer division turns the frame into a row index: frame 5 with _columncount 4 gives
-			// row 1, so y = 0.75 - height.
-			float yPos = 0.75f - _dimensions.height*(_sprite_data._frame/_sprite_data._columncount);
-			_dimensions.x = _dimensions.width * _sprite_data._frame;	
+			// Frames count from 0 along the rows of _rowcount cells: frame 5 with _rowcount 4 is in
+			// row 1, column 1, so y = 1 - 2 * height and x = width.
+			float yPos = 1 - _dimensions.height - _dimensions.height*(_sprite_data._frame/_sprite_data._rowcount);
+			_dimensions.x = _dimensions.width * (_sprite_data._frame % _sprite_data._rowcount);	
 			_dimensions.y = yPos;
 		}
 		else if(Time.time - _previous_time > _sprite_data._playdelay)

@@ -14,8 +14,8 @@ public class UITouchController : MonoBehaviour {
 
 	void OnGUI()
 	{
-		// Both press and release send "OnClickDown" to the first collider on the UI layer within
-		// 1000 units.
+		// Press sends "OnClickDown" and release "OnClickUp" to the first collider on the UI layer
+		// within 1000 units.
 		if (Event.current.type == EventType.MouseDown)
 		{
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -30,7 +30,7 @@ public class UITouchController : MonoBehaviour {
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if(Physics.Raycast(ray, out hit, 1000, layer))
 			{
-				hit.collider.gameObject.SendMessage("OnClickDown", SendMessageOptions.DontRequireReceiver);
+				hit.collider.gameObject.SendMessage("OnClickUp", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		

@@ -98,6 +98,10 @@ public class HelperTests
 		seen = Offsets(r, 3f);
 		Assert.Equal(8, seen.Count);
 		Cells(seen, 0.75f, 0, 0.5f, 0, 0.25f, 0, 0, 0, 0.75f, 0.5f, 0.5f, 0.5f, 0.25f, 0.5f, 0, 0.5f);
+		// FRAME holds one cell, counted from 0 along the rows: 5 is the second of the bottom row.
+		r = Sheet(Sprite.playDirection.FORWARD, Sprite.playType.FRAME);
+		r.GetComponent<TextureAnimater>().startFrame = 5;
+		Cells(Offsets(r, 0.3f), 0.25f, 0);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -142,6 +146,18 @@ public class HelperTests
 		a.Play(0);
 		Engine.Run(0.1f);
 		Assert.True(a.frameNumber > 1);
+		// A first range above frame 1, and a switch up to it, start at its own first frame: frame 2 never shows.
+		Scene(() => {
+			a = Obj("Anim").AddComponent<AnimationComponent>();
+			Rend(a.gameObject);
+			a.totalColumns = 2; a.totalRows = 2; a.totalFrames = 4; a.animationDelay = 0.1f;
+			a.animations = new[] { new _Animation { _name = "run", _startFrame = 3, _endFrame = 4 }, new _Animation { _name = "still", _startFrame = 1, _endFrame = 1 } };
+		});
+		Assert.DoesNotContain(new Vector2(0.5f, 0.5f), Offsets(a.renderer, 0.45f));
+		a.Play("still");
+		Engine.Run(0.2f);
+		a.Play(0);
+		Assert.DoesNotContain(new Vector2(0.5f, 0.5f), Offsets(a.renderer, 0.45f));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -231,7 +247,8 @@ public class HelperTests
 		foreach(int[] c in new[] { new[] { 105, 1, 0, 5 }, new[] { 40, -1, 4, 0 }, new[] { 7, -1, -1, 7 }, new[] { 999, 9, 9, 9 } })
 		{
 			n.number = c[0];
-			Engine.Frame();
+			Engine.Run(0.1f);
+			Assert.Equal(c[0], n.number);
 			Assert.Equal(c[1] >= 0, n.hundreds.enabled);
 			Assert.Equal(c[2] >= 0, n.tens.enabled);
 			if(c[1] >= 0) Assert.Same(digits[c[1]], n.hundreds.sharedMaterial);

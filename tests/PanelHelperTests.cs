@@ -20,8 +20,9 @@ public class PanelHelperTests
 
 	public class Receiver : MonoBehaviour
 	{
-		public int count;
+		public int count, ups;
 		void OnClickDown() { count++; }
+		void OnClickUp() { ups++; }
 	}
 
 	[Fact]
@@ -90,30 +91,40 @@ public class PanelHelperTests
 	{
 		Clicks clicks = null;
 		ButtonComponent button = null, drag = null;
-		Texture up = new Texture2D(1, 1);
+		ButtonPause pause = null;
+		Texture up = new Texture2D(1, 1), lit = new Texture2D(1, 1);
 		Scene(() => {
-			Cam(0, 0, -10, true);
+			Cam(0, 0, -10, true).gameObject.AddComponent<ResolutionAdjuster>();
 			GameObject h = Obj("Handler");
 			h.tag = "InputHandler";
 			clicks = h.AddComponent<Clicks>();
 			button = Obj("Play", 0, 0, 0).AddComponent<ButtonComponent>();
-			button.transform.localScale = new Vector3(0.2f, 0.2f, 1);
+			button.transform.localScale = new Vector3(4, 3, 1);
 			Rend(button.gameObject).sharedMaterial.mainTexture = up;
 			drag = Obj("Drag", -5, -3, 0).AddComponent<ButtonComponent>();
 			drag.transform.localScale = new Vector3(0.1f, 0.1f, 1);
 			drag.isDragable = true;
 			Rend(drag.gameObject);
+			pause = Obj("Pause").AddComponent<ButtonPause>();
+			Rend(pause.gameObject).sharedMaterial.mainTexture = up;
+			pause.highlightedTex = lit;
 		});
 		Engine.Frame();
-		// The box starts at the button's viewport point and spans its scale.
-		InputFeed.Click(0.6f * 1024, 0.6f * 768);
+		// The pause button shows its highlight while pressed.
+		pause.SendMessage("OnClickedDown");
+		Assert.Same(lit, pause.renderer.material.mainTexture);
+		pause.SendMessage("OnClickedUp");
+		Assert.Same(up, pause.renderer.material.mainTexture);
+		// The box is centred on the button and spans its share of the screen: 0.35 to 0.65 across and up.
+		InputFeed.Click(0.4f * 1024, 0.4f * 768);
 		Engine.Frame();
+		Assert.Single(clicks.seen);
 		button.renderer.material.mainTexture = null;
-		InputFeed.Click(0.45f * 1024, 0.45f * 768);
+		InputFeed.Click(0.7f * 1024, 0.7f * 768);
 		Engine.Frame();
 		Assert.Equal(new[] { "click Play" }, clicks.seen.ToArray());
 		button.GetComponent<TextureComponent>()._enabled = false;
-		InputFeed.Click(0.6f * 1024, 0.6f * 768);
+		InputFeed.Click(0.4f * 1024, 0.4f * 768);
 		Engine.Frame();
 		Assert.Single(clicks.seen);
 		// A drag target follows the pointer and tells the handler where it ended.
@@ -187,8 +198,8 @@ public class PanelHelperTests
 		InputFeed.Click(512, 384);
 		Engine.Frame();
 		// Press and release each reach the UI-layer collider only.
-		Assert.Equal(2, hit.count);
-		Assert.Equal(0, miss.count);
+		Assert.True(hit.count == 1 && hit.ups == 1);
+		Assert.True(miss.count == 0 && miss.ups == 0);
 		drop.SendMessage("OnToggle", true);
 		Assert.True(item.activeSelf);
 		drop.SendMessage("OnToggle", false);

@@ -187,7 +187,7 @@ public class SceneHelperTests
 		Engine.Frame();
 		Assert.NotNull(piece.rigidbody);
 		Assert.NotNull(piece.GetComponent<BoxCollider>());
-		Assert.True(burst.rigidbody.velocity.y > 0);
+		Assert.True(burst.rigidbody.velocity.y > 0 && piece.rigidbody.velocity.y > 0);
 		Engine.Run(0.4f);
 		Material m = fade.GetComponentInChildren<Renderer>().sharedMaterial;
 		// Alpha falls over the fade time once the delay is over.
