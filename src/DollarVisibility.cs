@@ -25,16 +25,16 @@ public class DollarVisibility : MonoBehaviour {
 
     void SendMsg()
     {
-        // A root object deactivates itself. Otherwise the whole root is deactivated and
-        // OnInvisible is sent upward.
+        // A root object deactivates itself. Otherwise OnInvisible is sent upward, then the whole
+        // root is deactivated.
         if (transform == transform.root)
         {
             transform.gameObject.SetActiveRecursively(false);
         }
         else
         {
-            transform.root.gameObject.SetActiveRecursively(false);
             gameObject.SendMessageUpwards("OnInvisible",SendMessageOptions.DontRequireReceiver);
+            transform.root.gameObject.SetActiveRecursively(false);
         }
         
         return;

@@ -10,7 +10,7 @@ public class LODManager : MonoBehaviour {
 	static List<ArrayList> LODManagerObjectArray = new List<ArrayList>();
 	static ArrayList LODPushArray;
 	static ArrayList LODGameArray;
-	static GameObject LODgameObject = new GameObject();
+	static GameObject LODgameObject;
 	static Mesh[] LODgameMesh;
 	static float[] perLODPercentage;
 	static int LODindex;
@@ -46,6 +46,7 @@ public class LODManager : MonoBehaviour {
 			// Unity's bool conversion makes destroyed objects false, so their entries are removed.
 			if(LODgameObject==false) {
 				removeLODObject(LODindex);
+				LODindex--;
 				continue;
 			}
 			LODgameMesh = (Mesh[])LODGameArray[2];
