@@ -52,6 +52,14 @@ public class TrafficTests
 		return Engine.Objects().Any(g => g.activeSelf && g.name == prefab + "(Clone)");
 	}
 	
+	/// <summary>
+	/// The coin series (either prefab's copies) that are shown, or that lie in the pool.
+	/// </summary>
+	static System.Collections.Generic.IEnumerable<GameObject> CoinSeries(bool shown)
+	{
+		return Engine.Objects().Where(g => g.activeSelf == shown && g.name.StartsWith("Coins_"));
+	}
+	
 	static TrafficManager Traffic
 	{
 		get { return GameController.m_TrafficManager; }
@@ -208,15 +216,15 @@ public class TrafficTests
 		GameObject block = Scenes.Box("Block", Traffic.spawnTriggerObj.transform, Vector3.zero, Vector3.one, LayerMask.NameToLayer("collision"));
 		block.collider.isTrigger = true;
 		Play.Do("wait 1");
-		Assert.DoesNotContain(Engine.Objects(), g => g.activeSelf && g.name.StartsWith("Coins_") && g.transform.position == Vector3.zero);
+		Assert.DoesNotContain(CoinSeries(true), g => g.transform.position == Vector3.zero);
 		Object.Destroy(block);
 		// At the turn the coins come at the turn's spawn point, not where the pool left them.
 		Assert.True(Engine.RunUntil(() => pm.swipe_arrow.enabled, 20));
-		foreach(GameObject coins in Engine.Objects().Where(g => !g.activeSelf && g.name.StartsWith("Coins_")))
+		foreach(GameObject coins in CoinSeries(false))
 			coins.transform.position = new Vector3(0, -1000, 0);
 		Play.Do("wait 0.5");
-		Assert.DoesNotContain(Engine.Objects(), g => g.activeSelf && g.name.StartsWith("Coins_") && g.transform.position.y < -900);
-		Assert.Contains(Engine.Objects(), g => g.activeSelf && g.name.StartsWith("Coins_") && g.transform.position == Traffic.tempSpawnObj.transform.position);
+		Assert.DoesNotContain(CoinSeries(true), g => g.transform.position.y < -900);
+		Assert.Contains(CoinSeries(true), g => g.transform.position == Traffic.tempSpawnObj.transform.position);
 		Play.NoExceptions();
 	}
 	
