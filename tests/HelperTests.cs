@@ -5,7 +5,7 @@ using UnityHost;
 using Xunit;
 
 /// <summary>
-/// The scene helpers (J21), each placed on objects of a tiny scene built here and run in the engine stand-in's frames.
+/// The scene helpers, each placed on objects of a tiny scene built here and run in the engine stand-in's frames.
 /// </summary>
 public class HelperTests
 {

@@ -11,7 +11,7 @@ public class RunTests
 	
 	/// <summary>
 	/// Main menu, Play, the Loading scene, then the level; tutorials already seen unless asked.
-	/// Traffic (issue 6's tests) is off unless asked, so no car spends the lives of these runs.
+	/// Traffic (TrafficTests) is off unless asked, so no car spends the lives of these runs.
 	/// </summary>
 	static void ToRun(bool firstRun = false, bool skipComic = true, bool traffic = false)
 	{
