@@ -257,7 +257,7 @@ public class PlayerMotor : MonoBehaviour
         GameManager.m_SoundManager.PlayBG("Bg/don_intro_audio",false);
 	
 		
-		shieldColorStart = (Vector4)shieldObj.renderer.material.GetColor("_Color");
+		shieldColorStart = shieldObj.renderer.material.GetColor("_Color");
   
         int result = GameManager.m_instance.m_carTextureValue;
 
@@ -1318,15 +1318,15 @@ public class PlayerMotor : MonoBehaviour
 		
         gameSate = GameState.REVIVE;
         // Only the first present power-up component found is removed.
-        if ((bool)gameObject.GetComponent<SpeedUp>())
+        if (gameObject.GetComponent<SpeedUp>())
         {
             Destroy(gameObject.GetComponent<SpeedUp>());
         }
-        else if ((bool)gameObject.GetComponent<Shield>())
+        else if (gameObject.GetComponent<Shield>())
         {
             Destroy(gameObject.GetComponent<Shield>());
         }
-        else if ((bool)gameObject.GetComponent<Magnet>())
+        else if (gameObject.GetComponent<Magnet>())
         {
             Destroy(gameObject.GetComponent<Magnet>());
         }
