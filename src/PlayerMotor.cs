@@ -259,13 +259,13 @@ public class PlayerMotor : MonoBehaviour
 		
 		shieldColorStart = shieldObj.renderer.material.GetColor("_Color");
   
-        int result = GameManager.m_instance.m_carTextureValue;
+        int carTextureValue = GameManager.m_instance.m_carTextureValue;
 
-        if(result == 0)
+        if(carTextureValue == 0)
         {
             m_donCarMeshTexture = Resources.Load("CarTexture/Don_caar_Red") as Texture;
         }
-        else if(result == 1)
+        else if(carTextureValue == 1)
         {
             m_donCarMeshTexture = Resources.Load("CarTexture/Don_caar_Blue") as Texture;
         }
@@ -1600,21 +1600,21 @@ public class PlayerMotor : MonoBehaviour
 		
 		// Trigger indices are 1-based while world_triggers children are 0-based, so subtract one;
 		// e.g. triggerIndex 3 maps to child 2 and its end zone to child 3.
-		int values = triggerIndex - 1;
+		int startIndex = triggerIndex - 1;
 		int nxt = 0;
 		
 		// The last child wraps to child 0, so the traffic zone pair stays valid when the circuit
 		// closes.
-		if(values == m_Triggercount - 1)
+		if(startIndex == m_Triggercount - 1)
 		{
 			nxt = 0;
 		}
 		else
 		{
-			nxt = values+1;
+			nxt = startIndex+1;
 		}
 		
-		startZone = world_triggers.GetChild(values);
+		startZone = world_triggers.GetChild(startIndex);
 
 		
 		 endZone = world_triggers.GetChild(nxt);
