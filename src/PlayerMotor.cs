@@ -849,13 +849,11 @@ public class PlayerMotor : MonoBehaviour
 		max_steering.x = max_steering.x*0.5f;
 		
 
-        float absVal = accelerationY;
-
         float CarMovementSpeed = delta_time * 10.0f;
         // Exponential smoothing: with delta_time 0.016 the blend factor is 0.16, so each frame
         // moves 16% toward the new tilt. Frames longer than 0.1 s make the factor exceed 1 and
         // overshoot.
-        mAccelX = absVal * CarMovementSpeed + mAccelX * (1.0f - CarMovementSpeed);
+        mAccelX = accelerationY * CarMovementSpeed + mAccelX * (1.0f - CarMovementSpeed);
 		steer_direction.z = game_direction.z;
 		
 		// Tilt below 0.01 keeps the previous steering offset instead of recentring.
@@ -1182,8 +1180,7 @@ public class PlayerMotor : MonoBehaviour
 		
 		carAnim.CrossBlend(clipname);
 		GameController.m_soundHandler.Play("sfx/Car_Skid_Long");
-		Transform _transform = mytransform.GetChild(0);
-		_transform.animation[clipname].speed =2;
+		mytransform.GetChild(0).animation[clipname].speed =2;
 		
 		// Steering in Update is skipped while is_animation is set, until ResetCar clears it after
 		// the turn clip.
@@ -1498,9 +1495,8 @@ public class PlayerMotor : MonoBehaviour
 	void ResetZones()
 	{
 		m_turns ++;
-		int i = m_turns;
 		
-		switch(i)
+		switch(m_turns)
 		{
 		case 100:
             if (AchievementSaveManager.GetDrifter() == 0)
