@@ -41,7 +41,7 @@ public class LODManager : MonoBehaviour {
 	
 	public static void LODManagerUpdate () {
 		for(LODindex = 0;LODindex <= LODManagerObjectArray.Count-1; LODindex++) {			
-			LODGameArray = (ArrayList)LODManagerObjectArray[LODindex];
+			LODGameArray = LODManagerObjectArray[LODindex];
 			LODgameObject = LODGameArray[0] as GameObject;
 			// Unity's bool conversion makes destroyed objects false, so their entries are removed.
 			if(LODgameObject==false) {
