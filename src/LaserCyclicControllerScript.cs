@@ -16,7 +16,7 @@ public class LaserCyclicControllerScript : MonoBehaviour
 	public BeamPatterns pattern;
 	public float waitTime = 0.1f;
 
-	private bool T;
+	private bool beamsOn;
 	private bool update = true;
 	
 	void Update () 
@@ -52,11 +52,11 @@ public class LaserCyclicControllerScript : MonoBehaviour
 	{
 		for( int i = 0; i < childrenList.Length; i++ )
 		{
-			// T starts false, so the first pass switches every beam off, the next pass on.
-			childrenList[i].active = T;
+			// beamsOn starts false, so the first pass switches every beam off, the next pass on.
+			childrenList[i].active = beamsOn;
 			yield return new WaitForSeconds(waitTime);
 		}	
-		T = !T;
+		beamsOn = !beamsOn;
 		update = true;
 	}
 	
