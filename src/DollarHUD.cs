@@ -7,7 +7,7 @@ using UnityEngine;
 public class DollarHUD : MonoBehaviour {
 
     Vector3 dir;
-    GUITexture bullet;
+    GUITexture coinIcon;
     Vector3 startPos;
     Vector3 endPos;
     float elapsedTime;
@@ -18,7 +18,7 @@ public class DollarHUD : MonoBehaviour {
 	
 	void Start () {
         elapsedTime = 0;
-	    bullet = guiTexture;
+	    coinIcon = guiTexture;
         startPos = new Vector3(0.5f, 0.5f, 0);
         endPos = new Vector3(0.9f, 0.8f, 0);
 	}
@@ -28,18 +28,18 @@ public class DollarHUD : MonoBehaviour {
         // Outside PLAY the icon is hidden and its flight is paused.
         if(GameController.m_playerRef.gameSate != GameState.PLAY)
         {
-            bullet.enabled = false;
+            coinIcon.enabled = false;
             return;
         }
 
-        if(bullet.enabled == false)
+        if(coinIcon.enabled == false)
         {
-            bullet.enabled = true;
+            coinIcon.enabled = true;
         }
 
 	    elapsedTime += GameController.deltaTime * 5;
 
-        bullet.transform.position = Vector3.Lerp(startPos, endPos, elapsedTime);
+        coinIcon.transform.position = Vector3.Lerp(startPos, endPos, elapsedTime);
 
         if (elapsedTime >= 1)
         {
