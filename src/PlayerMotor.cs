@@ -257,15 +257,15 @@ public class PlayerMotor : MonoBehaviour
         GameManager.m_SoundManager.PlayBG("Bg/don_intro_audio",false);
 	
 		
-		shieldColorStart = (Vector4)shieldObj.renderer.material.GetColor("_Color");
+		shieldColorStart = shieldObj.renderer.material.GetColor("_Color");
   
-        int result = GameManager.m_instance.m_carTextureValue;
+        int carTextureValue = GameManager.m_instance.m_carTextureValue;
 
-        if(result == 0)
+        if(carTextureValue == 0)
         {
             m_donCarMeshTexture = Resources.Load("CarTexture/Don_caar_Red") as Texture;
         }
-        else if(result == 1)
+        else if(carTextureValue == 1)
         {
             m_donCarMeshTexture = Resources.Load("CarTexture/Don_caar_Blue") as Texture;
         }
@@ -849,13 +849,11 @@ public class PlayerMotor : MonoBehaviour
 		max_steering.x = max_steering.x*0.5f;
 		
 
-        float absVal = accelerationY;
-
         float CarMovementSpeed = delta_time * 10.0f;
         // Exponential smoothing: with delta_time 0.016 the blend factor is 0.16, so each frame
         // moves 16% toward the new tilt. Frames longer than 0.1 s make the factor exceed 1 and
         // overshoot.
-        mAccelX = absVal * CarMovementSpeed + mAccelX * (1.0f - CarMovementSpeed);
+        mAccelX = accelerationY * CarMovementSpeed + mAccelX * (1.0f - CarMovementSpeed);
 		steer_direction.z = game_direction.z;
 		
 		// Tilt below 0.01 keeps the previous steering offset instead of recentring.
@@ -1182,8 +1180,7 @@ public class PlayerMotor : MonoBehaviour
 		
 		carAnim.CrossBlend(clipname);
 		GameController.m_soundHandler.Play("sfx/Car_Skid_Long");
-		Transform _transform = mytransform.GetChild(0);
-		_transform.animation[clipname].speed =2;
+		mytransform.GetChild(0).animation[clipname].speed =2;
 		
 		// Steering in Update is skipped while is_animation is set, until ResetCar clears it after
 		// the turn clip.
@@ -1318,15 +1315,15 @@ public class PlayerMotor : MonoBehaviour
 		
         gameSate = GameState.REVIVE;
         // Only the first present power-up component found is removed.
-        if ((bool)gameObject.GetComponent<SpeedUp>())
+        if (gameObject.GetComponent<SpeedUp>())
         {
             Destroy(gameObject.GetComponent<SpeedUp>());
         }
-        else if ((bool)gameObject.GetComponent<Shield>())
+        else if (gameObject.GetComponent<Shield>())
         {
             Destroy(gameObject.GetComponent<Shield>());
         }
-        else if ((bool)gameObject.GetComponent<Magnet>())
+        else if (gameObject.GetComponent<Magnet>())
         {
             Destroy(gameObject.GetComponent<Magnet>());
         }
@@ -1498,9 +1495,8 @@ public class PlayerMotor : MonoBehaviour
 	void ResetZones()
 	{
 		m_turns ++;
-		int i = m_turns;
 		
-		switch(i)
+		switch(m_turns)
 		{
 		case 100:
             if (AchievementSaveManager.GetDrifter() == 0)
@@ -1600,21 +1596,21 @@ public class PlayerMotor : MonoBehaviour
 		
 		// Trigger indices are 1-based while world_triggers children are 0-based, so subtract one;
 		// e.g. triggerIndex 3 maps to child 2 and its end zone to child 3.
-		int values = triggerIndex - 1;
+		int startIndex = triggerIndex - 1;
 		int nxt = 0;
 		
 		// The last child wraps to child 0, so the traffic zone pair stays valid when the circuit
 		// closes.
-		if(values == m_Triggercount - 1)
+		if(startIndex == m_Triggercount - 1)
 		{
 			nxt = 0;
 		}
 		else
 		{
-			nxt = values+1;
+			nxt = startIndex+1;
 		}
 		
-		startZone = world_triggers.GetChild(values);
+		startZone = world_triggers.GetChild(startIndex);
 
 		
 		 endZone = world_triggers.GetChild(nxt);
