@@ -73,8 +73,8 @@ public class AchievementsScroll : MonoBehaviour
 		
 		for(int i = 0; i < childCount; i++)
 		{
-			GameObject m  = Instantiate(achivementPref) as GameObject;		
-			achList.Add(m);					
+			GameObject row  = Instantiate(achivementPref) as GameObject;		
+			achList.Add(row);					
 		}					
 		
 		for(int i = 0; i < childCount; i++)
