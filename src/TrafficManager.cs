@@ -671,16 +671,16 @@ public class TrafficManager : MonoBehaviour {
 		// Lane points lie across the road along the trigger's right axis at +6.5, +3, -3 and -6.5.
 		// The trigger's forward must be set first, or right points the wrong way.
 		Vector3 temp =spawnTriggerObj.transform.position;
-		Vector3 temp2=spawnTriggerObj.transform.right;
-		Vector3 temp3=temp +(temp2*6.5f);
+		Vector3 rightAxis=spawnTriggerObj.transform.right;
+		Vector3 lanePoint=temp +(rightAxis*6.5f);
 		
-		spawnPos[0]=new Vector3(temp3.x,temp3.y,temp3.z);
-		temp3=temp +temp2*3;
-		spawnPos[1]=new Vector3(temp3.x,temp3.y,temp3.z);
-		temp3=temp +-temp2*3;
-		spawnPos[2]=new Vector3(temp3.x,temp3.y,temp3.z);
-		temp3=temp+-(temp2*6.5f);
-		spawnPos[3]=new Vector3(temp3.x,temp3.y,temp3.z);
+		spawnPos[0]=new Vector3(lanePoint.x,lanePoint.y,lanePoint.z);
+		lanePoint=temp +rightAxis*3;
+		spawnPos[1]=new Vector3(lanePoint.x,lanePoint.y,lanePoint.z);
+		lanePoint=temp +-rightAxis*3;
+		spawnPos[2]=new Vector3(lanePoint.x,lanePoint.y,lanePoint.z);
+		lanePoint=temp+-(rightAxis*6.5f);
+		spawnPos[3]=new Vector3(lanePoint.x,lanePoint.y,lanePoint.z);
 		
 		
 		// Patterns and coins spawn at the trigger's centre, not in a lane.
@@ -927,17 +927,17 @@ public class TrafficManager : MonoBehaviour {
 		
 		
 		Vector3 temp =tempSpawnObj.transform.position;
-		Vector3 temp2=tempSpawnObj.transform.right;
-		Vector3 temp3=temp +(temp2*6.5f);
+		Vector3 rightAxis=tempSpawnObj.transform.right;
+		Vector3 lanePoint=temp +(rightAxis*6.5f);
 		
 		// Same lane offsets as spawnPos, measured from the turn trigger.
-		tempSpawnPos[0]=new Vector3(temp3.x,temp3.y,temp3.z);
-		temp3=temp +temp2*3;
-		tempSpawnPos[1]=new Vector3(temp3.x,temp3.y,temp3.z);
-		temp3=temp +-temp2*3;
-		tempSpawnPos[2]=new Vector3(temp3.x,temp3.y,temp3.z);
-		temp3=temp+-(temp2*6.5f);
-		tempSpawnPos[3]=new Vector3(temp3.x,temp3.y,temp3.z);
+		tempSpawnPos[0]=new Vector3(lanePoint.x,lanePoint.y,lanePoint.z);
+		lanePoint=temp +rightAxis*3;
+		tempSpawnPos[1]=new Vector3(lanePoint.x,lanePoint.y,lanePoint.z);
+		lanePoint=temp +-rightAxis*3;
+		tempSpawnPos[2]=new Vector3(lanePoint.x,lanePoint.y,lanePoint.z);
+		lanePoint=temp+-(rightAxis*6.5f);
+		tempSpawnPos[3]=new Vector3(lanePoint.x,lanePoint.y,lanePoint.z);
 		
 	}
 	
