@@ -101,18 +101,18 @@ public class NewLogin : MonoBehaviour
         PlayerProfile.playerProfile.RegisterThreadWFB();
     }
     
-    private void LoginFailed(string blah)
+    private void LoginFailed(string error)
     {
-        this.debugText = "Failed :(" + blah;
+        this.debugText = "Failed :(" + error;
         this.pleaseWaitBool = false;
     }
 
     public void iLogin()
     {
         this.debugText = "login success!";
-        Dictionary<string, string> dictionary = new Dictionary<string, string>();
-        FacebookAndroid.graphRequest("me", "GET", dictionary);
-        this.debugText = dictionary.ToString();
+        Dictionary<string, string> parameters = new Dictionary<string, string>();
+        FacebookAndroid.graphRequest("me", "GET", parameters);
+        this.debugText = parameters.ToString();
     }
 
     /// <summary>
@@ -123,15 +123,14 @@ public class NewLogin : MonoBehaviour
     {
         this.debugText = "login success Part2";
         this.accessToken = FacebookAndroid.getAccessToken();
-        Hashtable text = (Hashtable)result;
-        seperateData(text);
+        seperateData((Hashtable)result);
     }
 
     public void loginSuccess()
     {
         this.debugText = "login success!";
-        Dictionary<string, string> dictionary = new Dictionary<string, string>();
-        FacebookAndroid.graphRequest("me", "GET", dictionary);
+        Dictionary<string, string> parameters = new Dictionary<string, string>();
+        FacebookAndroid.graphRequest("me", "GET", parameters);
     }
 
     private void Start()
@@ -161,15 +160,15 @@ public class NewLogin : MonoBehaviour
         // leaves the last name empty.
         if (GameManager.m_instance.isLoginFacebook && !this.fbdataSet)
         {
-            string[] array = GameManager.m_instance.FBname.Split(new char[]
+            string[] nameParts = GameManager.m_instance.FBname.Split(new char[]
 			{
 				' '
 			}, StringSplitOptions.RemoveEmptyEntries);
-            string text = array[0];
-            string text2 = array.Length > 1 ? array[1] : string.Empty;
-            Debug.Log(text + text2);
-            this.fName = text;
-            this.lName = text2;
+            string firstName = nameParts[0];
+            string lastName = nameParts.Length > 1 ? nameParts[1] : string.Empty;
+            Debug.Log(firstName + lastName);
+            this.fName = firstName;
+            this.lName = lastName;
             this.eMail = GameManager.m_instance.FBEmailAddress;
             this.fbdataSet = true;
         }
@@ -225,29 +224,29 @@ public class NewLogin : MonoBehaviour
     /// Each of these keys but email must be present, or the indexer returns null and ToString
     /// throws. Email is missing when the user declines it or the account has none.
     /// </summary>
-    private void seperateData(Hashtable text)
+    private void seperateData(Hashtable profile)
     {
         this.debugText = "Data Assigned";
-        this.fName = text["first_name"].ToString();
-        this.lName = text["last_name"].ToString();
-        this.fbID = text["id"].ToString();
-        string text2 = text["name"].ToString();
-        NewLogin.loginID = Convert.ToString(text["email"]);
+        this.fName = profile["first_name"].ToString();
+        this.lName = profile["last_name"].ToString();
+        this.fbID = profile["id"].ToString();
+        string fullName = profile["name"].ToString();
+        NewLogin.loginID = Convert.ToString(profile["email"]);
         // Turns the HTML-escaped at-sign in the returned email back into "@".
         NewLogin.loginID = NewLogin.loginID.Replace("&#x0040;", "@");
         // Falls back to splitting the full name when first_name is empty. A one-word name leaves
         // the last name empty.
         if (this.fName == string.Empty)
         {
-            string[] array = text2.Split(new char[]
+            string[] nameParts = fullName.Split(new char[]
 			{
 				' '
 			}, StringSplitOptions.RemoveEmptyEntries);
-            string text3 = array[0];
-            string text4 = array.Length > 1 ? array[1] : string.Empty;
-            Debug.Log(text3 + text4);
-            this.fName = text3;
-            this.lName = text4;
+            string firstName = nameParts[0];
+            string lastName = nameParts.Length > 1 ? nameParts[1] : string.Empty;
+            Debug.Log(firstName + lastName);
+            this.fName = firstName;
+            this.lName = lastName;
         }
         this.pleaseWaitBool = true;
         this.onRecievedData = true;
