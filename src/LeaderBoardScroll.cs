@@ -121,13 +121,13 @@ public class LeaderBoardScroll : MonoBehaviour
 		print("FetchLeaderBoard   "+path);
 		WWW www = new WWW(path);
 		yield return www;
-		string text = www.text;
+		string reply = www.text;
 
-		if(www.error == null && text!="none")
+		if(www.error == null && reply!="none")
 		{
 			XmlDocument _doc = new XmlDocument();
-			print("LB Data "+text);
-			_doc.LoadXml(text);
+			print("LB Data "+reply);
+			_doc.LoadXml(reply);
 			XmlNodeList _list = _doc.SelectNodes("leaderboard/player");
 			
 			if(_list.Count > 0)
@@ -164,14 +164,14 @@ public class LeaderBoardScroll : MonoBehaviour
 		if(www.error != null)
 			yield break;
 
-		string text = www.text;
+		string reply = www.text;
 		
-		print("FetchPlayerRank "+text);
+		print("FetchPlayerRank "+reply);
 		
 		XmlDocument _doc = new XmlDocument();
 		
 		// No "none" check here: a non-XML reply throws and leaves the player fields as they were.
-		_doc.LoadXml(text);
+		_doc.LoadXml(reply);
 
 		XmlNode childNode = _doc.FirstChild;
 		if(childNode.Attributes.GetNamedItem("STATUS").Value=="SUCCESS")
