@@ -122,80 +122,80 @@ public class UpgradeHandler : MonoBehaviour
 	{
 		
 		int coins = PlayerPrefs.GetInt("overallCoins");
-		int val = 0;
+		int level = 0;
 		switch(upgradeName)
 		{
 		case "ShieldUpgrade":
-		val = PlayerPrefs.GetInt("ShieldUpgrade");
-		// Stored level val indexes the price of the next purchase; when val reaches the array
+		level = PlayerPrefs.GetInt("ShieldUpgrade");
+		// The stored level indexes the price of the next purchase; when level reaches the array
 		// length nothing is bought and no popup is shown.
-		if(val < shieldValues.Length && coins < shieldValues[val])	
+		if(level < shieldValues.Length && coins < shieldValues[level])	
 		{
 			coinsPopUp.SetActiveRecursively(true);
 			return;
 		} 
-		if(val < shieldValues.Length && coins >= shieldValues[val])
+		if(level < shieldValues.Length && coins >= shieldValues[level])
 		{
 			// The level is saved before UpgradeShield runs so the display reads the new value.
-			PlayerPrefs.SetInt("ShieldUpgrade",val+1);
+			PlayerPrefs.SetInt("ShieldUpgrade",level+1);
 		
 			UpgradeShield();
 			
 			// Price is taken at the old level, e.g. level 2 with prices {100,200,400} costs 400.
-			coins = coins - shieldValues[val];
+			coins = coins - shieldValues[level];
 			PlayerPrefs.SetInt("overallCoins",coins);
 		}
 			break;
 		case "HealthUpgrade":
-		val = PlayerPrefs.GetInt("HealthUpgrade");	
-		if(val < healthValues.Length && coins < healthValues[val])	
+		level = PlayerPrefs.GetInt("HealthUpgrade");	
+		if(level < healthValues.Length && coins < healthValues[level])	
 		{
 			coinsPopUp.SetActiveRecursively(true);
 			return;
 		} 
 		
-		if(val < healthValues.Length && coins >= healthValues[val])
+		if(level < healthValues.Length && coins >= healthValues[level])
 		{
-			PlayerPrefs.SetInt("HealthUpgrade",val+1);
+			PlayerPrefs.SetInt("HealthUpgrade",level+1);
 		
 			UpgradeHealth();
 			
-			coins = coins - healthValues[val];
+			coins = coins - healthValues[level];
 			PlayerPrefs.SetInt("overallCoins",coins);
 		}
 			break;
 		case "NitroUpgrade":
-		val = PlayerPrefs.GetInt("NitroUpgrade");	
-		if(val < nitroValues.Length && coins < nitroValues[val])	
+		level = PlayerPrefs.GetInt("NitroUpgrade");	
+		if(level < nitroValues.Length && coins < nitroValues[level])	
 		{
 			coinsPopUp.SetActiveRecursively(true);
 			return;
 		} 
 		
-		if(val < nitroValues.Length && coins >= nitroValues[val])
+		if(level < nitroValues.Length && coins >= nitroValues[level])
 		{
-			PlayerPrefs.SetInt("NitroUpgrade",val+1);
+			PlayerPrefs.SetInt("NitroUpgrade",level+1);
 			
 			UpgradeNitro();
 			
-			coins = coins - nitroValues[val];
+			coins = coins - nitroValues[level];
 			PlayerPrefs.SetInt("overallCoins",coins);
 		}
 			break;
 		case "MagnetUpgrade":
-		val = PlayerPrefs.GetInt("MagnetUpgrade");
-		if(val < magnetValues.Length && coins < magnetValues[val])	
+		level = PlayerPrefs.GetInt("MagnetUpgrade");
+		if(level < magnetValues.Length && coins < magnetValues[level])	
 		{
 			coinsPopUp.SetActiveRecursively(true);
 			return;
 		} 
-		if(val < magnetValues.Length && coins >= magnetValues[val])
+		if(level < magnetValues.Length && coins >= magnetValues[level])
 		{
-			PlayerPrefs.SetInt("MagnetUpgrade",val+1);
+			PlayerPrefs.SetInt("MagnetUpgrade",level+1);
 		
 			UpgradeMagnet();
 			
-			coins = coins - magnetValues[val];
+			coins = coins - magnetValues[level];
 			PlayerPrefs.SetInt("overallCoins",coins);
 		}
 			break;
@@ -217,17 +217,17 @@ public class UpgradeHandler : MonoBehaviour
 		Renderer[] shieldRenderers = shieldBits.GetComponentsInChildren<Renderer>();
 		
 		// Level minus one gives the highest bit to light; level 0 gives -1 and lights none.
-		int val = PlayerPrefs.GetInt("ShieldUpgrade",0)-1;
+		int lastLitBit = PlayerPrefs.GetInt("ShieldUpgrade",0)-1;
 			
 		// Loops to childCount - 1, so the last child's renderer is never changed here.
 		for(int i=0; i<shieldBits.transform.childCount - 1 ;i++)
 		{
-			shieldRenderers[i].enabled = (i<=val) ? true : false;
+			shieldRenderers[i].enabled = (i<=lastLitBit) ? true : false;
 		}
 		
 		// Shows the next price, or blank when the top level is reached.
-		if(val<shieldValues.Length-1)
-		txtCoinShield.GetComponent<TextMesh>().text = ""+shieldValues[val+1];
+		if(lastLitBit<shieldValues.Length-1)
+		txtCoinShield.GetComponent<TextMesh>().text = ""+shieldValues[lastLitBit+1];
 		else 
 			txtCoinShield.GetComponent<TextMesh>().text = "";
 		
@@ -237,14 +237,14 @@ public class UpgradeHandler : MonoBehaviour
 	{
 		Renderer[] healthRenderers = healthBits.GetComponentsInChildren<Renderer>();
 		
-		int val = PlayerPrefs.GetInt("HealthUpgrade",0)-1;
+		int lastLitBit = PlayerPrefs.GetInt("HealthUpgrade",0)-1;
 			
 		for(int i=0; i<healthBits.transform.childCount - 1 ;i++)
 		{
-			healthRenderers[i].enabled = (i<=val) ? true : false;
+			healthRenderers[i].enabled = (i<=lastLitBit) ? true : false;
 		}
-		if(val<healthValues.Length-1)
-		txtCoinHealth.GetComponent<TextMesh>().text = ""+healthValues[val+1];
+		if(lastLitBit<healthValues.Length-1)
+		txtCoinHealth.GetComponent<TextMesh>().text = ""+healthValues[lastLitBit+1];
 		else 
 			txtCoinHealth.GetComponent<TextMesh>().text = "";
 	}
@@ -253,14 +253,14 @@ public class UpgradeHandler : MonoBehaviour
 	{
 		Renderer[] nitroRenderers = nitroBits.GetComponentsInChildren<Renderer>();
 		
-		int val = PlayerPrefs.GetInt("NitroUpgrade",0)-1;
+		int lastLitBit = PlayerPrefs.GetInt("NitroUpgrade",0)-1;
 			
 		for(int i=0; i<nitroBits.transform.childCount - 1;i++)
 		{
-			nitroRenderers[i].enabled = (i<=val) ? true : false;
+			nitroRenderers[i].enabled = (i<=lastLitBit) ? true : false;
 		}
-		if(val<nitroValues.Length-1)
-		txtCoinNitro.GetComponent<TextMesh>().text = ""+nitroValues[val+1];
+		if(lastLitBit<nitroValues.Length-1)
+		txtCoinNitro.GetComponent<TextMesh>().text = ""+nitroValues[lastLitBit+1];
 		else 
 			txtCoinNitro.GetComponent<TextMesh>().text = "";
 	}
@@ -269,14 +269,14 @@ public class UpgradeHandler : MonoBehaviour
 	{
 		Renderer[] magnetRenderers = magnetBits.GetComponentsInChildren<Renderer>();
 		
-		int val = PlayerPrefs.GetInt("MagnetUpgrade",0)-1;
+		int lastLitBit = PlayerPrefs.GetInt("MagnetUpgrade",0)-1;
 			
 		for(int i=0; i<magnetBits.transform.childCount - 1 ;i++)
 		{
-			magnetRenderers[i].enabled = (i<=val) ? true : false;
+			magnetRenderers[i].enabled = (i<=lastLitBit) ? true : false;
 		}
-		if(val<magnetValues.Length-1)
-		txtCoinMagnet.GetComponent<TextMesh>().text = ""+magnetValues[val+1];
+		if(lastLitBit<magnetValues.Length-1)
+		txtCoinMagnet.GetComponent<TextMesh>().text = ""+magnetValues[lastLitBit+1];
 		else 
 			txtCoinMagnet.GetComponent<TextMesh>().text = "";
 	}
@@ -286,13 +286,13 @@ public class UpgradeHandler : MonoBehaviour
 	/// </summary>
 	void UpgradeBits(GameObject bitsObj, string upgradeName)
 	{
-		Renderer[] magnetRenderers = bitsObj.GetComponentsInChildren<Renderer>();
+		Renderer[] bitRenderers = bitsObj.GetComponentsInChildren<Renderer>();
 		
-		int val = PlayerPrefs.GetInt(upgradeName,0)-1;
+		int lastLitBit = PlayerPrefs.GetInt(upgradeName,0)-1;
 			
 		for(int i=0; i<bitsObj.transform.childCount - 1 ;i++)
 		{
-			magnetRenderers[i].enabled = (i<=val) ? true : false;
+			bitRenderers[i].enabled = (i<=lastLitBit) ? true : false;
 		}
 	}
 	
