@@ -553,9 +553,9 @@ public class AICar : MonoBehaviour
 	}
 	
 	// this function will bring, the car back to its normal waypoint in a specified amount of time.
-	IEnumerator GetBackToWaypoint(float val){
+	IEnumerator GetBackToWaypoint(float delay){
 		// Restores the saved route and resets maxSpeed to 20 regardless of difficulty.
-		yield return new WaitForSeconds(val);
+		yield return new WaitForSeconds(delay);
 		waypointPos = newWaypointPos;
 		maxSpeed = 20f;
 	}
