@@ -70,11 +70,11 @@ public class Shield : PowerUp {
 			if(go.GetComponent<Shield>()){
 				Destroy(go.GetComponent<Shield>());
 			}
-			PowerUp bSpeed;
+			PowerUp newShield;
 			
-			bSpeed = go.AddComponent<Shield>();
-			bSpeed.icon = icon;
-			bSpeed.Init();
+			newShield = go.AddComponent<Shield>();
+			newShield.icon = icon;
+			newShield.Init();
 			gameObject.SetActiveRecursively(false);
 		}
 	}
