@@ -50,12 +50,12 @@ public class AchievementPopUp : MonoBehaviour
 		
 		transform.localPosition = new Vector3(0,0,0);
 		
-		string text = achType.m_description;
+		string description = achType.m_description;
 		
 		// "$" in a description marks a line break.
-		text = text.Replace("$","\n");
+		description = description.Replace("$","\n");
 		
-		dialogText.text = text;
+		dialogText.text = description;
 		
 		// A new call while showing restarts the 3 s countdown and replaces the text.
 		totalTime = triggerTime = 3.0f; // The trigger time is the time taken before the popup is hidden
