@@ -14,7 +14,7 @@ public class FPSDisplay : MonoBehaviour
     void  Start()
     {		
         // Turns itself off when there is no GUIText to write to.
-        if( !(bool)guiText ) 
+        if( !guiText ) 
 		{
 			print ("UtilityFramesPerSecond needs a GUIText component!");
 			enabled = false;

@@ -13,12 +13,12 @@ public class Healthup : PowerUp
 	void Start ()
 	{
 		// if the object DOES NOT have the playerMotor Component
-		if( !(bool)GetComponent<PlayerMotor>() )
+		if( !GetComponent<PlayerMotor>() )
 		{
 			// Get a reference to the SphereCollider
 			SphereCollider sphereCollider = GetComponent<SphereCollider> ();
 			// if the there is no SphereCollider on this gameobject
-			if( !(bool)sphereCollider )
+			if( !sphereCollider )
 			{
 				// add a new SphereCollider
 				sphereCollider = gameObject.AddComponent<SphereCollider> ();
@@ -43,7 +43,7 @@ public class Healthup : PowerUp
 		toolTip = displayName;
 		
 		// if the object HAS the playerMotor Component
-		if( (bool)GetComponent<PlayerMotor>() )
+		if( GetComponent<PlayerMotor>() )
 		{
 			// get a list of all the PowerUps on the GameObject
 			PowerUp[] powerUpList = GetComponents<PowerUp> ();
@@ -66,7 +66,7 @@ public class Healthup : PowerUp
 	void Update ()
 	{
 		// If this gameObject does not have a player motor
-		if( !(bool)GetComponent<PlayerMotor>() )
+		if( !GetComponent<PlayerMotor>() )
 		{
 			return;
 		}
@@ -98,7 +98,7 @@ public class Healthup : PowerUp
 		{
             // Replaces any Healthup already on the player instead of stacking. Destroy is deferred
             // to the end of the frame, so the new Init still sees and deactivates the old one.
-            if ((bool)go.GetComponent<Healthup>())
+            if (go.GetComponent<Healthup>())
             {
 				// Destroy the PowerUp currently on the player
                 Destroy (go.GetComponent<Healthup>());

@@ -6,7 +6,7 @@ public class Shield : PowerUp {
     float delaytime;
 	// Use this for initialization
 
-    Vector4 colorStart, colorEnd = (Vector4)Color.clear;
+    Vector4 colorStart, colorEnd = Color.clear;
 	
 	float colorValue = 255f;
 	float shieldtime = 2f;
