@@ -6,7 +6,7 @@ public class Shield : PowerUp {
     float delaytime;
 	// Use this for initialization
 
-    Vector4 colorStart, colorEnd = (Vector4)Color.clear;
+    Vector4 colorStart, colorEnd = Color.clear;
 	
 	float colorValue = 255f;
 	float shieldtime = 2f;
@@ -70,11 +70,11 @@ public class Shield : PowerUp {
 			if(go.GetComponent<Shield>()){
 				Destroy(go.GetComponent<Shield>());
 			}
-			PowerUp bSpeed;
+			PowerUp newShield;
 			
-			bSpeed = go.AddComponent<Shield>();
-			bSpeed.icon = icon;
-			bSpeed.Init();
+			newShield = go.AddComponent<Shield>();
+			newShield.icon = icon;
+			newShield.Init();
 			gameObject.SetActiveRecursively(false);
 		}
 	}
