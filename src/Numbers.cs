@@ -41,46 +41,46 @@ public class Numbers : MonoBehaviour {
 			return;
 		
 		// Splits a copy of number into digits, so number keeps its value.
-		int val = Mathf.FloorToInt(number/100f);
-		int rest = number - val*100;
+		int hundredsDigit = Mathf.FloorToInt(number/100f);
+		int rest = number - hundredsDigit*100;
 		
-		if(val==0)
+		if(hundredsDigit==0)
 		{
 			hundreds.enabled = false;
 		}
 		else 
 		{
 			hundreds.enabled = true;
-			hundreds.material = numberMaterials[val];
+			hundreds.material = numberMaterials[hundredsDigit];
 		}
 		
 		
 		
-		int val2 = Mathf.FloorToInt(rest/10f);
-		rest -= val2*10;
+		int tensDigit = Mathf.FloorToInt(rest/10f);
+		rest -= tensDigit*10;
 		
 		// A zero tens digit is still drawn when there is a hundreds digit, e.g. 105 shows "1",
 		// "0", "5".
-		if(val2==0)
+		if(tensDigit==0)
 		{
-			if(val==0)
+			if(hundredsDigit==0)
 			tens.enabled = false;
 			else 
 			{
 				tens.enabled = true;
-			    tens.material = numberMaterials[val2];
+			    tens.material = numberMaterials[tensDigit];
 			}
 	    }
 		else
 		{
 			tens.enabled = true;
-			tens.material = numberMaterials[val2];
+			tens.material = numberMaterials[tensDigit];
 		}
 		
-		int val3 = rest;
+		int onesDigit = rest;
 		ones.enabled = true;
 		// Values of 1000 or more would index past ten digit materials in the hundreds slot.
-		ones.material = numberMaterials[val3];
+		ones.material = numberMaterials[onesDigit];
 		percent.enabled = true;
 		
 		
