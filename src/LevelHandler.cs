@@ -19,8 +19,8 @@ public class LevelHandler : MonoBehaviour {
         
         // Only direct children of the WorldTrigger object are collected, not deeper descendants.
         Transform trigger = GameObject.FindGameObjectWithTag("WorldTrigger").transform;
-        int j = trigger.GetChildCount();
-        for (int i = 0; i < j; i++) {
+        int childCount = trigger.GetChildCount();
+        for (int i = 0; i < childCount; i++) {
             m_triggers.Add(trigger.GetChild(i).gameObject);
         }
     }
