@@ -29,10 +29,10 @@ public class LaserBeamScript : MonoBehaviour
 		// this throws.
 		endPoint.transform.position = startPoint.transform.position + endPointOffset;
 		
-		float yPos = renderer.material.mainTextureOffset.x;
-		float yPos1 = renderer.material.mainTextureOffset.y;
+		float offsetX = renderer.material.mainTextureOffset.x;
+		float offsetY = renderer.material.mainTextureOffset.y;
 
-		yPos += GameController.deltaTime * aniDir * scrollSpeed;
+		offsetX += GameController.deltaTime * aniDir * scrollSpeed;
 		// The noise texture scrolls with Time.time, so it keeps moving whatever the game's own
 		// delta time is.
 		renderer.material.SetTextureOffset("_NoiseTex", new Vector2(-Time.time * aniDir * scrollSpeed, 0f));
