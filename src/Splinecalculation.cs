@@ -16,21 +16,21 @@ public class SplineCalculation
 		{
 			result.Add(GetPosition(nodes[0]));
 
-			for (int i = nodes.Count-1, current = 0; (loop == false && current < i) || (loop && current <= i); ++current)
+			for (int last = nodes.Count-1, current = 0; (loop == false && current < last) || (loop && current <= last); ++current)
 			{
 				// At open ends a node stands in as its own neighbour.
-				var previous = current == 0 ? (loop ? i : current) : current - 1;
-				var end = current;
-				var start = (current == i) ? (loop ? 0 : current) : current + 1;
-				var next = (start == i) ? (loop ? 0 : start) : start + 1;
+				var previous = current == 0 ? (loop ? last : current) : current - 1;
+				var start = current;
+				var end = (current == last) ? (loop ? 0 : current) : current + 1;
+				var next = (end == last) ? (loop ? 0 : end) : end + 1;
 				
 				var max = slices + 1;
 				for (var step = 1; step <= max; ++step)
 				{
 					result.Add(CatmullRom(
 						GetPosition(nodes[previous]),
-						GetPosition(nodes[end]),
 						GetPosition(nodes[start]),
+						GetPosition(nodes[end]),
 						GetPosition(nodes[next]),
 						step,
 						max
