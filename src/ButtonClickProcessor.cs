@@ -13,7 +13,7 @@ public abstract class ButtonClickProcessor : MonoBehaviour {
 	}
 	
 	public abstract void DragEnd(GameObject _obj);
-	public abstract void ButtonClicked(GameObject _name, string buttonName = "");
+	public abstract void ButtonClicked(GameObject button, string buttonName = "");
 	public abstract void ButtonSelected(GameObject _obj);
 	public abstract void DragStarted(GameObject _obj);
 }

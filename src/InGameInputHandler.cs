@@ -32,12 +32,12 @@ public class InGameInputHandler : ButtonClickProcessor
 		reviveObj.SetActiveRecursively(true);
 	}
 	
-	public override void ButtonClicked(GameObject _name, string buttonName = "")
+	public override void ButtonClicked(GameObject button, string buttonName = "")
 	{
-		if(_name == null)
+		if(button == null)
 			return;
 		PlayerMotor player = GameController.m_playerRef;
-		if(_name.tag == "PauseButton")
+		if(button.tag == "PauseButton")
 		{
 			if(player.gameSate != GameState.PLAY)
 				return;
@@ -49,7 +49,7 @@ public class InGameInputHandler : ButtonClickProcessor
 			pauseMenu.SetActiveRecursively(true);
 			return;
 		}
-		if(_name.tag == "ResumeButton")
+		if(button.tag == "ResumeButton")
 		{
 			if(!FrameworkUtilitiesManager.isPaused)
 				return;
@@ -60,14 +60,14 @@ public class InGameInputHandler : ButtonClickProcessor
 			player.OnResumeGame();
 			return;
 		}
-		switch(_name.name)
+		switch(button.name)
 		{
 		case "Revive":
-			_name.transform.parent.gameObject.SetActiveRecursively(false);
+			button.transform.parent.gameObject.SetActiveRecursively(false);
 			player.OnRevive();
 			break;
 		case "GiveUp":
-			_name.transform.parent.gameObject.SetActiveRecursively(false);
+			button.transform.parent.gameObject.SetActiveRecursively(false);
 			player.OnGameOver();
 			break;
 		case "MainMenu":

@@ -169,17 +169,17 @@ public class MainMenuEvtHandler : ButtonClickProcessor
 	{
 	}
 	
-	public override void ButtonClicked(GameObject _name, string buttonName)
+	public override void ButtonClicked(GameObject button, string buttonName)
 	{
 		GameManager.m_SoundManager.PlaySFX();
-		Debug.Log("ButtonClicked    "+_name.name+"      "+buttonName);
+		Debug.Log("ButtonClicked    "+button.name+"      "+buttonName);
 		
 		// An empty buttonName falls back to the clicked object's own name, so either can pick the
 		// case below.
 		string currButtonName=string.Empty;
 		if(buttonName ==string.Empty)
 		{
-			currButtonName=_name.name;
+			currButtonName=button.name;
 		}
 		else
 		{

@@ -13,7 +13,7 @@ public class PanelHelperTests
 	{
 		public List<string> seen = new List<string>();
 		public override void DragEnd(GameObject _obj) { seen.Add("end " + _obj.name); }
-		public override void ButtonClicked(GameObject _name, string buttonName = "") { seen.Add("click " + _name.name); }
+		public override void ButtonClicked(GameObject button, string buttonName = "") { seen.Add("click " + button.name); }
 		public override void ButtonSelected(GameObject _obj) { }
 		public override void DragStarted(GameObject _obj) { }
 	}
